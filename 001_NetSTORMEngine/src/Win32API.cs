@@ -74,7 +74,7 @@ namespace NetSTORMEngine
         /// address; each value must sit in a variable.
         /// </summary>
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void DISAGG(string strTxtIFile, string strTxtOFile, ref int DisAggType, ref int TimeRes, ref int RainResType, ref int SourceRes, ref float fltScaleFactor, int lenIFile, int lenOFile);
+        public static extern void DISAGG(string strTxtIFile, string strTxtOFile, ref int DisAggType, ref int TimeRes, ref int RainResType, ref int SourceRes, ref float fltScaleFactor, ref int Format, int lenIFile, int lenOFile);
 
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern void PADZEROES(string strTxtFile, string strTxtOFile, ref int TimeStep, int LenTxtfile, int LenTxtOFile);

@@ -101,7 +101,7 @@ namespace NetStorm
         /// <summary>
         /// Parallels the GetSetting built-in VB function, with added Default return parameter.
         /// </summary>
-        public static string GetSetting(string Section, string Key, string Default)
+        public static string GetSetting(string Section, string Key, string Default = null)
         {
             // Set default return value, -- added a "return" variable in place of "Default" keyword here to work for C#
             string returnValue = string.Empty;

@@ -5,6 +5,11 @@ using System.ComponentModel;
 namespace NetStorm
 {
     /// <summary>
+    /// The engine's progress callback (PRECIPDAT), called with a line of text.
+    /// </summary>
+    public delegate void DUpdateProgress(string arg);
+
+    /// <summary>
     /// Relays progress text from a background job through a BackgroundWorker; only the constructor
     /// taking a worker sets one up for reporting.
     /// </summary>

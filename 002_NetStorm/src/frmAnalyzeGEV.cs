@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using NetStorm.FacadeObjects;
+using NetSTORMEngine;
 
 namespace NetStorm
 {
@@ -346,7 +347,7 @@ namespace NetStorm
             this.txtOFile.Text = RegistryHelper.GetSetting("GetGEV", "ofile", TempDir + "\\GEV.out");
             
             if (TempDir != "") {
-                txtOFile.Text = TempDir + "GEV.out";
+                txtOFile.Text = TempDir + "\\GEV.out";
             }
             else {
                 txtOFile.Text = "C:\\Temp\\GEV.out";

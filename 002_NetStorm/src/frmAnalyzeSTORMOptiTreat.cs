@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using NetSTORMEngine;
 
 namespace NetStorm
 {
@@ -1216,7 +1217,7 @@ namespace NetStorm
 				if (ipFileExists) {
 					opFileExists = FacadeObjects.DisplayData.FileExist(txtOFile.Text.Trim());
 					// Both paths must pass their existence checks before anything is saved or run.
-					// If either check fails, nothing happens and no message is shown.
+					// If either check fails, nothing happens past the checks' own messages.
 					if (ipFileExists & opFileExists) {
 
 						ifileData.Clear();

@@ -8,6 +8,7 @@ using NetStorm.DataAccessLayer;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO.Compression;
+using NetSTORMEngine;
 
 namespace NetStorm
 {

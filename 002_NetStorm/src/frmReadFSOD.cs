@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using NetSTORMEngine;
 
 #nullable disable
 namespace NetStorm;
@@ -86,15 +87,15 @@ public class frmReadFSOD : Form
   {
     // The output path is always derived from the input and overwrites txtOFile, so the output box
     // has no effect on a run. For example, C:\data\abc.dly gives C:\data\abcAll.dat.
-    string fileName = System.IO.Path.GetFileNameWithoutExtension(this.txtFile.Text.Trim());
-    string str1 = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.txtFile.Text.Trim()), fileName + "All.dat");
-    this.txtOFile.Text = str1;
     System.Collections.ArrayList FilePaths = new System.Collections.ArrayList();
     try
     {
-      // A missing input file ends the run silently, with no message.
+      // A missing input file ends the run after the check's own message.
       if (!DisplayData.FileExists(this.txtFile.Text.Trim()))
         return;
+      string fileName = System.IO.Path.GetFileNameWithoutExtension(this.txtFile.Text.Trim());
+      string str1 = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.txtFile.Text.Trim()), fileName + "All.dat");
+      this.txtOFile.Text = str1;
       FilePaths.Clear();
       FilePaths.Add((object) this.txtFile.Text.Trim());
       FilePaths.Add((object) this.txtOFile.Text.Trim());

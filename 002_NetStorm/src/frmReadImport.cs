@@ -9,6 +9,7 @@ using Color = System.Drawing.Color;
 
 using static NetStorm.FacadeObjects.DisplayData;
 using static NetStorm.FacadeObjects.HelpSettings;
+using NetSTORMEngine;
 
 namespace NetStorm
 {

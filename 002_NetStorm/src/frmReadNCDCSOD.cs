@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using NetStorm.FacadeObjects;
+using NetSTORMEngine;
 
 namespace NetStorm
 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using NetSTORMEngine;
 
 namespace NetStorm
 {
@@ -130,15 +131,15 @@ namespace NetStorm
 			bool FileDirFlag = false;
             // The output path is always rebuilt from the minimum file, replacing any earlier
             // txtOFile value. For example, C:\data\st01.dly becomes C:\data\st01Tem.dat.
-            string outputFile = Path.GetFileNameWithoutExtension(txtminFile.Text.Trim());
-            outputFile = Path.Combine(Path.GetDirectoryName(txtminFile.Text.Trim()), outputFile + "Tem.dat");
-            txtOFile.Text = outputFile;
             try
             {
                 FileDirFlag = FacadeObjects.DisplayData.FileExists(txtminFile.Text.Trim());
-                // If the minimum file does not exist, the click does nothing and shows no message.
+                // If the minimum file does not exist, the click does nothing past the check's message.
                 if (FileDirFlag)
                 {
+                    string outputFile = Path.GetFileNameWithoutExtension(txtminFile.Text.Trim());
+                    outputFile = Path.Combine(Path.GetDirectoryName(txtminFile.Text.Trim()), outputFile + "Tem.dat");
+                    txtOFile.Text = outputFile;
                     // The native routine needs a scratch flag file. With ScratchDir "D:\scratch"
                     // or "D:\scratch\" this gives D:\scratch\flags.dat. With no setting it falls
                     // back to C:\Temp\flags.dat.

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Forms;
 using NetStorm.FacadeObjects;
+using NetSTORMEngine;
 
 namespace NetStorm
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using NetStorm.FacadeObjects;
+using NetSTORMEngine;
 
 namespace NetStorm
 {
@@ -168,7 +169,7 @@ namespace NetStorm
             // The pulse tag is set straight from the saved value. optPulseDepth0 starts checked,
             // so selecting it would raise no event to copy its tag.
             fraPulse.Tag = RegistryHelper.GetSetting("DisAgg", "Pulse", "0");
-			TxtSpikingFactor.Text = RegistryHelper.GetSetting("DisAgg", "ScaleFactor", null);
+			TxtSpikingFactor.Text = RegistryHelper.GetSetting("DisAgg", "ScaleFactor", TxtSpikingFactor.Text);
 			string fileformat = RegistryHelper.GetSetting("DisAgg", "fileformat", "1");
 			// Only a saved 1 selects m/d/y. Any other value selects the y m d format.
 			if (int.Parse(fileformat) == 1)
@@ -242,6 +243,7 @@ namespace NetStorm
 					optOP15.Checked = true;
 					break;
 			}
+			fraTimeStep.Tag = timeStepStr;
 		}
 		private void SetInputSourceStepRadioBtns()// setting input source time step radiobutton
 		{

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using NetStorm.FacadeObjects;
+using NetSTORMEngine;
 
 namespace NetStorm
 {
@@ -365,7 +366,7 @@ namespace NetStorm
                 Exists1 = DisplayData.FileExists(txtPrecipFile.Text.Trim());
                 Exists2 = DisplayData.FileExists(txtTempFile.Text.Trim());
 
-                // When either file is missing nothing happens and no message is shown; the click
+                // When either file is missing nothing happens past the checks' messages; the click
                 // just returns.
                 if ((Exists1 & Exists2))
                 {

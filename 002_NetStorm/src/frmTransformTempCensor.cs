@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using NetStorm.FacadeObjects;
 using NetStorm.Common;
-using Win32Api;
+using NetSTORMEngine;
 
 namespace NetStorm
 {

@@ -1,0 +1,78 @@
+using System;
+using System.Windows.Forms;
+
+namespace NetStorm
+{
+    /// <summary>
+    /// The main window: its menus open each screen as an MDI child, and its status strip holds the
+    /// label that every screen writes its progress to.
+    /// </summary>
+    public class MDINetSTORM : Form
+    {
+        private MenuStrip menuStrip;
+        private ToolStripMenuItem mnuRead;
+        private ToolStripMenuItem mnuTransform;
+        private ToolStripMenuItem mnuAnalyze;
+        private StatusStrip statusStrip;
+        public ToolStripStatusLabel toolStripStatusLabel;
+        public ToolStripProgressBar toolStripProgressBar;
+
+        public MDINetSTORM()
+        {
+            InitializeComponent();
+        }
+
+        public MDINetSTORM(string scriptFile) : this()
+        {
+        }
+
+        private void InitializeComponent()
+        {
+            menuStrip = new MenuStrip();
+            statusStrip = new StatusStrip();
+            toolStripStatusLabel = new ToolStripStatusLabel(Global.MDIDefaultStatus);
+            toolStripProgressBar = new ToolStripProgressBar();
+            toolStripProgressBar.Visible = false;
+            statusStrip.Items.AddRange(new ToolStripItem[] { toolStripStatusLabel, toolStripProgressBar });
+
+            // The captions are the screens' own titles.
+            mnuRead = new ToolStripMenuItem("&Read");
+            AddItem(mnuRead, "Time Series Import", () => new frmReadImport { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuRead, "Data Conversion", () => new frmReadFSOD { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuRead, "Read NCEI Temperature Data", () => new frmReadTempr { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuRead, "Read GHCN data", () => new frmReadUSHCN { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuRead, "Surface Airway Hourly Observations", () => new frmReadNCDCSOD { toolStripLbl = toolStripStatusLabel });
+
+            mnuTransform = new ToolStripMenuItem("&Transform");
+            AddItem(mnuTransform, "Data Conversion", () => new frmTransformRnScale { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuTransform, "2-60 minute precipitation disaggregation", () => new frmTransformDisAgg { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuTransform, "Data Aggregation", () => new frmTransformAggregate { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuTransform, "Censor Precipitation by Temperature", () => new frmTransformTempCensor { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuTransform, "Compute Snowmelt", () => new frmTransformSnowMelt { toolStripLbl = toolStripStatusLabel });
+
+            mnuAnalyze = new ToolStripMenuItem("&Analyze");
+            AddItem(mnuAnalyze, "GEV Analysis", () => new frmAnalyzeGEV { toolStripLbl = toolStripStatusLabel });
+            AddItem(mnuAnalyze, "STORM", () => new frmAnalyzeSTORMOptiTreat { toolStripLbl = toolStripStatusLabel });
+
+            menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze });
+            Controls.Add(statusStrip);
+            Controls.Add(menuStrip);
+            MainMenuStrip = menuStrip;
+            IsMdiContainer = true;
+            Text = "NetSTORM";
+            Size = new System.Drawing.Size(1100, 760);
+            StartPosition = FormStartPosition.CenterScreen;
+        }
+
+        private void AddItem(ToolStripMenuItem menu, string caption, Func<Form> newForm)
+        {
+            menu.DropDownItems.Add(caption, null, (sender, e) => ShowChild(newForm()));
+        }
+
+        private void ShowChild(Form frm)
+        {
+            frm.MdiParent = this;
+            frm.Show();
+        }
+    }
+}

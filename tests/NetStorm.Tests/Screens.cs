@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NetStorm.Tests
+{
+    /// <summary>
+    /// Opens screens through the main window's menus, fills their fields, presses their buttons
+    /// and reads the result viewer, as a user would.
+    /// </summary>
+    public sealed class Screens : IDisposable
+    {
+        public readonly MDINetSTORM Mdi = new MDINetSTORM();
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "NetStormTests", Guid.NewGuid().ToString("N"));
+
+        public Screens()
+        {
+            // Under the test host the start-up folder is the host's, so the engine is the one beside the tests.
+            Global.PathFortranDll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Global.FortranDllName);
+            Directory.CreateDirectory(Dir);
+            Mdi.Show();
+        }
+
+        public string File(string name, params string[] lines)
+        {
+            string path = Path.Combine(Dir, name);
+            System.IO.File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        public T Open<T>(string menu, string item) where T : Form
+        {
+            ToolStripMenuItem top = Mdi.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text.Replace("&", "") == menu);
+            top.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == item).PerformClick();
+            Application.DoEvents();
+            return Mdi.MdiChildren.OfType<T>().Last();
+        }
+
+        public static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        public static void Set(Form form, string name, string text)
+        {
+            Find<TextBox>(form, name).Text = text;
+        }
+
+        public static void Press(Form form, string name)
+        {
+            Find<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Text of the newest result viewer whose title starts with the header.
+        /// </summary>
+        public string Viewer(string header)
+        {
+            Form viewer = Mdi.MdiChildren.Last(f => f.Text.StartsWith(header + " - "));
+            return viewer.Controls.OfType<TextBox>().Single().Text;
+        }
+
+        public void Dispose()
+        {
+            Mdi.Close();
+            Mdi.Dispose();
+            Directory.Delete(Dir, true);
+        }
+    }
+}
