@@ -1247,7 +1247,7 @@ namespace NetStorm
 							// A zero infiltration rate is replaced with 100 before the run.
 							if (dataGridView1[1, 2].Value.ToString() == "0") {
 								dataGridView1[1, 2].Value = "100";
-								RegistryHelper.SaveSetting("STORM", "sp3", dataGridView1[1, 2].Value.ToString());
+								RegistryHelper.SaveSetting("STORM", "sp2", dataGridView1[1, 2].Value.ToString());
 							}
 							if (txtFile.Text.Trim().CompareTo(txtOFile.Text.Trim()) == 0) {
 								MessageBox.Show("Output file has same name as input file", "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

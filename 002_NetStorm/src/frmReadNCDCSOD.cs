@@ -58,7 +58,7 @@ namespace NetStorm
 
             txtFile.Text = RegistryHelper.GetSetting("NCDCSOD", "ifile", null);
             txtOFile.Text = RegistryHelper.GetSetting("NCDCSOD", "ofile", null);
-            txtStationID.Text = RegistryHelper.GetSetting("NCDCSOD", "station_id", null);
+            txtStationID.Text = RegistryHelper.GetSetting("NCDCSOD", "station_id", txtStationID.Text);
 
             // Only the exact text "True" selects TD-14. A missing setting selects TD-3280, whose
             // CheckedChanged handler shows the data type list and selects its first item.

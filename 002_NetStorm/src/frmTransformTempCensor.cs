@@ -201,7 +201,7 @@ namespace NetStorm
 
                         System.Windows.Forms.Application.DoEvents();
                         this.Cursor = Cursors.Default;
-                        toolStripLbl.Text = "Results in" + txtOFile.Text;
+                        toolStripLbl.Text = "Results in " + txtOFile.Text;
 
                         string RDBCaption = GetRDBCaption(TEMP_STAT);
                         // The caption uses the 0-based TEMP_STAT, e.g. TEMP_STAT 2 gives
