@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
+using NetStorm.DataAccessLayer;
 
 namespace NetStorm
 {
@@ -22,8 +24,22 @@ namespace NetStorm
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Script mode: reads SERVER, DATABASE and IMPORTSWMM5OUT lines, then imports the SWMM5 OUT
+        /// files that the named elements file lists into that SQL Server database.
+        /// </summary>
         public MDINetSTORM(string scriptFile) : this()
         {
+            foreach (string line in File.ReadAllLines(scriptFile))
+            {
+                clsLivingModelJob.ParseLine(line);
+            }
+            Global.SQLServerDataSource = clsLivingModelJob.sServer;
+            Global.SQLServerDataBase = clsLivingModelJob.sDatabase;
+            SQLServerHydrographDataLoader loader = new SQLServerHydrographDataLoader();
+            loader.sServer = clsLivingModelJob.sServer;
+            loader.sDatabase = clsLivingModelJob.sDatabase;
+            loader.ImportSWMM5OUTfromElementsDATFile(clsLivingModelJob.sSWMM5OUT.Trim('"', '\''));
         }
 
         private void InitializeComponent()

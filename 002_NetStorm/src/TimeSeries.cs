@@ -360,4 +360,14 @@ namespace NetStorm
             }
         }
     }
+
+    /// <summary>
+    /// A series of records of NumVals observations each, Interval minutes apart.
+    /// </summary>
+    public class TimeSeries
+    {
+        public TimeSeriesRecord[] Records = new TimeSeriesRecord[0];
+        public int NumVals;
+        public int Interval;
+    }
 }
