@@ -1407,6 +1407,12 @@ namespace NetStorm
 			{
 				err = 0;
 			}
+			if (err > 0)
+			{
+				r.Close();
+
+				return err;
+			}
 
 			//read problem size information
 			this.version = r.ReadInt32();
