@@ -53,6 +53,7 @@ namespace NetStorm
             mnuAnalyze = new ToolStripMenuItem("&Analyze");
             AddItem(mnuAnalyze, "GEV Analysis", () => new frmAnalyzeGEV { toolStripLbl = toolStripStatusLabel });
             AddItem(mnuAnalyze, "STORM", () => new frmAnalyzeSTORMOptiTreat { toolStripLbl = toolStripStatusLabel });
+            mnuAnalyze.DropDownItems.Add("IDF statistics graph", null, mnuGraphIDF_Click);
 
             menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze });
             Controls.Add(statusStrip);
@@ -67,6 +68,22 @@ namespace NetStorm
         private void AddItem(ToolStripMenuItem menu, string caption, Func<Form> newForm)
         {
             menu.DropDownItems.Add(caption, null, (sender, e) => ShowChild(newForm()));
+        }
+
+        /// <summary>
+        /// The IDF graph asks for the statistics file first and reads it as it opens.
+        /// </summary>
+        private void mnuGraphIDF_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = Global.IDFOutFileType;
+                dlg.Title = Global.TitleDialogSelect;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    ShowChild(new frmGraphIDF(dlg.FileName));
+                }
+            }
         }
 
         private void ShowChild(Form frm)
