@@ -447,6 +447,19 @@ namespace NetStorm
 
             int hDist = 16;
 
+            // Removes the grids and labels that an earlier call added, so that only the current
+            // station's durations are shown.
+            Control page = dataGridViewHourDuration.Parent;
+            for (int c = page.Controls.Count - 1; c >= 0; c--)
+            {
+                Control ctl = page.Controls[c];
+                if (ctl != dataGridViewHourDuration && ctl != labelLargestX)
+                {
+                    page.Controls.RemoveAt(c);
+                    ctl.Dispose();
+                }
+            }
+
             // Grid 0 is the one from the designer. Every later duration gets a new grid and label
             // added to the same tab page.
             for (int k = 0; k < sHourDurations.Count; k++)
