@@ -54,7 +54,7 @@ namespace NetStorm
             sql += " Order by Outfall, Daytime";
 
             // SQL client reader
-            SqlConnection conn = new SqlConnection(DataAccessLayer.Global.SQLServerConnString);
+            SqlConnection conn = new SqlConnection(Global.SQLServerConnString);
             conn.Open();
             SqlDataAdapter adapter = new SqlDataAdapter(sql, conn);
             if (ReferenceLocation != null && ReferenceLocation.Length > 0)
@@ -146,7 +146,7 @@ namespace NetStorm
             toolStripLbl.Text = "Computing dataset duration";
             // The span comes from the conduit hydrographs, not from the filtered outfall records,
             // so periods without overflow still count towards NumYears.
-            DataTable dtMinMax = DataAccessLayer.SQLServerAccess.SqlDT("SELECT min(DayTime) as FirstDay, max(DayTime) as LastDay FROM " + DataAccessLayer.Global.SWMMTableConduitHydrographs);
+            DataTable dtMinMax = DataAccessLayer.SQLServerAccess.SqlDT("SELECT min(DayTime) as FirstDay, max(DayTime) as LastDay FROM " + Global.SWMMTableConduitHydrographs);
             DataRow r2 = dtMinMax.Rows[0];
 
             DateTime dtFirst = Convert.ToDateTime(r2[0].ToString());
@@ -613,7 +613,7 @@ namespace NetStorm
             qry1 += " ) p;";
             try
             {
-                FillDataGrid(qry1, "Total Discharge by Year (million gallons)", FormWindowState.Normal, CallingForm, DataAccessLayer.Global.SQLServerOLEDBConnString);
+                FillDataGrid(qry1, "Total Discharge by Year (million gallons)", FormWindowState.Normal, CallingForm, Global.SQLServerOLEDBConnString);
             }
             catch
             { iRetVal--; }
@@ -639,7 +639,7 @@ namespace NetStorm
             // Show events
             try
             {
-                FillDataGrid(qry2, "Total Discharge by Event (million gallons)", FormWindowState.Normal, Form.ActiveForm, DataAccessLayer.Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                FillDataGrid(qry2, "Total Discharge by Event (million gallons)", FormWindowState.Normal, Form.ActiveForm, Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
             }
             catch
             {
@@ -832,7 +832,7 @@ namespace NetStorm
             qry1 += " ) p;";
             try
             {
-                FillDataGrid(qry1, "Hours Active by Year", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString);
+                FillDataGrid(qry1, "Hours Active by Year", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString);
             }
             catch
             { iRetVal--; }
@@ -853,7 +853,7 @@ namespace NetStorm
             // Show events
             try
             {
-                FillDataGrid(qry2, "Hours Active by Event", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                FillDataGrid(qry2, "Hours Active by Event", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
             }
             catch
             { iRetVal--; }
@@ -966,7 +966,7 @@ namespace NetStorm
                 // Only outfalls that also appear as junctions with hydrograph data become columns.
                 List<string> listOutfalls = SQLServerAccess.GetList("SELECT DISTINCT Outfall FROM [_OutfallHydrographs] " +
                    " Inner Join " +
-                   " (Model_JunctionNames a inner join " + DataAccessLayer.Global.SWMMTableJunctionHydrographs + " b on a.JunctionID = b.JunctionID) " + 
+                   " (Model_JunctionNames a inner join " + Global.SWMMTableJunctionHydrographs + " b on a.JunctionID = b.JunctionID) " + 
                                 " on a.Junction = _OutfallHydrographs.Outfall order by outfall ");
 
                 // Build column names and search strings
@@ -1003,7 +1003,7 @@ namespace NetStorm
                             "AS SELECT [Event],"  + sSelectStr +
                             "FROM ("+
                             " SELECT Round(Flooding*12*12*12/231/1E6,1) AS VolumeMGal, Event, Junction " +
-                            " FROM (Model_JunctionNames a inner join " + DataAccessLayer.Global.SWMMTableJunctionHydrographs + " b on a.JunctionID = b.JunctionID) " +
+                            " FROM (Model_JunctionNames a inner join " + Global.SWMMTableJunctionHydrographs + " b on a.JunctionID = b.JunctionID) " +
                             " INNER JOIN _OutfallHydrographs c ON (b.DayTime = c.DayTime) " +
                             " AND (a.Junction = c.Outfall) " +
                             ") c PIVOT (" +
@@ -1030,7 +1030,7 @@ namespace NetStorm
 
                 try
                 {
-                    FillDataGrid(qry1, "Maximum Storage by Year (million gallons)", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString);
+                    FillDataGrid(qry1, "Maximum Storage by Year (million gallons)", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString);
                 }
                 catch
                 { iRetVal--; }
@@ -1045,7 +1045,7 @@ namespace NetStorm
 
                 try
                 {
-                    FillDataGrid(qry2, "Maximum Storage by Event (million gallons)", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+                    FillDataGrid(qry2, "Maximum Storage by Event (million gallons)", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
                 }
                 catch
                 { iRetVal--; }
@@ -1212,7 +1212,7 @@ namespace NetStorm
             try
             {
                 string sqlCount = "Select Count(*) from [_ModelOutfallStatsByFlow]";
-                string sConstr = DataAccessLayer.Global.SQLServerConnString;
+                string sConstr = Global.SQLServerConnString;
                 intRecCount = SQLServerAccess.GetIntScalarSQLServer(sqlCount, sConstr, true);
 
             }
@@ -1235,7 +1235,7 @@ namespace NetStorm
                 // query builds new fields for each location by year TRANSFORM PIVOT	 
                 string qry1 = "SELECT * FROM (QryMITALIN1 INNER JOIN QryMITALIN2 ON QryMITALIN1.Year = QryMITALIN2.Year) INNER JOIN QryMITALIN3 ON QryMITALIN2.Year = QryMITALIN3.Year";
 
-                DataGridView dgv = FillDataGrid(qry1, "CSO/SSO Activity by Year", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString);
+                DataGridView dgv = FillDataGrid(qry1, "CSO/SSO Activity by Year", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString);
 
                 // do column swaps as event column names sort before year column names
                 if (dgv.Columns.Count > 7)
@@ -1248,7 +1248,7 @@ namespace NetStorm
                 }
                 string qry2 = "SELECT [Date], QryMITALIN6.Event, [QCSO MGal], [QCSO Hours], [QSSO MGal], [QSSO Hours] " +
                         "FROM QryMITALIN6 INNER JOIN (QryMITALIN4 INNER JOIN QryMITALIN5 ON QryMITALIN4.Event = QryMITALIN5.Event) ON QryMITALIN6.Event = QryMITALIN4.Event";
-                FillDataGrid(qry2, "CSO/SSO Activity by Event", FormWindowState.Normal, MyMDI, DataAccessLayer.Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft; 
+                FillDataGrid(qry2, "CSO/SSO Activity by Event", FormWindowState.Normal, MyMDI, Global.SQLServerOLEDBConnString).Columns[0].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft; 
 
                 iRetVal = 1;
             }
@@ -1268,7 +1268,7 @@ namespace NetStorm
         public int CYVATIASummary_SQLServer(Form MyMDI)
         {
             int iRetVal = 0;
-            string sConString = DataAccessLayer.Global.SQLServerOLEDBConnString;
+            string sConString = Global.SQLServerOLEDBConnString;
             string sTempTableName = "_CYVATIASummary";
             string sTempSQL = "";
 

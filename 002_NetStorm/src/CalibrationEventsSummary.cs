@@ -324,8 +324,8 @@ namespace NetStorm
                     rstSource.MoveLast(0);
 
                     int j = 0;
-                    DisplayData.GrowArrayDouble(arrFlowRateAddedFow, rstSource.RecordCount);
-                    DisplayData.GrowArrayDateTime(arrDateTimeAdded, rstSource.RecordCount);
+                    DisplayData.GrowArrayDouble(ref arrFlowRateAddedFow, rstSource.RecordCount);
+                    DisplayData.GrowArrayDateTime(ref arrDateTimeAdded, rstSource.RecordCount);
 
                     rstSource.MoveFirst();
                     while (!rstSource.EOF)

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;
-using MinimalisticTelnet;
 using System.Timers;
-using ADODB;
 using Microsoft.Win32;
 
 namespace NetStorm

@@ -15,6 +15,7 @@ namespace NetStorm
         private ToolStripMenuItem mnuRead;
         private ToolStripMenuItem mnuTransform;
         private ToolStripMenuItem mnuAnalyze;
+        private ToolStripMenuItem mnuSWMMReporter;
         private StatusStrip statusStrip;
         public ToolStripStatusLabel toolStripStatusLabel;
         public ToolStripProgressBar toolStripProgressBar;
@@ -71,7 +72,17 @@ namespace NetStorm
             AddItem(mnuAnalyze, "STORM", () => new frmAnalyzeSTORMOptiTreat { toolStripLbl = toolStripStatusLabel });
             mnuAnalyze.DropDownItems.Add("IDF statistics graph", null, mnuGraphIDF_Click);
 
-            menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze });
+            mnuSWMMReporter = new ToolStripMenuItem("&SWMM Reporter");
+            AddItem(mnuSWMMReporter, "Read SWMM Binary Output", () => new frmCSPlotterReadSWMMOUT { toolStripLbl = toolStripStatusLabel, toolStripProgressBar = toolStripProgressBar });
+            AddItem(mnuSWMMReporter, "Read ICM .CSV output", () => new frmCSPlotterReadICM2());
+            mnuSWMMReporter.DropDownItems.Add("SWMM5 report / SWMM4 B9 / MOUSE file", null, (sender, e) => new SWMMResults { toolStripLbl = toolStripStatusLabel }.GetSWMMData(""));
+            AddItem(mnuSWMMReporter, "SWMM5 OUT Statistics", () => new frmSWMM5OUTStats());
+            mnuSWMMReporter.DropDownItems.Add("Read Raingage Data", null, (sender, e) => new frmReadGageData { Mode_Type = "Rain" }.ShowDialog(this));
+            mnuSWMMReporter.DropDownItems.Add("Read Gage Data", null, (sender, e) => new frmReadGageData { Mode_Type = "Flow" }.ShowDialog(this));
+            mnuSWMMReporter.DropDownItems.Add("Compile gage statistics", null, (sender, e) => new CalibrationEventsSummary { ToolStripLbl = toolStripStatusLabel }.GageStats(true, false));
+            AddItem(mnuSWMMReporter, "Plotter", () => new frmNewPlotter { toolStripLbl = toolStripStatusLabel });
+
+            menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze, mnuSWMMReporter });
             Controls.Add(statusStrip);
             Controls.Add(menuStrip);
             MainMenuStrip = menuStrip;
@@ -100,6 +111,20 @@ namespace NetStorm
                     ShowChild(new frmGraphIDF(dlg.FileName));
                 }
             }
+        }
+
+        /// <summary>
+        /// Brings the form that owns the window handle to the front.
+        /// </summary>
+        public static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            Control control = Control.FromHandle(hWnd);
+            if (control == null)
+            {
+                return false;
+            }
+            control.FindForm().Activate();
+            return true;
         }
 
         private void ShowChild(Form frm)

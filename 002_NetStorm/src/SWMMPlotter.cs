@@ -275,7 +275,7 @@ namespace NetStorm
 					{
 						Factor = 60 / Convert.ToDouble(dtGages.Rows[0]["RainInterval"].ToString());
 					}
-					dtRainData = objSWMMQuery.GetRainData();
+					dtRainData = objSWMMQuery.GetRainData(Factor);
 
 					if (dtRainData == null || dtRainData.Rows.Count == 0)
 					{
@@ -907,7 +907,7 @@ namespace NetStorm
 					}
 				}
 
-				if (blnWkndLine)
+				if (blnWkndLine && ac.Series.FindByName("Weekend") == null)
 				{
 					System.Windows.Forms.DataVisualization.Charting.Series myWeekndModel = new System.Windows.Forms.DataVisualization.Charting.Series();
 					myWeekndModel.BorderColor = System.Drawing.Color.LightGreen;
@@ -924,7 +924,10 @@ namespace NetStorm
 					myWeekndModel.XValueType = System.Windows.Forms.DataVisualization.Charting.ChartValueType.DateTime;
 					ac.Series.Add(myWeekndModel);
 					ac.Legends[myWeekndModel.Legend].Font = new System.Drawing.Font("Ariel", 13.0f);
-
+				}
+				if (blnWkndLine)
+				{
+					ac.Series["Weekend"].Points.Clear();
 					DateTime[] dt = new DateTime[GageRecs];
 					i1 = 0;
 					for (; i1 < GageRecs; i1++)
@@ -947,6 +950,10 @@ namespace NetStorm
 			if (boCSediment == false && ac.Series.FindByName("Sediment") != null)
 			{
 				ac.Series.Remove(ac.Series.FindByName("Sediment"));
+			}
+			if ((!blnWkndLine || GageRecs == 0) && ac.Series.FindByName("Weekend") != null)
+			{
+				ac.Series.Remove(ac.Series.FindByName("Weekend"));
 			}
 
 			if (RainRecs > 0)

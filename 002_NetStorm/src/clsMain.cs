@@ -15,6 +15,8 @@ namespace NetStorm
         [STAThread]
         private static void Main(string[] args)
         {
+            // Mono ends the program when an exception reaches the message loop; .NET reports it and goes on.
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message, Global.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             if (args is null || args.Length < 1) //Normal Modus
             {
                 Application.EnableVisualStyles();

@@ -77,11 +77,10 @@ namespace NetStorm
             }
             string sRun = sTemp.Substring(0, iPos); // Get the file name part that's shared across files
 
-            // SaveSetting gets a null setting, so it only creates a subkey named by this path.
             string DB = Path.GetDirectoryName(textBoxDatabase.Text);
 
             // Update CS-Reporter SWMM database variable
-            RegistryHelper.SaveSetting(DB, "SWMMDB", null);
+            RegistryHelper.SaveSetting("CS Reporter", "SWMMDB", textBoxDatabase.Text);
 
             // Special case for Junction
             string MyPathJunction = Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FTypeArr[6] + sRun

@@ -3,7 +3,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlTypes;
-using NetStorm.StringArrays;
 using NetStorm.DataAccessLayer;
 using System.Collections.Generic;
 using System.Linq;

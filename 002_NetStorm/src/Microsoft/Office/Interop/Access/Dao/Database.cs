@@ -22,8 +22,18 @@ namespace Microsoft.Office.Interop.Access.Dao
     {
     }
 
+    /// <summary>
+    /// The DAO engine's Field object; new Field() creates one through COM.
+    /// </summary>
+    [ComImport]
+    [Guid("00000103-0000-0010-8000-00AA006D2EA4")]
+    public class FieldClass
+    {
+    }
+
     [ComImport]
     [TypeIdentifier]
+    [CoClass(typeof(FieldClass))]
     [Guid("00000051-0000-0010-8000-00AA006D2EA4")]
     public interface Field : _DAO
     {
