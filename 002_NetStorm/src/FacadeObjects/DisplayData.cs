@@ -78,17 +78,9 @@ namespace NetStorm.FacadeObjects
             {
                 return false;
             }
-            Form viewer = new Form();
+            dlgResults viewer = new dlgResults();
             viewer.Text = HeaderText + " - " + OutputFilePath;
-            TextBox text = new TextBox();
-            text.Multiline = true;
-            text.ReadOnly = true;
-            text.ScrollBars = ScrollBars.Both;
-            text.WordWrap = false;
-            text.Font = new Font(FontFamily.GenericMonospace, 9);
-            text.Dock = DockStyle.Fill;
-            text.Text = File.ReadAllText(OutputFilePath);
-            viewer.Controls.Add(text);
+            viewer.textBox1.Text = File.ReadAllText(OutputFilePath);
             viewer.StartPosition = FormStartPosition.Manual;
             if (ThisForm != null)
             {
