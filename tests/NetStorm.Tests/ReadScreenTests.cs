@@ -96,9 +96,7 @@ namespace NetStorm.Tests
         {
             using (Screens screens = new Screens())
             {
-                string scratch = RegistryHelper.GetSetting("Options", "ScratchDir", null);
-                RegistryHelper.SaveSetting("Options", "ScratchDir", screens.Dir);
-                try
+                using (Screens.Setting("Options", "ScratchDir", screens.Dir))
                 {
                     frmReadTempr frm = screens.Open<frmReadTempr>("Read", "Read NCEI Temperature Data");
                     frm.txtminFile.Text = screens.File("st01.tmn", "st01 1948 01 01 -5");
@@ -110,10 +108,6 @@ namespace NetStorm.Tests
                     Assert.StartsWith("NSCore stand-in: TMPRDAT(", text);
                     Assert.Contains("flags=" + screens.Dir + "/flags.dat, out=" + frm.txtOFile.Text + ")", text);
                     Assert.Equal("Results in " + frm.txtOFile.Text, screens.Mdi.toolStripStatusLabel.Text);
-                }
-                finally
-                {
-                    RegistryHelper.SaveSetting("Options", "ScratchDir", scratch);
                 }
             }
         }

@@ -76,9 +76,9 @@ namespace NetStorm.Tests
         public void ReadSWMMBinaryOutputRunsTheEngineOnTwoOutFilesBesideTheDatabase()
         {
             using (Screens screens = new Screens())
-            using (Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
-            using (Setting("ReadSWMMOUTElementList", "ReadSWMMOUTElementListFolder", ""))
-            using (Setting("ReadSWMMOUTOverWrite", "ReadSWMMOUTElementListFolder", ""))
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
+            using (Screens.Setting("ReadSWMMOUTElementList", "ReadSWMMOUTElementListFolder", ""))
+            using (Screens.Setting("ReadSWMMOUTOverWrite", "ReadSWMMOUTElementListFolder", ""))
             {
                 string db = Directory.CreateDirectory(Path.Combine(screens.Dir, "db")).FullName;
                 frmCSPlotterReadSWMMOUT frm = screens.Open<frmCSPlotterReadSWMMOUT>("SWMM Reporter", "Read SWMM Binary Output");
@@ -105,7 +105,7 @@ namespace NetStorm.Tests
         public void ReadICMCsvOutputWritesCatchmentAndConduitRowsBesideTheDatabaseAndStopsAtTheJunctionInverts()
         {
             using (Screens screens = new Screens())
-            using (Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
             using (KeepDatabasePath())
             {
                 string db = Directory.CreateDirectory(Path.Combine(screens.Dir, "db")).FullName;
@@ -155,8 +155,8 @@ namespace NetStorm.Tests
             try
             {
                 using (Screens screens = new Screens())
-                using (Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "CSReporter.accdb")))
-                using (Setting("Options", "ScratchDir", screens.Dir))
+                using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "CSReporter.accdb")))
+                using (Screens.Setting("Options", "ScratchDir", screens.Dir))
                 using (KeepDatabasePath())
                 {
                     frmNewPlotter frm = screens.Open<frmNewPlotter>("SWMM Reporter", "Plotter");
@@ -245,7 +245,7 @@ namespace NetStorm.Tests
         public void PickingAnyExportOfAnIcmRunNamesItsDepnodAndDownstreamLinkFiles()
         {
             using (Screens screens = new Screens())
-            using (Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
             {
                 frmCSPlotterReadICM2 frm = screens.Open<frmCSPlotterReadICM2>("SWMM Reporter", "Read ICM .CSV output");
                 Screens.Set(frm, "textBoxCsv", Path.Combine(screens.Dir, "Link_2yr_24h_us_depth.csv"));
@@ -269,7 +269,7 @@ namespace NetStorm.Tests
         public void ConduitFlowIsConvertedFromTheChosenCsvUnitToCfs(string unit, double factor)
         {
             using (Screens screens = new Screens())
-            using (Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "CSReporter.accdb")))
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "CSReporter.accdb")))
             {
                 WriteIcmRun(screens);
                 frmCSPlotterReadICM2 frm = screens.Open<frmCSPlotterReadICM2>("SWMM Reporter", "Read ICM .CSV output");
@@ -367,35 +367,13 @@ namespace NetStorm.Tests
             Assert.True(done());
         }
 
-        private static IDisposable Setting(string section, string key, string value)
-        {
-            string old = RegistryHelper.GetSetting(section, key);
-            RegistryHelper.SaveSetting(section, key, value);
-            return new Restore(() => RegistryHelper.SaveSetting(section, key, old));
-        }
-
         /// <summary>
         /// The screens set the shared database path as they read the setting; it is put back.
         /// </summary>
         private static IDisposable KeepDatabasePath()
         {
             string old = Global.DB_SWMMReport;
-            return new Restore(() => Global.DB_SWMMReport = old);
-        }
-
-        private sealed class Restore : IDisposable
-        {
-            private readonly Action restore;
-
-            public Restore(Action restore)
-            {
-                this.restore = restore;
-            }
-
-            public void Dispose()
-            {
-                restore();
-            }
+            return new Screens.Restore(() => Global.DB_SWMMReport = old);
         }
     }
 }

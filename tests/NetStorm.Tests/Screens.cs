@@ -65,6 +65,31 @@ namespace NetStorm.Tests
             return viewer.Controls.OfType<TextBox>().Single().Text;
         }
 
+        /// <summary>
+        /// Saves a registry setting for one test; disposing puts the earlier value back.
+        /// </summary>
+        public static IDisposable Setting(string section, string key, string value)
+        {
+            string old = RegistryHelper.GetSetting(section, key);
+            RegistryHelper.SaveSetting(section, key, value);
+            return new Restore(() => RegistryHelper.SaveSetting(section, key, old));
+        }
+
+        public sealed class Restore : IDisposable
+        {
+            private readonly Action restore;
+
+            public Restore(Action restore)
+            {
+                this.restore = restore;
+            }
+
+            public void Dispose()
+            {
+                restore();
+            }
+        }
+
         public void Dispose()
         {
             Mdi.Close();

@@ -35,7 +35,7 @@ namespace NetStorm.Tests
         public void DataConversionKeepsZeroesAndAppliesEachMonthsRule()
         {
             using (Screens screens = new Screens())
-            using (Setting("Options", "ScratchDir", screens.Dir))
+            using (Screens.Setting("Options", "ScratchDir", screens.Dir))
             {
                 string[] output = RunConversion(screens, false, grid =>
                 {
@@ -61,7 +61,7 @@ namespace NetStorm.Tests
         public void DataConversionRemovesZeroResults()
         {
             using (Screens screens = new Screens())
-            using (Setting("Options", "ScratchDir", screens.Dir))
+            using (Screens.Setting("Options", "ScratchDir", screens.Dir))
             {
                 string[] output = RunConversion(screens, true, grid => Rule(grid, 1, 1, 0, 0.5),
                     "123  1990  01  15  13  00  0.0",
@@ -76,7 +76,7 @@ namespace NetStorm.Tests
         public void DataConversionReordersMonthDayYearInput()
         {
             using (Screens screens = new Screens())
-            using (Setting("Options", "ScratchDir", screens.Dir))
+            using (Screens.Setting("Options", "ScratchDir", screens.Dir))
             {
                 // The month (3, not the day 15) picks the rule, and the gage in the last field
                 // becomes the site.
@@ -109,9 +109,9 @@ namespace NetStorm.Tests
         [Fact]
         public void DisaggregationRunsWithTheSavedStepAndTheDefaultScaleFactor()
         {
-            using (Setting("DisAgg", "TimeStep", "5"))
-            using (Setting("DisAgg", "ScaleFactor", ""))
-            using (Setting("DisAgg", "SourceStep", "60"))
+            using (Screens.Setting("DisAgg", "TimeStep", "5"))
+            using (Screens.Setting("DisAgg", "ScaleFactor", ""))
+            using (Screens.Setting("DisAgg", "SourceStep", "60"))
             using (Screens screens = new Screens())
             {
                 Form frm = screens.Open<Form>("Transform", "2-60 minute precipitation disaggregation");
@@ -171,7 +171,7 @@ namespace NetStorm.Tests
         public void SnowmeltWritesMeltAndPackFilesInTheScratchFolder()
         {
             using (Screens screens = new Screens())
-            using (Setting("Options", "ScratchDir", screens.Dir))
+            using (Screens.Setting("Options", "ScratchDir", screens.Dir))
             {
                 Form frm = screens.Open<Form>("Transform", "Compute Snowmelt");
                 string precip = screens.File("rain.dat", Rain);
@@ -209,7 +209,7 @@ namespace NetStorm.Tests
         [Fact]
         public void StormSingleSimulationRunsStorefrontWithTheGridValues()
         {
-            using (Setting("Options", "DCIAformat", "1"))
+            using (Screens.Setting("Options", "DCIAformat", "1"))
             using (Screens screens = new Screens())
             {
                 Form frm = screens.Open<Form>("Analyze", "STORM");
@@ -272,31 +272,6 @@ namespace NetStorm.Tests
             foreach (string radio in radios)
             {
                 Screens.Find<RadioButton>(frm, radio).Checked = true;
-            }
-        }
-
-        /// <summary>
-        /// Saves a setting and puts the old value back when disposed.
-        /// </summary>
-        private static IDisposable Setting(string section, string key, string value)
-        {
-            string old = RegistryHelper.GetSetting(section, key);
-            RegistryHelper.SaveSetting(section, key, value);
-            return new Restore(() => RegistryHelper.SaveSetting(section, key, old));
-        }
-
-        private sealed class Restore : IDisposable
-        {
-            private readonly Action restore;
-
-            public Restore(Action restore)
-            {
-                this.restore = restore;
-            }
-
-            public void Dispose()
-            {
-                restore();
             }
         }
     }
