@@ -35,8 +35,13 @@ namespace NetStorm
             {
                 clsLivingModelJob.ParseLine(line);
             }
+            Global.UsingSQLServer = true;
             Global.SQLServerDataSource = clsLivingModelJob.sServer;
             Global.SQLServerDataBase = clsLivingModelJob.sDatabase;
+            if (clsLivingModelJob.sSWMM5OUT == null)
+            {
+                return;
+            }
             SQLServerHydrographDataLoader loader = new SQLServerHydrographDataLoader();
             loader.sServer = clsLivingModelJob.sServer;
             loader.sDatabase = clsLivingModelJob.sDatabase;
@@ -73,16 +78,20 @@ namespace NetStorm
             mnuAnalyze.DropDownItems.Add("IDF statistics graph", null, mnuGraphIDF_Click);
 
             mnuSWMMReporter = new ToolStripMenuItem("&SWMM Reporter");
+            mnuSWMMReporter.DropDownItems.Add("Select CS Reporter Database", null, mnuSelectDB_Click);
+            mnuSWMMReporter.DropDownItems.Add("Define Units", null, (sender, e) => new frmDefineUnits().ShowDialog(this));
             AddItem(mnuSWMMReporter, "Read SWMM Binary Output", () => new frmCSPlotterReadSWMMOUT { toolStripLbl = toolStripStatusLabel, toolStripProgressBar = toolStripProgressBar });
             AddItem(mnuSWMMReporter, "Read ICM .CSV output", () => new frmCSPlotterReadICM2());
             mnuSWMMReporter.DropDownItems.Add("SWMM5 report / SWMM4 B9 / MOUSE file", null, (sender, e) => new SWMMResults { toolStripLbl = toolStripStatusLabel }.GetSWMMData(""));
             AddItem(mnuSWMMReporter, "SWMM5 OUT Statistics", () => new frmSWMM5OUTStats());
             mnuSWMMReporter.DropDownItems.Add("Read Raingage Data", null, (sender, e) => new frmReadGageData { Mode_Type = "Rain" }.ShowDialog(this));
             mnuSWMMReporter.DropDownItems.Add("Read Gage Data", null, (sender, e) => new frmReadGageData { Mode_Type = "Flow" }.ShowDialog(this));
-            mnuSWMMReporter.DropDownItems.Add("Compile gage statistics", null, (sender, e) => new CalibrationEventsSummary { ToolStripLbl = toolStripStatusLabel }.GageStats(true, false));
+            mnuSWMMReporter.DropDownItems.Add("Compile gage statistics", null, (sender, e) => ShowTables(new CalibrationEventsSummary { ToolStripLbl = toolStripStatusLabel }.GageStats(true, false)));
             AddItem(mnuSWMMReporter, "Plotter", () => new frmNewPlotter { toolStripLbl = toolStripStatusLabel });
 
-            menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze, mnuSWMMReporter });
+            ToolStripMenuItem mnuOptions = new ToolStripMenuItem("&Options", null, (sender, e) => new frmOptions().ShowDialog(this));
+
+            menuStrip.Items.AddRange(new ToolStripItem[] { mnuRead, mnuTransform, mnuAnalyze, mnuSWMMReporter, mnuOptions });
             Controls.Add(statusStrip);
             Controls.Add(menuStrip);
             MainMenuStrip = menuStrip;
@@ -110,6 +119,37 @@ namespace NetStorm
                 {
                     ShowChild(new frmGraphIDF(dlg.FileName));
                 }
+            }
+        }
+
+        /// <summary>
+        /// The CS Reporter database that the SWMM Reporter screens read and write.
+        /// </summary>
+        private void mnuSelectDB_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = Global.SWMMRepFileExtension;
+                dlg.Title = Global.TitleDialogSelectDB;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    RegistryHelper.SaveSetting(Global.SectionSWMMRep, Global.SWMMDB, dlg.FileName);
+                    Global.DB_SWMMReport = dlg.FileName;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows each table of a query's result in its own window.
+        /// </summary>
+        private void ShowTables(System.Data.DataSet tables)
+        {
+            foreach (System.Data.DataTable table in tables.Tables)
+            {
+                frmGenericDataTable frm = new frmGenericDataTable();
+                ((DataGridView)frm.Controls["dataGDVGeneric"]).DataSource = table;
+                frm.Text = table.TableName;
+                ShowChild(frm);
             }
         }
 

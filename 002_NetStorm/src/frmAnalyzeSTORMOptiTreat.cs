@@ -746,17 +746,17 @@ namespace NetStorm
 			SetTarget(momValue);
 			momValue = RegistryHelper.GetSetting("OptiTreat", "SimType", "0");
 			SetSimType(momValue);
+			// This is called directly because restoring the checked states above may not raise the
+			// event for the already-checked option. It rebuilds the grid rows for the restored run
+			// mode.
+			optRC_CheckedChanged(sender, e);
+			dataGridView1_Resize(sender, e);
 			string format = RegistryHelper.GetSetting("Options", "DCIAformat", "1");
 			// The relabel matches the scaling applied in btnRun_Click, where the coefficient is
 			// multiplied by the DCIA factor.
 			if (format == "0.01") {
 				dataGridView1[0, 1].Value = "Runoff Coefficient (%)";
 			}
-			// This is called directly because restoring the checked states above may not raise the
-			// event for the already-checked option. It rebuilds the grid rows for the restored run
-			// mode.
-			optRC_CheckedChanged(sender, e);
-			dataGridView1_Resize(sender, e);
 
 		}
 

@@ -28,31 +28,6 @@ namespace NetStorm.Tests
         }
 
         /// <summary>
-        /// Runs the action, which shows a modal form; a timer closes the first open form that
-        /// matches, and that form is returned.
-        /// </summary>
-        static Form CloseModal(Action action, Func<Form, bool> match)
-        {
-            Form found = null;
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 50;
-                timer.Tick += (sender, e) =>
-                {
-                    found = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
-                    if (found != null)
-                    {
-                        timer.Stop();
-                        found.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return found;
-        }
-
-        /// <summary>
         /// Picks the tab, presses Graph It and gives the chart of the pop-up.
         /// </summary>
         static Chart GraphIt(Form frm, string tab)
@@ -60,7 +35,7 @@ namespace NetStorm.Tests
             TabControl tabs = Screens.Find<TabControl>(frm, "tabControl1");
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == tab);
             Application.DoEvents();
-            Form popup = CloseModal(() => Screens.Press(frm, "btnGraphIt"), f => f.Controls.OfType<Chart>().Any());
+            Form popup = Screens.Modal(() => Screens.Press(frm, "btnGraphIt"), f => f.Controls.OfType<Chart>().Any());
             return popup.Controls.OfType<Chart>().Single();
         }
 

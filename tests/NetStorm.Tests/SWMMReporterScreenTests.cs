@@ -21,6 +21,29 @@ namespace NetStorm.Tests
         // ---------------------------------------------------------------- screens
 
         [Fact]
+        public void SelectCSReporterDatabaseSavesThePickedFileForTheScreensThatReadIt()
+        {
+            using (Screens screens = new Screens())
+            using (Screens.Setting("CS Reporter", "SWMMDB", ""))
+            using (KeepDatabasePath())
+            {
+                string db = screens.File("Trial.accdb", "");
+                // Mono's open-file dialog is a form: its file name box is the editable combo box.
+                Form dialog = Screens.Modal(() => screens.Click("SWMM Reporter", "Select CS Reporter Database"), f => f.Text == Global.TitleDialogSelectDB, f =>
+                {
+                    f.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = db;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+
+                Assert.NotNull(dialog);
+                Assert.Equal(db, RegistryHelper.GetSetting("CS Reporter", "SWMMDB"));
+                Assert.Equal(db, Global.DB_SWMMReport);
+                frmCSPlotterReadICM2 frm = screens.Open<frmCSPlotterReadICM2>("SWMM Reporter", "Read ICM .CSV output");
+                Assert.Equal(db, Screens.Find<TextBox>(frm, "textBoxDatabase").Text);
+            }
+        }
+
+        [Fact]
         public void RaingageReaderPreviewsARainFileAndFindsItsColumns()
         {
             using (Screens screens = new Screens())

@@ -34,10 +34,15 @@ namespace NetStorm.Tests
 
         public T Open<T>(string menu, string item) where T : Form
         {
+            Click(menu, item);
+            return Mdi.MdiChildren.OfType<T>().Last();
+        }
+
+        public void Click(string menu, string item)
+        {
             ToolStripMenuItem top = Mdi.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text.Replace("&", "") == menu);
             top.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Text == item).PerformClick();
             Application.DoEvents();
-            return Mdi.MdiChildren.OfType<T>().Last();
         }
 
         public static T Find<T>(Form form, string name) where T : Control
@@ -54,6 +59,31 @@ namespace NetStorm.Tests
         {
             Find<Button>(form, name).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Runs the action, which shows a modal form; a timer hands the first open form that
+        /// matches to answer, which by default closes it, and that form is returned.
+        /// </summary>
+        public static Form Modal(Action action, Func<Form, bool> match, Action<Form> answer = null)
+        {
+            Form found = null;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += (sender, e) =>
+                {
+                    found = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
+                    if (found != null)
+                    {
+                        timer.Stop();
+                        (answer ?? (f => f.Close()))(found);
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return found;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace NetStorm.Tests
@@ -18,6 +19,31 @@ namespace NetStorm.Tests
             Assert.Equal("localhost", clsLivingModelJob.sServer);
             Assert.Equal("'Model Results'", clsLivingModelJob.sDatabase);
             Assert.Equal("\"/data/run 1/elements.dat\"", clsLivingModelJob.sSWMM5OUT);
+        }
+
+        [Fact]
+        public void ScriptModeTurnsOnSQLServerAndWithoutAnImportLineLeavesTheWindowOpen()
+        {
+            using (Screens.Setting("SQLServer", "SQLServerFlag", "0"))
+            using (Screens.Setting("SQLServer", "SQLServerDataSource", ""))
+            using (Screens.Setting("SQLServer", "SQLServerDataBase", ""))
+            {
+                string script = Path.GetTempFileName();
+                File.WriteAllLines(script, new[] { "SERVER localhost", "DATABASE Results" });
+                clsLivingModelJob.sSWMM5OUT = null;
+
+                using (MDINetSTORM mdi = new MDINetSTORM(script))
+                {
+                    mdi.Show();
+                    Assert.True(mdi.Visible);
+                }
+
+                File.Delete(script);
+                Assert.True(Global.UsingSQLServer);
+                Assert.Equal("localhost", Global.SQLServerDataSource);
+                Assert.Equal("Results", Global.SQLServerDataBase);
+                Assert.Equal("[Model_ConduitHydrographs]", Global.SWMMTableConduitHydrographs);
+            }
         }
 
         [Theory]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -54,6 +55,43 @@ namespace NetStorm.Tests
                     "123  1990  01  15  15  00  3.250",
                     "123  1990  02  01  00  15  5.000", // February's own multiplier
                 }, output);
+            }
+        }
+
+        [Fact]
+        public void OptionsSaveTheScratchFolderThatDataConversionWritesItsFlagsToAndTheRunoffCoefficientFormat()
+        {
+            using (Screens screens = new Screens())
+            using (Screens.Setting("Options", "ScratchDir", ""))
+            using (Screens.Setting("Options", "DCIAformat", "1"))
+            using (Screens.Setting("SQLServer", "SQLServerFlag", "0"))
+            using (Screens.Setting("SQLServer", "SQLServerDataSource", ""))
+            using (Screens.Setting("SQLServer", "SQLServerDataBase", ""))
+            {
+                string scratch = Directory.CreateDirectory(Path.Combine(screens.Dir, "scratch")).FullName;
+                Form options = Screens.Modal(() => screens.Mdi.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(m => m.Text == "&Options").PerformClick(),
+                    f => f.Text == "Options", f =>
+                    {
+                        Screens.Set(f, "txtScratchDir", scratch);
+                        Screens.Find<RadioButton>(f, "optPercent").Checked = true;
+                        Screens.Find<CheckBox>(f, "chkSQLServer").Checked = true;
+                        Screens.Set(f, "txtServer", "localhost");
+                        Screens.Set(f, "txtDatabase", "Results");
+                        Screens.Press(f, "btnOK");
+                    });
+
+                Assert.Equal(DialogResult.OK, options.DialogResult);
+                Assert.Equal(scratch, RegistryHelper.GetSetting("Options", "ScratchDir"));
+                Assert.Equal(scratch, Global.PathScratchDir);
+                Assert.Equal(scratch, AppSettings.ApplicationSettings.getSingleObject().ScratchDirectory);
+                Assert.Equal("0.01", RegistryHelper.GetSetting("Options", "DCIAformat"));
+                Assert.True(Global.UsingSQLServer);
+                Assert.Equal("localhost", Global.SQLServerDataSource);
+                Assert.Equal("Results", Global.SQLServerDataBase);
+                RunConversion(screens, false, grid => Rule(grid, 1, 1, 0, 0), Rain);
+                Assert.True(File.Exists(Path.Combine(scratch, "flags.dat")));
+                Form storm = screens.Open<Form>("Analyze", "STORM");
+                Assert.Equal("Runoff Coefficient (%)", Screens.Find<DataGridView>(storm, "dataGridView1")[0, 1].Value);
             }
         }
 

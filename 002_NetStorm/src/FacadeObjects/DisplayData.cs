@@ -56,8 +56,10 @@ namespace NetStorm.FacadeObjects
             dlg.FilterIndex = FilterIndex;
             if (FileName.Length > 0)
             {
-                dlg.InitialDirectory = Path.GetDirectoryName(Path.GetFullPath(FileName));
-                dlg.FileName = Path.GetFileName(FileName);
+                // After a MultiSelect pick, FileName holds the '|'-joined paths; the first one is used.
+                string first = FileName.Split('|')[0];
+                dlg.InitialDirectory = Path.GetDirectoryName(Path.GetFullPath(first));
+                dlg.FileName = Path.GetFileName(first);
             }
             DialogResult result = dlg.ShowDialog();
             if (result == DialogResult.OK)

@@ -262,6 +262,14 @@ CREATE TABLE [dbo].[Observed_RainData](
 	[FileNameID] int NULL
 )
 GO
+CREATE TABLE [dbo].[Observed_UnitDefinition](
+	[ProjectName] nvarchar(255) NULL,
+	[GageFlow] nvarchar(5) NULL,
+	[GageDepth] nvarchar(5) NULL,
+	[GageVelocity] nvarchar(5) NULL,
+	[DispUnits_Flow] nvarchar(5) NULL
+)
+GO
 CREATE TABLE [dbo].[Stations](
 	[StationID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
 	[Station] nvarchar(255) NULL
