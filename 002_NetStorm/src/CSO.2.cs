@@ -945,7 +945,7 @@ namespace NetStorm
                 {
                     // Each junction becomes a Max(...) column for the year and event summaries
                     // over tmpNodeVolumes.
-                    strValueQuery = strValueQuery + ", Max(" + s + ") as " + s;
+                    strValueQuery = strValueQuery + ", Max([" + s + "]) as [" + s + "]";
                     if (strFieldNames.Length < 1)
                         strFieldNames = strFieldNames + " [" + s + "] ";
                     else
@@ -1258,7 +1258,7 @@ namespace NetStorm
                 }
 
                 strMySql += "SELECT ";
-                strMySql += "Gagenum ";
+                strMySql += "GageName AS Gagenum ";
                 strMySql += ", Count(CountOfOverflowFt) AS Events ";
                 // Interval is in minutes per sample. Example: 30 overflow samples at a 5-minute
                 // interval give 30 × 5 / 60 = 2.5 hours.
@@ -1268,14 +1268,14 @@ namespace NetStorm
                 strMySql = strMySql + " INTO " + strNewTableName;
                 strMySql += " FROM ";
                 strMySql += "(";
-                strMySql += "   SELECT Storm, Gagenum, Max(OverflowFt) AS MaxOfOverflowFt, Count(OverflowFt) AS CountOfOverflowFt, [Interval] ";
+                strMySql += "   SELECT Storm, GageName, Max(OverflowFt) AS MaxOfOverflowFt, Count(OverflowFt) AS CountOfOverflowFt, [Interval] ";
                 strMySql += "   FROM ";
                 strMySql += "      (";
                 // WaterLevel is divided by 12 (inches to feet) before subtracting ConduitDepth. A
                 // positive result is the depth of water above the conduit.
                 strMySql += "      SELECT Storm, Observed_Gages.GageName, [WaterLevel] / 12-[ConduitDepth] AS OverflowFt, [Interval] ";
                 strMySql += "      FROM Model_Storms, (Observed_GageData INNER JOIN Observed_Gages ON Observed_GageData.GageID = Observed_Gages.GageID) ";
-                strMySql += "      WHERE (Gages.Plot = 1) ";
+                strMySql += "      WHERE (Observed_Gages.Plot = 1) ";
                 strMySql += "      AND ([DateTime] >= [StormStart]) ";
                 strMySql += "      AND ([DateTime] <= [StormEnd]) ";
                 strMySql += "      AND (([WaterLevel] / 12) - [ConduitDepth] > 0) ";
@@ -1283,7 +1283,7 @@ namespace NetStorm
                 strMySql += "   GROUP BY Storm, GageName, [Interval] ";
                 strMySql += ") ";
                 strMySql += "AS EventStats ";
-                strMySql += "INNER JOIN Storms ON EventStats.Storm = Model_Storms.Storm ";
+                strMySql += "INNER JOIN Model_Storms ON EventStats.Storm = Model_Storms.Storm ";
                 strMySql += "GROUP BY GageName, Year(StormStart), [Interval]";
 
                 DataAccessLayer.SQLServerAccess.ExecNonQuerySQLServer(strMySql, false);
