@@ -1289,7 +1289,7 @@ namespace NetStorm
 
                 // prep summary data by observed gage in a temporary table
                 sTempSQL = sTempSQL + "SELECT ";
-                sTempSQL = sTempSQL + "Gagenum ";
+                sTempSQL = sTempSQL + "GageName ";
                // Events counts, per gage and year, the storms that have at least one reading above
                // ConduitDepth.
                sTempSQL = sTempSQL + ", Count(CountOfOverflowFt) AS Events ";
@@ -1301,12 +1301,12 @@ namespace NetStorm
                 sTempSQL = sTempSQL + " INTO " + sTempTableName;
                 sTempSQL = sTempSQL + " FROM ";
                 sTempSQL = sTempSQL + "(";  
-                sTempSQL = sTempSQL + "   SELECT Storm, Gagenum, Max(OverflowFt) AS MaxOfOverflowFt, Count(OverflowFt) AS CountOfOverflowFt, [Interval] ";
+                sTempSQL = sTempSQL + "   SELECT Storm, GageName, Max(OverflowFt) AS MaxOfOverflowFt, Count(OverflowFt) AS CountOfOverflowFt, [Interval] ";
                 sTempSQL = sTempSQL + "   FROM ";
                 sTempSQL = sTempSQL + "      (";
                 sTempSQL = sTempSQL + "      SELECT Storm, Observed_Gages.GageName, [WaterLevel] / 12-[ConduitDepth] AS OverflowFt, [Interval] ";
                 sTempSQL = sTempSQL + "      FROM Model_Storms, (Observed_GageData INNER JOIN Observed_Gages ON Observed_GageData.GageID = Observed_Gages.GageID) ";
-                sTempSQL = sTempSQL + "      WHERE (Gages.Plot = 1) ";
+                sTempSQL = sTempSQL + "      WHERE (Observed_Gages.Plot = 1) ";
                 sTempSQL = sTempSQL + "      AND ([DateTime] >= [StormStart]) ";
                 sTempSQL = sTempSQL + "      AND ([DateTime] <= [StormEnd]) ";
                 // WaterLevel / 12 puts the level in feet, the unit of OverflowFt, and only
@@ -1316,7 +1316,7 @@ namespace NetStorm
                 sTempSQL = sTempSQL + "   GROUP BY Storm, GageName, [Interval] ";
                 sTempSQL = sTempSQL + ") ";
                 sTempSQL = sTempSQL + "AS EventStats ";
-                sTempSQL = sTempSQL + "INNER JOIN Storms ON EventStats.Storm = Model_Storms.Storm ";
+                sTempSQL = sTempSQL + "INNER JOIN Model_Storms ON EventStats.Storm = Model_Storms.Storm ";
                 sTempSQL = sTempSQL + "GROUP BY GageName, Year(StormStart), [Interval]";
 
                 SQLServerAccess.ExecNonQuerySQLServer(sTempSQL, false);
