@@ -278,6 +278,8 @@ namespace NetStorm
 
             while (!rstGage.EOF)
             {
+                FlowAll = new double[1];
+                DateTimeAll = new DateTime[1];
                 // Old rows under the combined name are deleted first, so a rerun does not add the
                 // sums in twice.
                 dao.Execute("DELETE * FROM " + Global.SWMMTableConduitHydrographs + " WHERE Conduit ='" + Convert.ToString(rstGage.Fields["conduit"].Value).Replace("'", "''") + "'");
@@ -291,8 +293,8 @@ namespace NetStorm
                     // the records visited so far.
                     rstTemp.MoveLast();
                     int ctr = 0;
-                    FacadeObjects.DisplayData.GrowArrayDouble(FlowAll, rstTemp.RecordCount);
-                    FacadeObjects.DisplayData.GrowArrayDateTime(DateTimeAll, rstTemp.RecordCount);
+                    FacadeObjects.DisplayData.GrowArrayDouble(ref FlowAll, rstTemp.RecordCount);
+                    FacadeObjects.DisplayData.GrowArrayDateTime(ref DateTimeAll, rstTemp.RecordCount);
                         
                     rstTemp.MoveFirst();
                     while (!rstTemp.EOF)
@@ -425,7 +427,7 @@ namespace NetStorm
                 {
                     // Integer division gives the window size in records. Example: 60 smoothing
                     // minutes over a 15 min gage interval gives 4 records.
-                    xNumberOfRecords = SmoothMinutes / interval;
+                    xNumberOfRecords = Math.Max(1, SmoothMinutes / interval);
                 }
                 else
                 {
@@ -695,7 +697,7 @@ namespace NetStorm
                 if (Interval > 0)
                 {
                     // Example: 60 min over a 5 min interval gives 12 points.
-                    Points = SmoothInterval / Interval;
+                    Points = Math.Max(1, SmoothInterval / Interval);
                 }
                 else
                 {
@@ -730,7 +732,7 @@ namespace NetStorm
                     // Until Points values have been read, the sum covers fewer values but is still
                     // divided by Points. Example: the first value v with 4 points gives v/4.
                     TSingle = X[Points] / Points;
-                    // If Points is 0, X[0]/0 is NaN, and it is stored as 0.
+                    // A NaN average is stored as 0.
                     if (TSingle.ToString() == "NaN")
                     {
                         TSingle = 0;
