@@ -204,9 +204,9 @@ namespace NetStorm.DataAccessLayer
 		private bool GetSwitchValue(string s, bool boDefault)
 		{
 			bool b = boDefault;
-			// The value is the second token split on a single tab or space. With two separators in
-			// a row, that token is empty.
-			string[] split = s.Split(new char[] { '\t', ' ' });
+			// The value is the second token split on tabs or spaces. Separators in a row count as
+			// one.
+			string[] split = s.Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (split.Length > 1)
 			{
 				string ss = split[1].ToUpper();
@@ -307,11 +307,20 @@ namespace NetStorm.DataAccessLayer
 			{
 				string s = (string)lstEvents[i];
 				// Each event line needs at least four tokens: start date, start time, end date,
-				// end time. For example, "2001-05-01 00:00 2001-05-02 06:00". Dates are parsed
-				// with the current culture.
+				// end time. For example, "2001-05-01 00:00 2001-05-02 06:00". With six tokens
+				// (AM/PM markers), tokens 0 to 2 form the start and tokens 3 to 5 the end. Dates
+				// are parsed with the current culture.
 				string[] split = s.Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-				d[0] = Convert.ToDateTime(split[0] + " " + split[1]);
-				d[1] = Convert.ToDateTime(split[2] + " " + split[3]);
+				if (split.Length >= 6)
+				{
+					d[0] = Convert.ToDateTime(split[0] + " " + split[1] + " " + split[2]);
+					d[1] = Convert.ToDateTime(split[3] + " " + split[4] + " " + split[5]);
+				}
+				else
+				{
+					d[0] = Convert.ToDateTime(split[0] + " " + split[1]);
+					d[1] = Convert.ToDateTime(split[2] + " " + split[3]);
+				}
 			}
 			return d;
 		}
