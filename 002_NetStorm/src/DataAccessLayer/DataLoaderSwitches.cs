@@ -323,7 +323,8 @@ namespace NetStorm.DataAccessLayer
         }
         /// <summary>
         /// Returns start and end for event i. An index past the list gives a pair of
-        /// DateTime.MinValue. Tokens 0 and 1 form the start, and tokens 2 and 3 form the end.
+        /// DateTime.MinValue. Tokens 0 and 1 form the start, and tokens 2 and 3 form the end; with
+        /// six tokens (AM/PM markers), tokens 0 to 2 form the start and tokens 3 to 5 the end.
         /// Convert.ToDateTime parses them with the current culture.
         /// </summary>
         public DateTime[] GetEventDates(int i)
@@ -334,8 +335,16 @@ namespace NetStorm.DataAccessLayer
             if (i < lstEvents.Count)
             {
                 string[] stt = lstEvents[i].Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                st[0] = Convert.ToDateTime(stt[0] + " " + stt[1]);
-                st[1] = Convert.ToDateTime(stt[2] + " " + stt[3]);
+                if (stt.Length >= 6)
+                {
+                    st[0] = Convert.ToDateTime(stt[0] + " " + stt[1] + " " + stt[2]);
+                    st[1] = Convert.ToDateTime(stt[3] + " " + stt[4] + " " + stt[5]);
+                }
+                else
+                {
+                    st[0] = Convert.ToDateTime(stt[0] + " " + stt[1]);
+                    st[1] = Convert.ToDateTime(stt[2] + " " + stt[3]);
+                }
             }
             return st;
         }
