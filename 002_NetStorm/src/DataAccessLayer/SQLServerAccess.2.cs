@@ -494,6 +494,10 @@ namespace NetStorm.DataAccessLayer
                         MessageBox.Show(Ex.Message, "Error in ExecNonQuerySQLServer 1");
                     LogError(Ex.Message, "ExecNonQuerySQLServer 2");
                     iRet = -4;
+                    if (SQLT != null)
+                    {
+                        try { SQLT.Rollback(); } catch { }
+                    }
                 }
                 finally
                 {
@@ -575,14 +579,14 @@ namespace NetStorm.DataAccessLayer
                         break;
                     case "SYSTEM.STRING":
                         // A DataTable string column with no set limit has MaxLength -1. In that
-                        // case the text written is "nvarchar(-1)".
-                        sqlsc.AppendFormat(" nvarchar({0})", table.Columns[i].MaxLength);
+                        // case the text written is "nvarchar(max)".
+                        sqlsc.AppendFormat(" nvarchar({0})", table.Columns[i].MaxLength < 0 ? "max" : table.Columns[i].MaxLength.ToString());
                         break;
                     case "SYSTEM.SINGLE":
-                        sqlsc.Append(" single");
+                        sqlsc.Append(" real");
                         break;
                     case "SYSTEM.DOUBLE":
-                        sqlsc.Append(" double");
+                        sqlsc.Append(" float");
                         break;
                     case "SYSTEM.DECIMAL":
                         sqlsc.AppendFormat(" decimal(18, 6)");
@@ -1237,12 +1241,15 @@ namespace NetStorm.DataAccessLayer
             catch (Exception Ex)
             {
                 LogError(Ex.Message, "ClearHydrographTable 1");
+                try { SQLT.Rollback(); } catch { }
+                SQLT = null;
             }
             finally
             {
-                // The transaction is committed in finally, so statements that ran before a failure
-                // are committed anyway.
-                SQLT.Commit();
+                // The transaction is committed in finally only when no statement failed. A failure
+                // rolls it back in the catch above.
+                if (SQLT != null)
+                    SQLT.Commit();
             }
             return iRet;
         }
@@ -1541,12 +1548,14 @@ namespace NetStorm.DataAccessLayer
             string sDeleteFileNames = "DROP TABLE Model_FileNames";
 
             string sCreateConduitNames = "CREATE TABLE Model_ConduitNames";
-            sCreateConduitNames = sCreateConduitNames + " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
+            sCreateConduitNames = sCreateConduitNames + " ([ConduitID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
             sCreateConduitNames = sCreateConduitNames + "Conduit NVARCHAR(255) NULL)";
 
             string sCreateFileNames = "CREATE TABLE Model_FileNames";
             sCreateFileNames = sCreateFileNames + " ([FileNameID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
-            sCreateFileNames = sCreateFileNames + "[FileName] NVARCHAR(255) NULL)";
+            sCreateFileNames = sCreateFileNames + "[FileName] NVARCHAR(255) NULL, ";
+            sCreateFileNames = sCreateFileNames + "[Interval] INT NULL, [Units] NVARCHAR(MAX) NULL, [FullName] NVARCHAR(MAX) NULL, ";
+            sCreateFileNames = sCreateFileNames + "[StartDate] DATETIME NULL, [EndDate] DATETIME NULL)";
 
             string sCreateConduitHyds = "CREATE TABLE " + Global.SWMMTableConduitHydrographs;
             sCreateConduitHyds = sCreateConduitHyds + " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
@@ -1565,7 +1574,7 @@ namespace NetStorm.DataAccessLayer
 
 
             string sCreateJunctionNames = "CREATE TABLE Model_JunctionNames";
-            sCreateJunctionNames = sCreateJunctionNames + " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
+            sCreateJunctionNames = sCreateJunctionNames + " ([JunctionID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
             sCreateJunctionNames = sCreateJunctionNames + "Junction NVARCHAR(255) NULL)";
 
             string sCreateJunctionHyds = "CREATE TABLE " + Global.SWMMTableJunctionHydrographs;
