@@ -643,6 +643,7 @@ namespace NetStorm.DataAccessLayer
                     if (!boQuiet) MessageBox.Show(ex.Message, "Error in ExecNonQuerySQLServer 1");
                     LogError(ex.Message, "ExecNonQuerySQLServer 2");
                     result = -4;
+                    try { objTran.Rollback(); } catch { }
                 }
             }
             catch (Exception ex1)
@@ -715,6 +716,7 @@ namespace NetStorm.DataAccessLayer
                     if (!boQuiet) System.Windows.Forms.MessageBox.Show(ex.Message, "Error in ExecNonQuerySQLServer 1");
                     LogError(ex.Message, "ExecNonQuerySQLServer 2");
                     result = -4;
+                    try { objTran.Rollback(); } catch { }
                 }
                 finally
                 {
@@ -809,15 +811,15 @@ namespace NetStorm.DataAccessLayer
                         sql.Append(" datetime");
                         break;
                     case "SYSTEM.STRING":
-                        // The column's MaxLength is written as it stands, so it must be set on
-                        // string columns before this is called.
-                        sql.AppendFormat(" nvarchar({0})", table.Columns[i].MaxLength);
+                        // A positive MaxLength is written as it stands; an unset one gives
+                        // nvarchar(max).
+                        sql.Append(table.Columns[i].MaxLength > 0 ? " nvarchar(" + table.Columns[i].MaxLength + ")" : " nvarchar(max)");
                         break;
                     case "SYSTEM.SINGLE":
-                        sql.Append(" single");
+                        sql.Append(" real");
                         break;
                     case "SYSTEM.DOUBLE":
-                        sql.Append(" double");
+                        sql.Append(" float");
                         break;
                     case "SYSTEM.DECIMAL":
                         sql.AppendFormat(" decimal(18, 6)");
@@ -1470,7 +1472,7 @@ namespace NetStorm.DataAccessLayer
 
             // Every drop and create below runs on one command inside one transaction. The first
             // statement that throws skips all later steps; this includes a DROP of a table that
-            // does not exist. The commit in finally then keeps whatever already ran.
+            // does not exist. The catch then rolls back whatever already ran.
             SqlTransaction objTran = Conn.BeginTransaction(IsolationLevel.ReadUncommitted);
             // An ElementType with no branch above leaves query empty. Executing an empty command
             // throws, which is logged, and nothing is dropped or created.
@@ -1546,10 +1548,13 @@ namespace NetStorm.DataAccessLayer
             catch (Exception ex)
             {
                 LogError(ex.Message, "ClearHydrographTable 1");
+                try { objTran.Rollback(); } catch { }
+                objTran = null;
             }
             finally
             {
-                objTran.Commit();
+                if (objTran != null)
+                    objTran.Commit();
             }
             return result;
         }
@@ -1858,12 +1863,14 @@ namespace NetStorm.DataAccessLayer
             string sql6 = "DROP TABLE Model_FileNames";
 
             string sql7 = "CREATE TABLE Model_ConduitNames";
-            sql7 += " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
+            sql7 += " ([ConduitID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
             sql7 += "Conduit NVARCHAR(255) NULL)";
 
             string sql9 = "CREATE TABLE Model_FileNames";
             sql9 += " ([FileNameID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
-            sql9 += "[FileName] NVARCHAR(255) NULL)";
+            sql9 += "[FileName] NVARCHAR(255) NULL, ";
+            sql9 += "[Interval] INT NULL, [Units] NVARCHAR(MAX) NULL, [FullName] NVARCHAR(MAX) NULL, ";
+            sql9 += "[StartDate] DATETIME NULL, [EndDate] DATETIME NULL)";
 
             string sql8 = "CREATE TABLE " + Global.SWMMTableConduitHydrographs;
             sql8 += " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
@@ -1881,7 +1888,7 @@ namespace NetStorm.DataAccessLayer
 
 
             string sql10 = "CREATE TABLE Model_JunctionNames";
-            sql10 += " ([ID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
+            sql10 += " ([JunctionID] INT IDENTITY (1, 1) NOT NULL PRIMARY KEY, ";
             sql10 += "Junction NVARCHAR(255) NULL)";
 
             string sql11 = "CREATE TABLE " + Global.SWMMTableJunctionHydrographs;
