@@ -448,7 +448,7 @@ namespace NetStorm.DataAccessLayer
             else if (_Mode_Type == MODE_TYPE_FLOW)
             {
                 sSQL += " SELECT Distinct [FileName] ";
-                sSQL += " FROM " + sGageData;
+                sSQL += " FROM [GageData]";
             }
 
             sSQL = sSQL.Replace("$SERVER", Server);
@@ -1000,12 +1000,18 @@ namespace NetStorm.DataAccessLayer
                         }
                     }
 
+                    if (arrStrs.Length <= Math.Max(nNameIdx, nFileNameIdx))
+                    {
+                        LogError("Too few fields in line: '" + sRead + "'", "LoadGageHydrographsFromCSV");
+                        continue;
+                    }
+
                     string[] strsHyd = new string[lstDstFields.Count];
                     strsHyd.Initialize();
 
                     for (int i = 0; i < arrFieldMap.Length; i++)
                     {
-                        if (arrFieldMap[i] > -1)
+                        if (arrFieldMap[i] > -1 && i < arrStrs.Length)
                         {
                             strsHyd[arrFieldMap[i]] = arrStrs[i];
                         }
@@ -1034,7 +1040,7 @@ namespace NetStorm.DataAccessLayer
                 }
 
                 // Bulk copy all data into SQL Server
-                SQLServerAccess.InsertDataIntoSQLServerUsingSQLBulkCopy(dtDest, "Gagenum", false);
+                SQLServerAccess.InsertDataIntoSQLServerUsingSQLBulkCopy(dtDest, sGageData, false);
 
             }
             catch (Exception ex)
@@ -1114,7 +1120,7 @@ namespace NetStorm.DataAccessLayer
 
                     for (int i = 0; i < arrFieldMap.Length; i++)
                     {
-                        if (arrFieldMap[i] > -1)
+                        if (arrFieldMap[i] > -1 && i < arrStrs.Length)
                         {
                             strsGage[arrFieldMap[i]] = arrStrs[i];
                         }
