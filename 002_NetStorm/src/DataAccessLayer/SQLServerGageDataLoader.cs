@@ -526,7 +526,7 @@ namespace NetStorm.DataAccessLayer
 			else if (_Mode_Type == MODE_TYPE_FLOW)
 			{
 				sInsert += " SELECT Distinct [FileName] ";
-				sInsert += " FROM " + sGageData;
+				sInsert += " FROM [GageData]";
 			}
 
 			sInsert = sInsert.Replace("$SERVER", Server);
@@ -1057,11 +1057,17 @@ namespace NetStorm.DataAccessLayer
                         }
 					}
 
+					if (fields.Length <= Math.Max(idxGageName, idxFilename))
+					{
+						LogError("Too few fields in line: '" + sVals + "'", "LoadGageHydrographsFromCSV");
+						continue;
+					}
+
 					string[] stringArray = new string[lstDst.Count];
 					stringArray.Initialize();
 					for (int i = 0; i < ixDeststringarray.Length; i++)
 					{
-						if (ixDeststringarray[i] > -1)
+						if (ixDeststringarray[i] > -1 && i < fields.Length)
 						{
 							stringArray[ixDeststringarray[i]] = fields[i];
 						}
@@ -1081,7 +1087,7 @@ namespace NetStorm.DataAccessLayer
 					PostStringsToNewRecordInTable(stringArray, dtDest);
 					rtn = true;
 				}
-                SQLServerAccess.InsertDataIntoSQLServerUsingSQLBulkCopy(dtDest, "Gagenum", false);
+                SQLServerAccess.InsertDataIntoSQLServerUsingSQLBulkCopy(dtDest, sGageData, false);
             }
 
             catch (Exception err)
@@ -1151,14 +1157,13 @@ namespace NetStorm.DataAccessLayer
 				while (!oRead.EndOfStream)
 				{
 					// Values are split on every comma, including commas inside quotes. A line with
-					// fewer values than the header throws and ends the import before the bulk
-					// copy.
+					// fewer values than the header leaves the missing ones empty.
 					string[] fields = oRead.ReadLine().Split(new char[] { ',' });
 					string[] stringArray = new string[lstDst.Count];
 					stringArray.Initialize();
 					for (int i = 0; i < ixDeststringarray.Length; i++)
 					{
-						if (ixDeststringarray[i] > -1)
+						if (ixDeststringarray[i] > -1 && i < fields.Length)
 						{
 							stringArray[ixDeststringarray[i]] = fields[i];
 						}
