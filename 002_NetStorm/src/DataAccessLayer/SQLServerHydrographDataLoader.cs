@@ -266,7 +266,7 @@ namespace NetStorm.DataAccessLayer
                             string s = SRelements.ReadLine();
                             // The OUT list ends at the next section header. Blank and comment
                             // lines inside it are skipped.
-                            if (s.Trim().StartsWith("[")) { boDone = true; }
+                            if (s == null || s.Trim().StartsWith("[")) { boDone = true; }
                             else
                             {
                                 if (!s.Trim().StartsWith(";") && s.Trim().Length >0)
@@ -1812,7 +1812,10 @@ namespace NetStorm.DataAccessLayer
                 LogString("Done Reading RPT File");
                 boRead = true;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                LogError(ex.Message, "ReadSWWM5RPTFile");
+            }
             finally { LogString("Closing DB Connection");}
             LogString("Done.");
             return boRead;
