@@ -144,6 +144,7 @@ namespace NetStorm
             below = 0.0;
             double aboveB = 0.0;
             double belowB = 0.0;
+            bool bFoundRow1 = bNotFound;
             bNotFound = false;
             for (int i = 0; i < IDFArray[iRow2].IDFItem.Length; i++)
             {
@@ -165,9 +166,10 @@ namespace NetStorm
             }
 
 
-            // Only the second row's search decides this. When the depth exceeds every value in
-            // that row, the result is the negative of the largest return period.
-            if (!bNotFound)
+            // Both rows' searches decide this, the first one only while it carries weight. When
+            // the depth exceeds every value in a row used, the result is the negative of the
+            // largest return period.
+            if (!bNotFound || (!bFoundRow1 && dbX1 < 1))
             {
                 dbReturn = -IDFArray[iRow2].IDFItem[IDFArray[iRow2].IDFItem.Length-1].Months;
             }
