@@ -153,6 +153,7 @@ namespace NetStorm
             lastMonth = 0;
             lastVal = 0;
             MonCalc1y = 0;
+            bool bFoundX = bFoundDur;
             bFoundDur = false;
             for (int i = 0; i < IDFArray[iDIxN].IDFItem.Length; i++)
             {
@@ -176,10 +177,10 @@ namespace NetStorm
                 }
             }
 
-            // Only the search on the longer duration decides bFoundDur here. A depth above every
-            // value in that row returns the negated largest return period, so callers can tell it
-            // apart from an interpolated result.
-            if (!bFoundDur) { rPiMn = -IDFArray[iDIxN].IDFItem[IDFArray[iDIxN].IDFItem.Length - 1].Months; }
+            // Both searches decide the result here, the shorter one only while it carries weight. A
+            // depth above every value in a row used returns the negated largest return period, so
+            // callers can tell it apart from an interpolated result.
+            if (!bFoundDur || (!bFoundX && wDur < 1)) { rPiMn = -IDFArray[iDIxN].IDFItem[IDFArray[iDIxN].IDFItem.Length - 1].Months; }
             else { rPiMn = MonCalc1x - wDur * (MonCalc1x - MonCalc1y); }
 
             return rPiMn;
