@@ -534,8 +534,8 @@ namespace NetStorm
 						cmd2.Parameters.AddWithValue("@Conduit", varConduit);
 						cmd2.Parameters.AddWithValue("@MaxFlowRate", dResult[0]);
 						cmd2.Parameters.AddWithValue("@VolMG", dResult[3]);
-						cmd2.Parameters.AddWithValue("@MaxVelocity", dResult[1]);
-						cmd2.Parameters.AddWithValue("@MaxCDepth", dResult[2]);
+						cmd2.Parameters.AddWithValue("@MaxVelocity", dResult[2]);
+						cmd2.Parameters.AddWithValue("@MaxCDepth", dResult[1]);
 						cmd2.Parameters.AddWithValue("@FileName", sOUTFilename);
 						cmd2.ExecuteNonQuery();
 						cmd2 = null;
@@ -1249,7 +1249,7 @@ namespace NetStorm
 		/// <summary>
 		/// This is the full open. It also loads element names and input properties, which the name
 		/// lookups and crown/invert helpers need. The result code is computed before the header is
-		/// read, and it is returned only at the end.
+		/// read; it is returned at once on a magic number mismatch, and otherwise only at the end.
 		/// </summary>
 		public int OpenSwmmOutFile(string outFile)
 		{
@@ -1301,6 +1301,11 @@ namespace NetStorm
 				result = 1;
 			else
 				result = 0;
+			if(MagicNumber1 != MagicNumber2)
+			{
+				r.Close();
+				return result;
+			}
 
 			version = r.ReadInt32();
 			FlowUnits = r.ReadInt32();
