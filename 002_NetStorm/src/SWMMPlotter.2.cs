@@ -946,6 +946,7 @@ namespace NetStorm
                     {
                         ModelName = strModelResultLegendName[cnt].Split(new Char[] { '.' });
                         ModelNameString = ModelName[0].Trim();
+                        if(ModelNameString.Trim() =="") ModelNameString = "Modeled";
 
                         ac.Series[ModelNameString].Points.AddXY(XValues1[cnt], YValues1[cnt]);
                         dMaxDatasetModel = Math.Max(YValues1[cnt], dMaxDatasetModel);
@@ -965,7 +966,7 @@ namespace NetStorm
                         // prefix as the current series.
                         ModelName = strModelResultLegendName[cnt].Split(new Char[] { '.' });
                         
-                    } while (ModelName[0].Trim() == ModelNameString);
+                    } while ((ModelName[0].Trim() == "" ? "Modeled" : ModelName[0].Trim()) == ModelNameString);
 
                 }
 
@@ -979,6 +980,17 @@ namespace NetStorm
             if (GageRecs != 0)
             {
                 DateTime[] ReadXValues2 = new DateTime[GageRecs];
+
+                if (ac.Series.FindByName("Observed") == null)
+                {
+                    Series so = new Series();
+                    so.ChartArea = "Default";
+                    so.ChartType = SeriesChartType.Line;
+                    so.Legend = "Legend1";
+                    so.Name = "Observed";
+                    so.XValueType = ChartValueType.DateTime;
+                    ac.Series.Add(so);
+                }
 
                 for (cnt = 0; cnt < GageRecs; cnt++)
                 {
@@ -1220,7 +1232,7 @@ namespace NetStorm
             }
 
             //Axis for Rain
-            if (MaxYValue_Rain != 0 || MaxYValue_Rain < MajorIncrement_Rain)
+            if (MaxYValue_Rain != 0)
             {
                 // The rain axis is at least one major rain increment tall.
                 double dV = Math.Max(MaxYValue_Rain, MajorIncrement_Rain);
@@ -1513,8 +1525,8 @@ namespace NetStorm
         /// the same day of month. Within each run, a sliding queue sums consecutive values, and the
         /// largest sum is written to every index of that run. The caller's RainValues array is
         /// changed in place to hold each run's daily total, so the plotted rain columns show daily
-        /// totals afterwards. Dates and RainValues must have equal, non-zero length, because index
-        /// 0 is read unconditionally.
+        /// totals afterwards. Dates and RainValues must have equal length; empty arrays give an
+        /// empty result.
         /// </summary>
         private double[] GetDailyPkHrRainData(double[] Dates, double[] RainValues)
         {
@@ -1524,6 +1536,7 @@ namespace NetStorm
             int dataIntervals = Convert.ToInt32(12 * 1);
 
             double[] pkHrValues = new double[RainValues.Length];
+            if (RainValues.Length == 0) return pkHrValues;
 
             DateTime prevDateTime = DateTime.FromOADate(Dates[0]);
             int prev_dt = prevDateTime.Day;
