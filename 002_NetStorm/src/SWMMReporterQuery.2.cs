@@ -418,7 +418,7 @@ namespace NetStorm
                 ExecuteNonQuery_ReturningMinusOneOnError();
 
                 string sModConHyd = "";
-                if (MinFlow != 9999)
+                if (Minflow != 9999)
                 {
                     sModConHyd = " (SELECT DayTime, Flowrate*IIf(UsePositiveFlow,1,-1) as [Flow], Depth,  NPDES  FROM [Conduit Hydrographs] INNER JOIN STRUCIDS " +
                         " ON [Conduit Hydrographs].Conduit = STRUCIDS.STRUCNAME) ";
@@ -432,7 +432,7 @@ namespace NetStorm
                 }
 
                 string sUnion = "";
-                if (MinFlow != 9999 && MinDepth != 9999)
+                if (Minflow != 9999 && MinDepth != 9999)
                     sUnion = " UNION ";
 
                 strSql = "INSERT INTO _OutfallHydrographs (Outfall, DayTime, FlowRate, Depth)  SELECT NPDES, DayTime, " +
@@ -872,6 +872,8 @@ namespace NetStorm
             {
                 strSql = "Select TOP 1 Junction, Filename from " + Global.SWMMTableJunctionHydrographs;
                 DataTable dt = ExecuteDataCmd();
+                if (dt == null)
+                    return null;
                 if (dt.Rows.Count > 0)
                 {
 
