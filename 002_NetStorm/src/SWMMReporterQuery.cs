@@ -604,7 +604,7 @@ namespace NetStorm
                 string connA = "";
                 // A value of 9999 switches a source off: flow 9999 leaves out conduits and depth
                 // 9999 leaves out junctions.
-                if (MinFlow != 9999)
+                if (Minflow != 9999)
                 {
                     connA = " (SELECT DayTime, Flowrate*IIf(UsePositiveFlow,1,-1) as [Flow], Depth,  NPDES " +
                         " FROM [Conduit Hydrographs] INNER JOIN STRUCIDS " +
@@ -619,7 +619,7 @@ namespace NetStorm
                         " ON [junction Hydrographs].junction = STRUCIDS.STRUCNAME) ";
                 }
                 string connAB = "";
-                if ((MinFlow != 9999) && (MinDepth != 9999))
+                if ((Minflow != 9999) && (MinDepth != 9999))
                 {
                     // UNION, not UNION ALL, merges identical rows, so two structures with the same
                     // DayTime, flow, depth and NPDES count once.
@@ -1267,6 +1267,8 @@ namespace NetStorm
             {
                 strSql = "Select TOP 1 Junction, Filename from " + Global.SWMMTableJunctionHydrographs;
                 System.Data.DataTable dt = this.ExecuteDataCmd();
+                if (dt == null)
+                    return null;
                 if (dt.Rows.Count > 0)
                 {
                     string junction = dt.Rows[0][0].ToString();
