@@ -76,7 +76,7 @@ namespace NetStorm
                     string sFilenameUpcase = Path.GetFileName(file).ToUpper();
 
                     //handle SWMM4 binary
-                    if (fileExt.Substring(1, 2).ToUpper() == "B9")
+                    if (fileExt.ToUpper().StartsWith(".B9"))
                     {
                         GetSWMM4B9Data(file);
                     }
@@ -206,9 +206,9 @@ namespace NetStorm
 
                 //Header done
                 sRecord = objSWMMFile.ReadLine();
-                // The first data line is read before the loop, and the loop stops once the stream
-                // reports end. So the last line read is never processed.
-                while (!(objSWMMFile.EndOfStream))
+                // The first data line is read before the loop, and the loop stops at the end of
+                // the file or at a blank line.
+                while (sRecord != null && sRecord.Trim().Length > 0)
                 {
                     // Splits on single spaces and keeps only non-empty tokens. Values[0] and
                     // Values[1] are date and time, and the value columns start at index 2, which
@@ -393,7 +393,7 @@ namespace NetStorm
             var iTimestep = (int)Math.Round(myDiff.TotalMinutes);
             var BeenOnce = true;
 
-            CSUnitDefinition.PlotType = "chkFlow";
+            CSUnitDefinition.PlotType = "Flowrate";
             CSUnitDefinition.IpUnit = "cms";
             CSUnitDefinition.OpUnit = "cfs";
             // Flow is converted from cms to cfs, and depth and velocity from meter to feet, using
@@ -401,7 +401,7 @@ namespace NetStorm
             // PlotType, IpUnit and OpUnit assignments matters before each ConvertUnit.
             float Flowmult = (float)CSUnitDefinition.ConvertUnit();
             
-            CSUnitDefinition.PlotType = "chkDepth";
+            CSUnitDefinition.PlotType = "Depth";
             CSUnitDefinition.IpUnit = "meter";
             CSUnitDefinition.OpUnit = "feet";
             float Depthmult = (float)CSUnitDefinition.ConvertUnit();            
@@ -553,9 +553,9 @@ namespace NetStorm
                     // shorter than 6 characters makes Substring throw.
                     sLine = sLine.Substring(2, 4);
                 }
-                // On a file without the "Flow" line, ReadLine returns null forever and this loop
-                // never ends.
-                while (sLine != "Flow")
+                // On a file without the "Flow" line, the loop stops when ReadLine returns null
+                // and the import returns.
+                while (sLine != "Flow" && sLine != null)
                 {
                     sLine = objSWMM5RPT.ReadLine();
                     if (sLine != null && sLine.Trim().Length != 0)
@@ -570,9 +570,14 @@ namespace NetStorm
                         }
                     }
                 }
+                if (sLine == null)
+                {
+                    objSWMM5RPT.Close();
+                    return;
+                }
                 //read the volume units
                 string sVolunits = FacadeObjects.DisplayData.Right(sLine, 3).ToLower();
-                CSUnitDefinition.PlotType = "chkFlow";
+                CSUnitDefinition.PlotType = "Flowrate";
                 CSUnitDefinition.IpUnit = sVolunits;
                 CSUnitDefinition.OpUnit = "cfs";
                 ConvertFactor = CSUnitDefinition.ConvertUnit();
@@ -717,7 +722,7 @@ namespace NetStorm
                     {
                         sLine = sLine.Substring(2, 4);
                     }
-                    while (sLine != "Flow")
+                    while (sLine != "Flow" && sLine != null)
                     {
                         sLine = objSWMM5RPT.ReadLine();
                         if (sLine != null && sLine.Trim().Length != 0)
@@ -733,6 +738,11 @@ namespace NetStorm
                         }
                     }
 
+                    if (sLine == null)
+                    {
+                        objSWMM5RPT.Close();
+                        return;
+                    }
                     //read the volume units
                     switch (FacadeObjects.DisplayData.Right(sLine, 3).ToUpper())
                     {
@@ -748,10 +758,16 @@ namespace NetStorm
                                 double CuftPerGal = Math.Pow(12, 3) / 231;
                                 // Gallons per minute to cfs. 1728 / 231 ≈ 7.4805 gallons per cubic
                                 // foot, so 1 gpm ≈ 0.016667 / 7.4805 ≈ 0.002228 cfs. Any other
-                                // unit keeps Conv = 1.
+                                // unit is converted with the shared unit definition.
                                 Conv = 0.016666666666666666 / Convert.ToSingle(CuftPerGal);
                                 break;
                             }
+                        default:
+                            CSUnitDefinition.PlotType = "Flowrate";
+                            CSUnitDefinition.IpUnit = FacadeObjects.DisplayData.Right(sLine, 3).ToLower();
+                            CSUnitDefinition.OpUnit = "cfs";
+                            Conv = CSUnitDefinition.ConvertUnit();
+                            break;
                     }
                     string sFile = RegistryHelper.GetSetting("CS Reporter", "SWMMDB", null);
                     sFile = System.IO.Path.GetDirectoryName(sFile);
@@ -898,7 +914,7 @@ namespace NetStorm
                     sLine = objSWMM4DataFile.ReadLine();
 
                 //Get names of outlets
-                string[] aConduit = sLine.Trim().Split(' ');
+                string[] aConduit = sLine.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 var iCnt = aConduit.Length;
 
                 //Waste Hydrograph Descriptions
@@ -909,7 +925,7 @@ namespace NetStorm
 
 
 
-                while (!objSWMM4DataFile.EndOfStream)
+                while (sLine != null && sLine.Trim().Length > 0)
                 {
                     DateTime dDate = LexDate(sLine);
                     float fTimeStep = Convert.ToSingle(sLine.Substring(18, 7));
