@@ -49,6 +49,12 @@ namespace NetStorm
                     case "cms->cfs":
                         convertValue = Math.Pow(0.3048, -3); //1 cms = 1/0.3048^3 cfs
                         break;
+                    case "lps->cfs":
+                        convertValue = Math.Pow(0.3048, -3) / 1000; //1 lps = 1/1000 cms
+                        break;
+                    case "mld->cfs":
+                        convertValue = Math.Pow(0.3048, -3) * 1000 / 86400; //1 MLD = 1000 m3 a day
+                        break;
                     case "cfs->mgd":
                         convertValue = 0.6463168831168831; //1 CFS = 0.6463168831168831 MGD
                         break;

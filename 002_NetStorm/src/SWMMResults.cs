@@ -52,6 +52,10 @@ namespace NetStorm
                         break;
                 }
 			}
+			else
+			{
+				MyFiles = new string[] { inFile };
+			}
 
 			if (!useFolderBrowserDialog)
 			{
@@ -96,7 +100,7 @@ namespace NetStorm
 					// Dispatch goes by file type: an extension whose first two characters after
 					// the dot are "B9", then any name containing ".RPT", and everything else goes
 					// to the Mouse reader. The B9 reader takes no append flag.
-					if (fileExt.Substring(1, 2).ToUpper() == "B9")
+					if (fileExt.Length >= 3 && fileExt.Substring(1, 2).ToUpper() == "B9")
 					{
 						//Following condition for comparing first two character of the Extension. 
 						//If it is "B9" means its is SWMM 4
@@ -400,14 +404,14 @@ namespace NetStorm
 			bool useFirstDataLine = true;
 			int counter = 0;
 
-			CSUnitDefinition.PlotType = "chkFlow";
+			CSUnitDefinition.PlotType = "Flowrate";
 			CSUnitDefinition.IpUnit = "cms";
 			CSUnitDefinition.OpUnit = "cfs";
 			// CSUnitDefinition is static state. Each factor must be read before the next PlotType
 			// and units overwrite it.
 			float flowConversionFactor = (float)CSUnitDefinition.ConvertUnit();
 
-			CSUnitDefinition.PlotType = "chkDepth";
+			CSUnitDefinition.PlotType = "Depth";
 			CSUnitDefinition.IpUnit = "meter";
 			CSUnitDefinition.OpUnit = "feet";
 			float depthConversionFactor = (float)CSUnitDefinition.ConvertUnit();
@@ -585,6 +589,11 @@ namespace NetStorm
 				while (strLine != "Flow")
 				{
 					strLine = sr.ReadLine();
+					if (strLine == null)
+					{
+						sr.Close();
+						return;
+					}
 					if (strLine != null && strLine.Trim().Length > 0)
 					{
 						if (strLine.Substring(2, 4) == "Flow")
@@ -595,7 +604,7 @@ namespace NetStorm
 					}
 				}
 				string strUnit = DisplayData.Right(strLine, 3).ToLower();
-				CSUnitDefinition.PlotType = "chkFlow";
+				CSUnitDefinition.PlotType = "Flowrate";
 				CSUnitDefinition.IpUnit = strUnit;
 				CSUnitDefinition.OpUnit = "cfs";
 				ConversionUnit = CSUnitDefinition.ConvertUnit();
@@ -750,6 +759,11 @@ namespace NetStorm
 				while (strLine != "Flow")
 				{
 					strLine = sr.ReadLine();
+					if (strLine == null)
+					{
+						sr.Close();
+						return;
+					}
 					if (strLine != null && strLine.Trim().Length > 0)
 					{
 						if (strLine.Substring(2, 4) == "Flow")
@@ -768,6 +782,15 @@ namespace NetStorm
 						break;
 					case "CFS":
 						ConversionUnit = 1;
+						break;
+					case "CMS":
+						ConversionUnit = 35.31467;
+						break;
+					case "LPS":
+						ConversionUnit = 35.31467 / 1000;
+						break;
+					case "MLD":
+						ConversionUnit = 35.31467 * 1000 / 86400;
 						break;
 					case "GPM":
 						// 12^3 / 231 is about 7.4805 gallons per cubic foot, so 1 gpm = (1/60) /
@@ -924,7 +947,7 @@ namespace NetStorm
 				{
 					strLine = sr.ReadLine();
 				}
-				while (sr.EndOfStream == false)
+				while (strLine != null && strLine.Trim().Length > 0)
 				{
 					DateTime tmpDT = LexDate(strLine);
 					float TmpHr = Convert.ToSingle(strLine.Substring(18, 7));
