@@ -19,7 +19,7 @@ namespace NetStorm
         {
             get
             {
-                string sRetVal = this.Value.ToString();
+                string sRetVal = this.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // Missing values are written out as 0, so this text never equals "null".
                 if (sRetVal == "NaN") sRetVal = "0";
                 return sRetVal;
@@ -112,7 +112,7 @@ namespace NetStorm
         }
         public string DayTimeString()
         {
-            return this.DayTimeString("MM/dd/yyyy HH:mm");
+            return this.DayTime.ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Gives year, month, day, hour, minute and value separated by tabs, which is the column
@@ -285,11 +285,15 @@ namespace NetStorm
             int cnt = 0;
             for (int i = 0; i < tsIn.Records.Length; i++)
             {
-                // sValue never returns "null", so every record is counted, and NaN values turn all
-                // four statistics into NaN.
-                if (tsIn.Records[i].Observations[ValueIndex].sValue != "null")
+                // Missing (NaN) values are skipped and not counted.
+                if (!float.IsNaN(tsIn.Records[i].Observations[ValueIndex].Value))
                 {
                     cnt++;
+                    if (cnt == 1)
+                    {
+                        base.Observations[0].dValue = tsIn.Records[i].Observations[ValueIndex].dValue;
+                        base.Observations[1].dValue = tsIn.Records[i].Observations[ValueIndex].dValue;
+                    }
                     double curV = tsIn.Records[i].Observations[ValueIndex].dValue;
                     SumV = SumV + curV;
                     base.Observations[0].dValue = Math.Min(base.Observations[0].dValue, curV);
@@ -302,7 +306,7 @@ namespace NetStorm
             double Var = 0.0;
             for (int i = 0; i < tsIn.Records.Length; i++)
             {
-                if (tsIn.Records[i].Observations[ValueIndex].sValue != "null")
+                if (!float.IsNaN(tsIn.Records[i].Observations[ValueIndex].Value))
                 {
                     double curV = tsIn.Records[i].Observations[ValueIndex].dValue;
                     double x = curV - base.Observations[2].dValue;
@@ -349,12 +353,12 @@ namespace NetStorm
                     // The window is counted in records rather than clock time, so gaps in the
                     // record times are not accounted for. Windows shorter than full length at the
                     // start are also considered.
-                    q[i].Enqueue(tsIn.Records[k].Observations[i].Value);
+                    q[i].Enqueue(float.IsNaN(tsIn.Records[k].Observations[i].Value) ? 0f : tsIn.Records[k].Observations[i].Value);
                     if (q[i].Count > WindowRecords)
                         q[i].Dequeue();
 
                     // Summing the whole queue each step costs time proportional to the window
-                    // size. A single NaN value makes the maximum NaN.
+                    // size. A missing (NaN) value counts as 0.
                     this.Observations[i].Value = Math.Max(this.Observations[i].Value, q[i].Sum());
                 }
             }
