@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 
 namespace NetStorm
@@ -148,8 +149,8 @@ namespace NetStorm
         /// <returns>A String in the following format:  MM/dd/yyyy HH:mm</returns>
         public string DayTimeString()
         {
-            // In a custom pattern "/" stands for the current culture's date separator.
-            return DayTimeString("MM/dd/yyyy HH:mm");
+            // The invariant culture keeps "/" and ":" as written, whatever the current culture.
+            return DayTime.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -459,15 +460,15 @@ namespace NetStorm
 
             for (int i = 0; i < tsIn.Records.Length; i++)
             {
-                if (tsIn.Records[i].Observations[ValueIndex].sValue != "null")
+                if (!float.IsNaN(tsIn.Records[i].Observations[ValueIndex].Value))
                 {
                     icnt += 1;
 
                     double dtmpVal = tsIn.Records[i].Observations[ValueIndex].dValue;
                     dsum += dtmpVal;
 
-                    Observations[0].dValue = Math.Min(Observations[0].dValue, dtmpVal);
-                    Observations[1].dValue = Math.Max(Observations[1].dValue, dtmpVal);
+                    Observations[0].dValue = icnt == 1 ? dtmpVal : Math.Min(Observations[0].dValue, dtmpVal);
+                    Observations[1].dValue = icnt == 1 ? dtmpVal : Math.Max(Observations[1].dValue, dtmpVal);
                 }
             }
 
@@ -477,7 +478,7 @@ namespace NetStorm
             dsqrsum = 0;
             for (int i = 0; i < tsIn.Records.Length; i++ )
             {
-                if (tsIn.Records[i].Observations[ValueIndex].sValue!="null")
+                if (!float.IsNaN(tsIn.Records[i].Observations[ValueIndex].Value))
                 {
                     double dtmpAvgDiff = tsIn.Records[i].Observations[ValueIndex].dValue - Observations[2].dValue;
                     dsqrsum += dtmpAvgDiff * dtmpAvgDiff;
@@ -524,7 +525,7 @@ namespace NetStorm
                 {
                     // Until the window fills, the partial sums of the first readings also count
                     // toward the peak.
-                    vals[j].Enqueue(tsIn.Records[i].Observations[j].Value);
+                    vals[j].Enqueue(float.IsNaN(tsIn.Records[i].Observations[j].Value) ? 0f : tsIn.Records[i].Observations[j].Value);
                     if (vals[j].Count > iMaxObservations)
                     {
                         vals[j].Dequeue();
