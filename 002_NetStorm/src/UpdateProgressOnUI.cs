@@ -64,7 +64,7 @@ namespace NetStorm
         {
             //Assign the UpdateProgressDelegate as a deley call mechanism
             updateProgressDelegate = new UpdateProgressDelegate(updateProgress);
-            // Without a worker, updateProgress throws a NullReferenceException when called.
+            // Without a worker, updateProgress writes the text straight to the label.
             toolStripLabel = toolStripLbl; //Assign the toolStripLabel on which Progress Value will be updated, displayed.   
         } // end of UpdateProgressOnUI constructor
 
@@ -78,7 +78,7 @@ namespace NetStorm
             //Assign the UpdateProgressDelegate as a deley call mechanism
             updateProgressDelegate = new UpdateProgressDelegate(updateProgress);
             toolStripLabel = toolStripLbl; //Assign the toolStripLabel on which Progress Value will be updated
-            // No worker is set here either, so reporting through this instance also throws.
+            // No worker is set here either, so reporting writes straight to the label.
             pBar = progresssBar; //Assign the pBar to the passed instance
         } // end of UpdateProgressOnUI overload constructor with 2 parameters
 
@@ -107,6 +107,18 @@ namespace NetStorm
         public void updateProgress(String progCount)
         {
             localCounter = progCount;
+            if (workerProcess == null)
+            {
+                if (toolStripLabel != null)
+                {
+                    ToolStrip owner = toolStripLabel.Owner;
+                    if (owner != null && owner.InvokeRequired)
+                        owner.BeginInvoke(updateProgressDelegate, progCount);
+                    else
+                        toolStripLabel.Text = progCount;
+                }
+                return;
+            }
             // The percentage is always 1; the text travels in UserState, so the ProgressChanged
             // handler must read UserState to display it. ReportProgress throws if
             // WorkerReportsProgress is false, which is why the worker constructor turns it on.
