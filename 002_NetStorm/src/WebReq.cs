@@ -32,9 +32,8 @@ namespace NetStorm
 			set
 			{
 				_webreqtype = value;
-				// Setting the type is the only place _product is assigned, so the product code
-				// always follows the last type set and stays null until WebReqType has been
-				// assigned once.
+				// Setting the type assigns _product, so the product code always follows the
+				// last type set; before that it holds the code for the default NOAA type.
 				switch(_webreqtype)
 				{
 					case WebRequestType.NOAA:
@@ -76,7 +75,7 @@ namespace NetStorm
 
 		// Product represents product type. Product types are web service
 		// dependent
-		private string _product;
+		private string _product = "Water_Level";
 
 		// StartDate represents the start date of the window the web request
 		// will pull data from.
