@@ -106,6 +106,11 @@ namespace NetStorm
         /// </summary>
         private void button1_Click_1(object sender, EventArgs e)
         {
+            if (FilePaths == null)
+            {
+                System.Windows.Forms.MessageBox.Show("Select an ICM export file", "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             string runId = FilePaths[0];
             string myPath = FilePaths[1];
             string myCsvNodes = FilePaths[2];
@@ -132,8 +137,10 @@ namespace NetStorm
                     {
                         BlnMacroRun = frmNewPlotter.RunMacro("ChangeLink");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        System.Windows.Forms.MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
                     }
                 }
                 else
@@ -278,9 +285,10 @@ namespace NetStorm
                 Filter = "Comma-separated values|*.csv|All files|*.*",
                 Title = "Select an ICM export file"
             };
-            // The dialog result is not checked. A cancel leaves FileName empty, and the parse
-            // below then throws.
+            // A cancel leaves FileName empty, so the handler returns before the parse.
             string strBrowse = openFileDialog.ShowDialog().ToString();
+            if (strBrowse != DialogResult.OK.ToString())
+                return;
             textBoxCsv.Text = openFileDialog.FileName;
             FilePaths = FilePathsParse();
             txtCsvFile2.Text = FilePaths[3];
