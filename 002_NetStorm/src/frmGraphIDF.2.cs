@@ -255,7 +255,7 @@ namespace NetStorm
             }
             else if (s.StartsWith("Empirical results"))
             {
-                while (s.Trim().Length > 0)
+                while (s != null && s.Trim().Length > 0)
                 {
                     this.sMetaData2.Add(s);
                     s = sr.ReadLine();
@@ -280,6 +280,7 @@ namespace NetStorm
                     if (sr.EndOfStream)
                     {
                         MessageBox.Show("Could not find expected header in input file.", "ERROR");
+                        sr.Close();
                         return;
                     }
                     s = sr.ReadLine();
@@ -289,6 +290,7 @@ namespace NetStorm
                     s = sr.ReadLine();
                     this.ReadInput(s, sr);
                 }
+                sr.Close();
                 // The last station has no following header to push its sections, so they are
                 // pushed here. This must happen before SelectedIndex is set, because the selection
                 // handler indexes these lists.
@@ -444,6 +446,12 @@ namespace NetStorm
             int dy = 16;
             DataGridView dgv;
             Label l;
+            // Grids and labels added by an earlier fill are removed before the tables are laid out again.
+            Control.ControlCollection cc = this.dataGridViewHourDuration.Parent.Controls;
+            for (int c = cc.Count - 1; c >= 0; c--)
+            {
+                if (cc[c] != this.dataGridViewHourDuration && cc[c] != this.labelLargestX) cc[c].Dispose();
+            }
             // Table 0 reuses the designer grid and label. Every further table gets a new grid and
             // label placed below the previous one.
             for (int k = 0; k < this.sHourDurations.Count; k++)
