@@ -86,6 +86,7 @@ namespace NetStorm
             // Serializing NSChart copies its chart areas, legend and series, so every new chart
             // starts from the same layout. Event handlers are not part of that copy.
             NSChart.Serializer.Save(mem);
+            mem.Position = 0;
             newchart.Serializer.Load(mem);
 
             newchart.Parent = tabControl1.TabPages[iNum];

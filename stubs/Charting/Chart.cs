@@ -364,7 +364,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public void Load(Stream stream)
         {
-            stream.Position = 0;
             object[] parts = (object[])new BinaryFormatter().Deserialize(stream);
             Copy((ChartNamedElementCollection<ChartArea>)parts[0], chart.ChartAreas);
             Copy((ChartNamedElementCollection<Legend>)parts[1], chart.Legends);
