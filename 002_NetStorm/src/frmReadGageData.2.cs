@@ -381,7 +381,7 @@ namespace NetStorm
             }
         }
 
-        public static void LoadTextIntoRainGageData_MSAccess(string sFileName, bool boOverwrite, int idxStation, int idxDate, int idxValue)
+        public static void LoadTextIntoRainGageData_MSAccess(string sFileName, bool boOverwrite, int idxStation, int idxDate, int idxValue, string sDefaultStation)
         {
             string fileExt = Path.GetExtension(sFileName).ToUpper();
             StreamReader sr = new StreamReader(sFileName);
@@ -425,13 +425,12 @@ namespace NetStorm
                     foreach (string sHdr in arHeaders)
                         Headers.Add(StripQuotes(sHdr.Trim()));
                     // The UI column numbers are 1-based, so 1 becomes field 0. A value of 0
-                    // becomes -1, and indexing with it throws, which the catch below swallows and
-                    // so ends the import.
+                    // falls back to the field order of the fixed header above.
                     int[] HdrIdx = new int[3];
                     HdrIdx.Initialize();
-                    HdrIdx[0] = idxStation - 1;
-                    HdrIdx[1] = idxDate - 1;
-                    HdrIdx[2] = idxValue - 1;
+                    HdrIdx[0] = idxStation > 0 ? idxStation - 1 : 0;
+                    HdrIdx[1] = idxDate > 0 ? idxDate - 1 : 1;
+                    HdrIdx[2] = idxValue > 0 ? idxValue - 1 : 2;
                     int i = 1;
                     bool boDone = false;
                     while (!boDone)
@@ -459,8 +458,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
@@ -471,15 +471,15 @@ namespace NetStorm
             }
             else
             {
-                string sStationName = "";
+                string sStationName = sDefaultStation;
                 try
                 {
                     string sLine = sr.ReadLine();
                     while (sLine.Trim().StartsWith(";"))
                     {
                         // With no station column (idxStation below 1), the station comes from
-                        // "STATION" comment lines. A later such line changes the station for every
-                        // row after it.
+                        // "STATION" comment lines, or else from the form's station box. A later
+                        // such line changes the station for every row after it.
                         if (idxStation < 1)
                         {
                             string x = GetStationNameFromCommentLine(sLine);
@@ -551,8 +551,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Rain data import stopped: " + ex.Message);
                 }
                 finally
                 {
@@ -681,8 +682,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
@@ -876,7 +878,7 @@ namespace NetStorm
             }
             else
             {
-                LoadTextIntoRainGageData_MSAccess(sFileName, boOverwrite, idxStation, idxDate, idxValue);
+                LoadTextIntoRainGageData_MSAccess(sFileName, boOverwrite, idxStation, idxDate, idxValue, this.textBoxID.Text);
             }
         }
 
@@ -996,9 +998,9 @@ namespace NetStorm
                             string sDateTime = "";
                             string sInches = "";
                             int cx = 0;
-                            // Because of the break, this loop runs at most once, so only tokens 0
-                            // and 1 are tested as a date/time pair. With "01/02/2020 10:00 0.12
-                            // G1", the Date control becomes 1 and the Value control becomes 3.
+                            // The loop stops at the first pair of tokens that is a date followed by
+                            // a time. With "01/02/2020 10:00 0.12 G1", the Date control becomes 1
+                            // and the Value control becomes 3.
                             while (cx < arHeaders.Length - 2)
                             {
                                 if (arHeaders[cx].Contains("/") &&
@@ -1008,10 +1010,11 @@ namespace NetStorm
                                     this.numericUpDownDate.Value = cx + 1;
                                     sInches = arHeaders[cx + 2];
                                     this.numericUpDownValue.Value = cx + 2 + 1;
+                                    break;
                                 }
-                                break; 
+                                cx += 1;
                             }
-                            // When tokens 0 and 1 are not a date/time pair, a row of seven or more
+                            // When no pair of tokens is a date/time pair, a row of seven or more
                             // tokens is read as station, five date parts and value. For "G1 2020
                             // 01 02 10 00 0.12", the ID control becomes 1, Date becomes 2 and
                             // Value becomes 7.
@@ -1069,7 +1072,7 @@ namespace NetStorm
                         else
                         {
                             sLine = sr.ReadLine();
-                            while (sLine.Trim().StartsWith(";"))
+                            while (!boDone && sLine.Trim().StartsWith(";"))
                             {
                                 string x = GetStationNameFromCommentLine(sLine);
                                 if (x.Length > 0)
@@ -1250,6 +1253,11 @@ namespace NetStorm
 
         private void btnRun_Click(object sender, EventArgs e)
         {
+            // Mode follows the radio buttons at the time Run is pressed.
+            if (this.radioButtonData.Checked)
+                this._Mode = "DataText";
+            else if (this.radioButtonHeader.Checked)
+                this._Mode = "HeaderText";
             if (Global.UsingSQLServer)
             {
                 // On SQL Server, the hydrograph option always loads as "DataText"/"Flow", with the
@@ -1261,8 +1269,6 @@ namespace NetStorm
             }
             else
             {
-                // Mode was set by the browse handler from the radio buttons at the time the file
-                // was picked.
                 this.LoadTextIntoMSAccess(this.DataFilename, this.Mode, this.Mode_Type, this.checkBoxOverwrite.Checked, (int)this.numericUpDownID.Value, (int)this.numericUpDownDate.Value, (int)this.numericUpDownValue.Value);
             }
         }
