@@ -384,9 +384,9 @@ namespace NetStorm
                     // 1 and 2.
                     int[] numArray = new int[3];
                     numArray.Initialize();
-                    numArray[0] = idxStation - 1;
-                    numArray[1] = idxDate - 1;
-                    numArray[2] = idxValue - 1;
+                    numArray[0] = idxStation > 0 ? idxStation - 1 : 0;
+                    numArray[1] = idxDate > 0 ? idxDate - 1 : 1;
+                    numArray[2] = idxValue > 0 ? idxValue - 1 : 2;
                     int num2 = 1;
                     bool flag = false;
                     while (!flag)
@@ -404,8 +404,9 @@ namespace NetStorm
                         ++num2;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
@@ -482,8 +483,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
@@ -693,8 +695,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
