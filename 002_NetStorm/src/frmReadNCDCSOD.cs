@@ -164,15 +164,15 @@ namespace NetStorm
                         RegistryHelper.SaveSetting("NCDCSOD", "station_id", txtStationID.Text.Trim());
                         RegistryHelper.SaveSetting("NCDCSOD", "file_type_td14", file_type_td14);
 
+                        // MaxLength 5 on the station box caps the value at 99999, which fits in an
+                        // int. Empty or non-numeric text makes ToInt32 throw a FormatException.
+                        int station_id = System.Convert.ToInt32(txtStationID.Text.Trim());
+
                         // The status and cursor are set before the native call because the call
                         // blocks the UI thread until it returns.
                         toolStripLbl.BackColor = System.Drawing.Color.Orange;
                         toolStripLbl.Text = "processing...";
                         this.Cursor = Cursors.WaitCursor;
-
-                        // MaxLength 5 on the station box caps the value at 99999, which fits in an
-                        // int. Empty or non-numeric text makes ToInt32 throw a FormatException.
-                        int station_id = System.Convert.ToInt32(txtStationID.Text.Trim());
 
                         if (optTD14.Checked)
                         {
@@ -220,6 +220,10 @@ namespace NetStorm
             catch (EntryPointNotFoundException ee)
             {
                 MessageBox.Show(ee.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            catch (FormatException fe)
+            {
+                MessageBox.Show(fe.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
