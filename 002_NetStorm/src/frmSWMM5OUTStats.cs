@@ -21,7 +21,10 @@ namespace NetStorm
             bool boSplitByFilename = checkBoxSplitbyFilename.Checked;
             // Export is offered only after a successful compile, and each ticked element type gets
             // its own save prompt.
-            if (CompileSWMM5OUTStats(sStatPeriod, boOverwrite, boSplitByFilename, boConduits, boJunctions))
+            bool boCompiled = (boConduits || boJunctions)
+                && (!boConduits || CompileSWMM5OUTStats(sStatPeriod, boOverwrite, boSplitByFilename, true, false))
+                && (!boJunctions || CompileSWMM5OUTStats(sStatPeriod, boOverwrite, boSplitByFilename, false, true));
+            if (boCompiled)
             {
                 if (MessageBox.Show("Save results to CSV?", "Save to CSV", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -147,7 +150,7 @@ namespace NetStorm
 
         /// <summary>
         /// Builds daily min, max and average rows from the stored hydrograph rows into the matching
-        /// statistics table. Returns true only when the last insert added at least one row.
+        /// statistics table. Returns true only when any insert added at least one row.
         /// </summary>
         private bool CompileSWMM5OUTStats(string sStatPeriod, bool boOverwrite, bool boSplitByFilename, bool boConduits, bool boJunctions)
         {
@@ -237,10 +240,9 @@ namespace NetStorm
                             cmd.CommandText = sInsertSQL.Replace("$JunctionID", "@JunctionID");
                             cmd.Parameters.Clear();
                             cmd.Parameters.AddWithValue("@JunctionID", sJunctionID);
-                            // Only the last insert's row count decides the result, so a junction
-                            // with no readings on the final pass returns false even when earlier
-                            // passes inserted rows.
-                            bostDailySuccessful = cmd.ExecuteNonQuery() > 0;
+                            // The result is true once any pass has inserted rows, so a junction
+                            // with no readings does not undo the earlier passes.
+                            bostDailySuccessful = (cmd.ExecuteNonQuery() > 0) || bostDailySuccessful;
                             // A statement without the placeholder does not depend on the junction,
                             // so it runs once only; running it again would insert the same daily
                             // rows a second time.
