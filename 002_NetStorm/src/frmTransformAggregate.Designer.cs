@@ -171,7 +171,15 @@ namespace NetStorm
 
 						else
 						{
-                            var pperiod = Convert.ToInt32(txtPeriod.Text.Trim());
+                            int pperiod;
+                            if (!int.TryParse(txtPeriod.Text.Trim(), out pperiod))
+                            {
+                                NativeLibrary.FreeFortranLib();
+                                this.Cursor = Cursors.Default;
+                                toolStripLbl.Text = "Status";
+                                System.Windows.Forms.MessageBox.Show("Period must be a whole number of minutes.", "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                return;
+                            }
                             Win32API.FILTRAIN(txtFile.Text.Trim(), txtOFile.Text.Trim(), ref pperiod, txtFile.Text.Trim().Length, txtOFile.Text.Trim().Length);
                         }
                         NativeLibrary.FreeFortranLib();
