@@ -161,6 +161,8 @@ namespace NetStorm
             bool exists = false;
             bool bCrearted = false;
             ArrayList ofile = new ArrayList();
+            System.IO.StreamWriter outputFile = null;
+            System.IO.StreamWriter flagFile = null;
 
             try
             {
@@ -211,7 +213,7 @@ namespace NetStorm
                         toolStripLbl.Text = "Status";
                         // CreateText truncates any existing output file, in every zero mode,
                         // before the pad/transform split.
-                        System.IO.StreamWriter outputFile = System.IO.File.CreateText(txtOFile.Text.Trim());
+                        outputFile = System.IO.File.CreateText(txtOFile.Text.Trim());
 
                         // This parse runs in every zero mode. The message does not stop the run.
                         if (System.Convert.ToInt32(txtTimeStep.Text.Trim()) > 60)
@@ -259,7 +261,7 @@ namespace NetStorm
                             {
                                 strFlagFile = Global.PathScratchDir + "\\flags.dat";
                             }
-                            System.IO.StreamWriter flagFile = System.IO.File.CreateText(strFlagFile);
+                            flagFile = System.IO.File.CreateText(strFlagFile);
                             // Header lines start with ';', the same prefix the reader below skips.
                             if (fraFileFormat.Tag.ToString() == "1")
                             {
@@ -452,6 +454,22 @@ namespace NetStorm
             catch (EntryPointNotFoundException ex)
             {
                 MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                if (flagFile != null)
+                {
+                    flagFile.Dispose();
+                }
+                if (outputFile != null)
+                {
+                    outputFile.Dispose();
+                }
+                Cursor = Cursors.Default;
             }
         }
 
