@@ -403,6 +403,8 @@ namespace NetStorm
 
                         string MeltFile = scratchDir + "melt.dat";
                         string PackFile = scratchDir + "snowpack.dat";
+                        float Meltcoefficient = System.Convert.ToSingle(txtMeltCoeff.Text.Trim());
+                        int BaseTemperature = System.Convert.ToInt32(txtBaseTemp.Text.Trim());
                         // change status label and mouse cursor to indicate that the
                         // output results will be saved in the workspace temp directory
                         // and the mouse cursor will change while Fortran routine is
@@ -415,8 +417,6 @@ namespace NetStorm
                         this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
                         //call fortran to compute the results
-                        float Meltcoefficient = System.Convert.ToSingle(txtMeltCoeff.Text.Trim());
-                        int BaseTemperature = System.Convert.ToInt32(txtBaseTemp.Text.Trim());
                         int TimeInc = 50;
 
                         // The library is loaded just before the call and freed right after it. If
@@ -465,6 +465,12 @@ namespace NetStorm
                                                              System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     }
                 }
+            }
+            catch (System.FormatException e)
+            {
+                System.Windows.Forms.MessageBox.Show(e.Message, "NetSTORM",
+                                                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                return;
             }
             catch (System.AccessViolationException e)
             {
