@@ -178,7 +178,7 @@ namespace NetStorm
                         int TEMP_STATUS = Convert.ToInt32(fraTempParam.Tag.ToString());
                         int TEMP_THRES_GT_OR_LT = 0;
                         // An empty threshold is sent as 0; a non-integer typed entry throws
-                        // FormatException here, which none of the catch clauses below handle.
+                        // FormatException here, which the catch clauses below handle.
                         if (THRESHOLD_TEMP != null && ! String.IsNullOrEmpty(THRESHOLD_TEMP))
                         {
                             TEMP_THRES_GT_OR_LT = Convert.ToInt32(THRESHOLD_TEMP);
@@ -241,6 +241,12 @@ namespace NetStorm
             }
             catch (EntryPointNotFoundException ex)
             {
+                MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            catch (FormatException ex)
+            {
+                this.Cursor = Cursors.Default;
+                toolStripLbl.Text = "Status";
                 MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 			
