@@ -307,6 +307,8 @@ namespace NetStorm
 
             while (!rstFlowAdd.EOF)
             {
+                arrFlowRateAddedFow = new double[1];
+                arrDateTimeAdded = new DateTime[1];
                 string conduit = Convert.ToString(rstFlowAdd.Fields["conduit"].Value);
                 // Rows under the combined name are removed first so a rerun does not duplicate
                 // them.
@@ -465,7 +467,7 @@ namespace NetStorm
                 {
                     // Integer division: 60 smoothing minutes over a 15-minute interval gives a
                     // 4-point window.
-                    SmoothInterval = SmoothMinutes / GageInterval;
+                    SmoothInterval = Math.Max(1, SmoothMinutes / GageInterval);
                 }
                 else
                 {
@@ -788,7 +790,7 @@ namespace NetStorm
 
                 if (TimeStep > 0)
                 {
-                    SmoothSteps = SmoothInterval / TimeStep;
+                    SmoothSteps = Math.Max(1, SmoothInterval / TimeStep);
                 }
                 else
                 {
@@ -830,7 +832,7 @@ namespace NetStorm
                     // low. The first row is 0 when SmoothSteps is 2 or more.
                     SmoothedValue = HArray[SmoothSteps] / SmoothSteps;
 
-                    // SmoothSteps of 0 gives 0/0 here, which is NaN. It is stored as 0.
+                    // A NaN average is stored as 0.
                     if (SmoothedValue.ToString() == "NaN")
                     {
                         SmoothedValue = 0;
