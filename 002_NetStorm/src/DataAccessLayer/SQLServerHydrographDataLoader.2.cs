@@ -328,8 +328,8 @@ namespace NetStorm.DataAccessLayer
                         while (!boFileLine)
                         {
                             string s = sr.ReadLine();
-                            // Start of the next section.
-                            if (s.Trim().StartsWith("["))
+                            // Start of the next section, or the end of the file.
+                            if (s == null || s.Trim().StartsWith("["))
                             {
                                 boFileLine = true;
                             }
@@ -2221,8 +2221,9 @@ namespace NetStorm.DataAccessLayer
                 LogString("Done Reading RPT File");
                 b = true;
             }
-            catch
+            catch (Exception Ex)
             {
+                LogError(Ex.Message, "ReadSWWM5RPTFile");
             }
             finally
             {
