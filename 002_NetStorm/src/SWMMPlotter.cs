@@ -791,6 +791,8 @@ namespace NetStorm
 					{
 						sLegendName = strModelResultLegendName[i1].Split('.');
 						ModelledGage = sLegendName[0].Trim();
+						if (ModelledGage == "")
+							ModelledGage = "Modeled";
 						ac.Series[ModelledGage].Points.AddXY(XValues1[i1], YValues1[i1]);
 						yMax = Math.Max(YValues1[i1], yMax);
 						dt[i1] = DateTime.FromOADate(XValues1[i1]);
@@ -800,7 +802,7 @@ namespace NetStorm
 							break;
 						}
 						sLegendName = strModelResultLegendName[i1].Split('.');
-					} while (sLegendName[0].Trim() == ModelledGage);
+					} while ((sLegendName[0].Trim() == "" ? "Modeled" : sLegendName[0].Trim()) == ModelledGage);
 				}
 
 				objPlotData.XValue1 = dt;
@@ -810,6 +812,17 @@ namespace NetStorm
 			if (GageRecs != 0)
 			{
 				DateTime[] dt = new DateTime[GageRecs];
+				if (ac.Series.FindByName("Observed") == null)
+				{
+					System.Windows.Forms.DataVisualization.Charting.Series seriesObserved = new System.Windows.Forms.DataVisualization.Charting.Series();
+					seriesObserved.ChartArea = "Default";
+					seriesObserved.ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
+					seriesObserved.Color = System.Drawing.Color.Red;
+					seriesObserved.Legend = "Legend1";
+					seriesObserved.Name = "Observed";
+					seriesObserved.XValueType = System.Windows.Forms.DataVisualization.Charting.ChartValueType.DateTime;
+					ac.Series.Add(seriesObserved);
+				}
 				i1 = 0;
 				for (; i1 < GageRecs; i1++)
 				{
@@ -1070,7 +1083,7 @@ namespace NetStorm
 				ObjChart.AxisY.MinorTickMark.Interval = MinorIncrement;
 			}
 
-			if (MaxYValue_Rain != 0 || MaxYValue_Rain < MajorIncrement_Rain)
+			if (MaxYValue_Rain != 0)
 			{
 				double dMax = Math.Max(MaxYValue_Rain, MajorIncrement_Rain);
 				ObjChartRain.AxisY.Maximum = dMax;
