@@ -11,7 +11,7 @@ public class WebReq
 {
     #region Data Members
     private string _station;
-    private string _product;
+    private string _product = "Water_Level";
     private DateTime _startdate;
     private DateTime _enddate;
     private string _datum;
@@ -30,8 +30,8 @@ public class WebReq
         get {  return _webreqtype; }
         set
         {
-            // The product code is assigned only here, so WebReqType must be set before
-            // WebRequestString is read. The NOAA default alone leaves _product null.
+            // Setting the type assigns the product code; before that _product holds the code for
+            // the default NOAA type.
             _webreqtype = value;
         
             switch (_webreqtype)
