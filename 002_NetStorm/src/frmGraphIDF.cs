@@ -238,7 +238,7 @@ namespace NetStorm
             }
             else if (s.StartsWith("Empirical results"))
             {
-                while (s.Trim().Length > 0)
+                while (s != null && s.Trim().Length > 0)
                 {
                     sMetaData2.Add(s);
                     s = sr.ReadLine();
