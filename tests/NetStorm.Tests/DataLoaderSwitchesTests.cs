@@ -61,6 +61,9 @@ namespace NetStorm.Tests
             Assert.False(Get<bool>(se, "boImportEntireTimeSeries"));
             Assert.Equal(new[] { new DateTime(2004, 11, 24, 11, 0, 0), new DateTime(2004, 11, 26, 20, 0, 0) }, EventDates(se, 0));
             Assert.Equal(new[] { DateTime.MinValue, DateTime.MinValue }, EventDates(se, 1));
+            // The documented 12-hour form, with AM/PM markers.
+            Assert.Equal(new[] { new DateTime(2004, 11, 24, 11, 0, 0), new DateTime(2004, 11, 26, 20, 0, 0) },
+                EventDates(Read("[Events]", "11/24/2004 11:00:00 AM  11/26/2004 8:00:00 PM"), 0));
 
             Assert.True(Get<bool>(se, "boHeader"));
             Assert.True(Get<bool>(se, "boVolumes"));

@@ -157,6 +157,20 @@ namespace NetStorm.Tests
         }
 
         [Fact]
+        public void TheLastBlockMayEndTheFileWithoutABlankLine()
+        {
+            using (Screens screens = new Screens())
+            {
+                string[] lines = File.ReadAllLines(StatsFile);
+                Form frm = Open(screens, screens.File("noblank.idf", lines.Take(lines.Length - 1).ToArray()));
+                Screens.Find<ComboBox>(frm, "comboBoxStation").SelectedIndex = 1;
+                Application.DoEvents();
+
+                Assert.Equal("Empirical results use Weibull plotting positions.\r\nYears of record: 2003-2006\r\n", Screens.Find<Label>(frm, "labelMetaData2").Text);
+            }
+        }
+
+        [Fact]
         public void LinesBeforeTheHeaderAreSkipped()
         {
             using (Screens screens = new Screens())

@@ -154,6 +154,37 @@ namespace NetStorm.Tests
         }
 
         [Fact]
+        public void SWMM5ReportIsWrittenBesideTheDatabaseInCfsAndStopsAtTheAccessMacro()
+        {
+            using (Screens screens = new Screens())
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
+            {
+                string db = Directory.CreateDirectory(Path.Combine(screens.Dir, "db")).FullName;
+                string[] table = { "  ----------", "                            Flow     Depth  Velocity", "  Date        Time", "  ----------" };
+                string rpt = screens.File("run.rpt", new[] { "  EPA STORM WATER MANAGEMENT MODEL", "  Flow Units ............... CMS", "", "  <<< Link C1 >>>" }
+                    .Concat(table).Concat(new[] { "  01/02/2020  10:00:00      2.000     0.250       0.500", "", "  <<< Node J1 >>>" })
+                    .Concat(table).Concat(new[] { "  01/02/2020  10:00:00      1.000     0.000       0.750", "" }).ToArray());
+
+                // The menu's multi-select dialog is Mono's file dialog form; the Access macro at the
+                // end cannot be started here.
+                Assert.Throws<PlatformNotSupportedException>(() => Screens.Modal(() => screens.Click("SWMM Reporter", "SWMM5 report / SWMM4 B9 / MOUSE file"), f => f.Text == "Read CS Output", f =>
+                {
+                    f.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = rpt;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                }));
+
+                // 1 m3/s is 35.31 ft3/s.
+                string[] link = File.ReadAllLines(Path.Combine(db, "Conduit.txt")).Single().Split('\t');
+                Assert.Equal(new[] { "C1", "01/02/2020 10:00:00", "0.250", "0.500", "0", "run.rpt" }, link.Where((f, i) => i != 2).Select(f => f.Trim()));
+                Assert.Equal(70.63, double.Parse(link[2]), 2);
+                string[] node = File.ReadAllLines(Path.Combine(db, "Junction.txt")).Single().Split('\t');
+                Assert.Equal("J1", node[0]);
+                Assert.Equal(35.31, double.Parse(node[2]), 2);
+                Assert.Equal(new[] { "" }, File.ReadAllLines(Path.Combine(db, "Catchment.txt")));
+            }
+        }
+
+        [Fact]
         public void SWMM5OutStatisticsOpensForDailyStatisticsOfConduitsAndJunctions()
         {
             using (Screens screens = new Screens())
@@ -221,6 +252,19 @@ namespace NetStorm.Tests
                 Assert.Equal(new[] { new[] { "G1", "01/02/2020 10:00", "0.12" } }, Rows(frm));
                 Assert.Equal(new[] { 4, 1, 3 }, DetectedColumns(frm));
                 Assert.False(Screens.Find<TextBox>(frm, "textBoxID").Visible);
+            }
+        }
+
+        [Fact]
+        public void RainPreviewFindsTheDateAndTimeAfterALeadingStation()
+        {
+            using (Screens screens = new Screens())
+            using (frmReadGageData frm = OpenGageReader(screens, "Rain"))
+            {
+                Preview(frm, screens.File("rain.txt", "G1 01/02/2020 10:00 0.12"));
+
+                Assert.Equal(new[] { new[] { "G1", "01/02/2020 10:00", "0.12" } }, Rows(frm));
+                Assert.Equal(new[] { 1, 2, 4 }, DetectedColumns(frm));
             }
         }
 
