@@ -27,18 +27,18 @@ public class frmReadFSOD : Form
   /// This must be assigned by the owner before Run, Close or closing the form, because all three
   /// write to it.
   /// </summary>
-  public ToolStripLabel toolStripLbl = (ToolStripLabel)null;
+  public ToolStripLabel toolStripLbl ;
   private IContainer components;
   public Button btnRun;
   private HelpProvider helpProvider1;
 
   private void frmReadFSOD_Load(object eventSender, EventArgs eventArgs)
   {
-    HelpSettings.InitParams((Control) this, this.helpProvider1, "280");
+    HelpSettings.InitParams(this, this.helpProvider1, "280");
     HelpSettings.SetHelpParams();
     // The default is null, so the boxes start empty when nothing has been saved yet.
-    this.txtFile.Text = RegistryHelper.GetSetting("FSOD", "ifile", (string) null);
-    this.txtOFile.Text = RegistryHelper.GetSetting("FSOD", "ofile", (string) null);
+    this.txtFile.Text = RegistryHelper.GetSetting("FSOD", "ifile");
+    this.txtOFile.Text = RegistryHelper.GetSetting("FSOD", "ofile");
   }
 
   private void List1_SelectedIndexChanged(object eventSender, EventArgs eventArgs)
@@ -61,7 +61,7 @@ public class frmReadFSOD : Form
     }
     catch (Exception ex)
     {
-      int num = (int) MessageBox.Show(ex.Message);
+      MessageBox.Show(ex.Message);
     }
   }
 
@@ -79,7 +79,7 @@ public class frmReadFSOD : Form
     }
     catch (Exception ex)
     {
-      int num = (int) MessageBox.Show(ex.Message);
+      MessageBox.Show(ex.Message);
     }
   }
 
@@ -94,16 +94,15 @@ public class frmReadFSOD : Form
       if (!DisplayData.FileExists(this.txtFile.Text.Trim()))
         return;
       string fileName = System.IO.Path.GetFileNameWithoutExtension(this.txtFile.Text.Trim());
-      string str1 = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.txtFile.Text.Trim()), fileName + "All.dat");
-      this.txtOFile.Text = str1;
+      this.txtOFile.Text = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.txtFile.Text.Trim()), fileName + "All.dat");
       FilePaths.Clear();
-      FilePaths.Add((object) this.txtFile.Text.Trim());
-      FilePaths.Add((object) this.txtOFile.Text.Trim());
+      FilePaths.Add(this.txtFile.Text.Trim());
+      FilePaths.Add(this.txtOFile.Text.Trim());
       // A clash between the input and output names stops the run before anything is saved or
       // converted.
       if (DisplayData.Compare_OP_IP_FileNames(FilePaths, 1, 1))
       {
-        int num = (int) MessageBox.Show("Input(s)/Output(s) file names cannot be same!", "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        MessageBox.Show("Input(s)/Output(s) file names cannot be same!", "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
       else
       {
@@ -131,7 +130,7 @@ public class frmReadFSOD : Form
         this.Cursor = Cursors.Default;
         this.toolStripLbl.Text = "Results in " + this.txtOFile.Text;
         DisplayData.HeaderText = "FSOD Data";
-        DisplayData.ThisForm = (Form) this;
+        DisplayData.ThisForm = this;
         DisplayData.OutputFilePath = this.txtOFile.Text.Trim();
         // The border is fixed while ShowData runs and is made sizable again afterwards.
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -142,19 +141,19 @@ public class frmReadFSOD : Form
     catch (AccessViolationException ex)
     {
       string message = $"Fortran call failed {ex.Message} ";
-      int num = (int) MessageBox.Show(message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+      MessageBox.Show(message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
     catch (DllNotFoundException ex)
     {
-      int num = (int) MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+      MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
     catch (EntryPointNotFoundException ex)
     {
-      int num = (int) MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+      MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
     catch (NetSTORMIOException ex)
     {
-      int num = (int) MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+      MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
   }
 
@@ -193,12 +192,12 @@ public class frmReadFSOD : Form
 
   private void txtFile_MouseHover(object sender, EventArgs e)
   {
-    this.ttNCDC.SetToolTip((Control) this.txtFile, this.txtFile.Text);
+    this.ttNCDC.SetToolTip(this.txtFile, this.txtFile.Text);
   }
 
   private void txtOFile_MouseHover(object sender, EventArgs e)
   {
-    this.ttNCDC.SetToolTip((Control) this.txtOFile, this.txtOFile.Text);
+    this.ttNCDC.SetToolTip(this.txtOFile, this.txtOFile.Text);
   }
 
   public frmReadFSOD() => this.InitializeComponent();
@@ -212,7 +211,7 @@ public class frmReadFSOD : Form
 
   private void InitializeComponent()
   {
-    this.components = (IContainer) new System.ComponentModel.Container();
+    this.components = new System.ComponentModel.Container();
     this.ttNCDC = new ToolTip(this.components);
     this.List1 = new ListBox();
     this.btnClose = new Button();
@@ -236,18 +235,18 @@ public class frmReadFSOD : Form
     this.List1.ItemHeight = 16;
     this.List1.Items.AddRange(new object[12]
     {
-      (object) "All parameters",
-      (object) "Average wind",
-      (object) "Cooling degree days",
-      (object) "Departure",
-      (object) "Dewpoint",
-      (object) "Heating degree days",
-      (object) "Max Rel Hum",
-      (object) "Min Rel Hum",
-      (object) "Precipitation",
-      (object) "Snow",
-      (object) "Snow depth",
-      (object) "Total Sunshine"
+      "All parameters",
+      "Average wind",
+      "Cooling degree days",
+      "Departure",
+      "Dewpoint",
+      "Heating degree days",
+      "Max Rel Hum",
+      "Min Rel Hum",
+      "Precipitation",
+      "Snow",
+      "Snow depth",
+      "Total Sunshine"
     });
     this.List1.Location = new Point(19, 116);
     this.List1.Margin = new Padding(3, 4, 3, 4);
@@ -274,8 +273,8 @@ public class frmReadFSOD : Form
     this.btnClose.Click += new EventHandler(this.btnClose_Click);
     this.Frame1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
     this.Frame1.BackColor = SystemColors.Control;
-    this.Frame1.Controls.Add((Control) this.btnNCDCDataFile);
-    this.Frame1.Controls.Add((Control) this.txtFile);
+    this.Frame1.Controls.Add(this.btnNCDCDataFile);
+    this.Frame1.Controls.Add(this.txtFile);
     this.Frame1.Font = new Font("Arial", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0);
     this.Frame1.ForeColor = Color.Black;
     this.Frame1.Location = new Point(19, 3);
@@ -327,8 +326,8 @@ public class frmReadFSOD : Form
     this.txtFile.MouseHover += new EventHandler(this.txtFile_MouseHover);
     this.Frame2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
     this.Frame2.BackColor = SystemColors.Control;
-    this.Frame2.Controls.Add((Control) this.btnOutputFile);
-    this.Frame2.Controls.Add((Control) this.txtOFile);
+    this.Frame2.Controls.Add(this.btnOutputFile);
+    this.Frame2.Controls.Add(this.txtOFile);
     this.Frame2.Font = new Font("Arial", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0);
     this.Frame2.ForeColor = Color.Black;
     this.Frame2.Location = new Point(19, 56);
@@ -395,11 +394,11 @@ public class frmReadFSOD : Form
     this.AutoScaleMode = AutoScaleMode.Font;
     this.BackColor = SystemColors.Control;
     this.ClientSize = new Size(511, 228);
-    this.Controls.Add((Control) this.btnRun);
-    this.Controls.Add((Control) this.List1);
-    this.Controls.Add((Control) this.btnClose);
-    this.Controls.Add((Control) this.Frame1);
-    this.Controls.Add((Control) this.Frame2);
+    this.Controls.Add(this.btnRun);
+    this.Controls.Add(this.List1);
+    this.Controls.Add(this.btnClose);
+    this.Controls.Add(this.Frame1);
+    this.Controls.Add(this.Frame2);
     this.Cursor = Cursors.Default;
     this.Font = new Font("Arial", 9f, FontStyle.Bold, GraphicsUnit.Point, (byte) 0);
     this.ForeColor = Color.Gray;
