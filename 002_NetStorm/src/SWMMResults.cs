@@ -400,7 +400,7 @@ namespace NetStorm
             string firstDataLine = sr.ReadLine();
 			DateTime dateTime1 = GetDateTimeFromMouseDataLine(firstDataLine);
 			TimeSpan t = dateTime1.Subtract(dateTime0);
-			int intervalSeconds = (int)System.Math.Round(t.TotalMinutes);
+			int intervalMinutes = (int)System.Math.Round(t.TotalMinutes);
 			bool useFirstDataLine = true;
 			int counter = 0;
 
@@ -450,7 +450,7 @@ namespace NetStorm
 							, 0
 							, (Convert.ToSingle(strTemp[tmpCount + 1])) * depthConversionFactor
 							, strPath
-							, intervalSeconds
+							, intervalMinutes
 							, "cms"
 							, ""
 						);
@@ -467,7 +467,7 @@ namespace NetStorm
 							, (Convert.ToSingle(strTemp[tmpCount + 3])) * depthConversionFactor
 							, 0
 							, strPath
-							, intervalSeconds
+							, intervalMinutes
 							, "cms"
 							, ""
 						);
@@ -519,12 +519,12 @@ namespace NetStorm
         /// Return the output print interval (if found) from the specified SWMM5 RPT file.
         /// </summary>
         /// <param name="sFilename">The fully qualified filename of the ASCII .RPT file.</param>
-        /// <returns>The report time interval, in seconds. If not found, 0 is returned.</returns>
+        /// <returns>The report time interval, in minutes. If not found, 0 is returned.</returns>
         private int GetTimeStepFromRPTFile(string sFilename)
         {
 			// A file without a "REPORT TIME STEP" line makes ReadLine return null. The resulting
 			// exception is swallowed and 0 is returned.
-			int timeStepInSeconds = 0;
+			int timeStepInMinutes = 0;
 
 			StreamReader sr = new StreamReader(sFilename);
 			try
@@ -538,9 +538,9 @@ namespace NetStorm
 				}
 				strLine = strLine.Substring(strLine.Length - 8);
 				string[] timeValues = strLine.Split(':');
-				string strMinutes = timeValues[0];
-				string strSeconds = timeValues[1];
-				timeStepInSeconds = (Convert.ToInt32(strMinutes) * 60) + Convert.ToInt32(strSeconds);
+				string strHours = timeValues[0];
+				string strMinutes = timeValues[1];
+				timeStepInMinutes = (Convert.ToInt32(strHours) * 60) + Convert.ToInt32(strMinutes);
 			}
 			catch
 			{
@@ -552,7 +552,7 @@ namespace NetStorm
 				sr = null;
 			}
 
-			return timeStepInSeconds;
+			return timeStepInMinutes;
 		}
 		
 		/// <summary>
@@ -574,7 +574,7 @@ namespace NetStorm
 					throw new NetSTORMIOException(@file, "FIU", "");
 				}
 
-				int intervalSeconds = GetTimeStepFromRPTFile(@file);
+				int intervalMinutes = GetTimeStepFromRPTFile(@file);
 
 				FileStream fsInputFile = new FileStream(@file, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
 				StreamReader sr = new StreamReader(fsInputFile);
@@ -662,7 +662,7 @@ namespace NetStorm
 									, Convert.ToSingle(strLine.Substring(33, 10))
 									, Convert.ToSingle(strLine.Substring(45, 10))
 									, strPath
-									, intervalSeconds
+									, intervalMinutes
 									, strUnit
 									, ""
 								);
@@ -678,7 +678,7 @@ namespace NetStorm
 									, Convert.ToSingle(strLine.Substring(45, 10))
 									, 0
 									, strPath
-									, intervalSeconds
+									, intervalMinutes
 									, strUnit
 									, ""
 								);

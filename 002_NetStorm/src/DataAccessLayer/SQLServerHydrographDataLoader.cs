@@ -444,12 +444,12 @@ namespace NetStorm.DataAccessLayer
                                     float ffVolFactor = (float)Math.Pow((double)ffVelFactor, 3.0);
                                         // Setup for Loops
                                         //  - Key Variables
-                                    int iRecsPerHr;
+                                    int iTimeStep;
 	                                // ReportStep is in seconds and the division is integer
 	                                // division: 900 gives 15, 3600 gives 60, and any step under 60
 	                                // gives 0. This value is stored with the file name as its time
 	                                // step.
-	                                iRecsPerHr = (int)(swmmIFace.ReportStep) / 60;
+	                                iTimeStep = (int)(swmmIFace.ReportStep) / 60;
 	                                DateTime  dtFileStartDate = swmmIFace.StartDateTime;
 	                                DateTime  dtFileEndDate = swmmIFace.EndDateTime;
 	                                int  iNumRecords = swmmIFace.NPeriods;
@@ -558,7 +558,7 @@ namespace NetStorm.DataAccessLayer
                                                         }
                                                         LoadJunctionRecord(sJunc, dtJunctionStartDate,
                                                             swRet[0] * ffCFSFactor, swRet[1] * ffVolFactor, swRet[2] * ffDepthFactor, 
-                                                            sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                            sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
                                                         dtJunctionStartDate = dtJunctionStartDate.AddSeconds(swmmIFace.ReportStep);
                                                         iCurrentRec += 1;
                                                     }
@@ -595,7 +595,7 @@ namespace NetStorm.DataAccessLayer
                                                             }
                                                             LoadJunctionRecord(sJunc, dtJunctionStartDate,
                                                                 swRet[0] * ffCFSFactor, swRet[1] * ffVolFactor, swRet[2] * ffDepthFactor, 
-                                                                sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                                sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
 			                                                dtJunctionStartDate = dtJunctionStartDate.AddSeconds(swmmIFace.ReportStep);
                                                             iCurrentRec += 1;
 		                                                }
@@ -635,7 +635,7 @@ namespace NetStorm.DataAccessLayer
                                                         float[] swRet = swmmIFace.GetSwmmQDV(iConduit, i);
                                                         LoadConduitRecord(sConduit, dtConduitStartDate,
                                                             swRet[0] * ffCFSFactor, swRet[1] * ffVelFactor, swRet[2] * ffDepthFactor, 
-                                                            0, sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                            0, sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
                                                         dtConduitStartDate = dtConduitStartDate.AddSeconds(swmmIFace.ReportStep);
                                                         iCurrentRec += 1;
                                                     }
@@ -658,7 +658,7 @@ namespace NetStorm.DataAccessLayer
                                                             float[] swRet = swmmIFace.GetSwmmQDV(iConduit, j2);
                                                             LoadConduitRecord(sConduit, dtConduitStartDate,
                                                                 swRet[0] * ffCFSFactor, swRet[1] * ffVelFactor, swRet[2] * ffDepthFactor, 
-                                                                0, sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                                0, sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
 			                                                dtConduitStartDate = dtConduitStartDate.AddSeconds(swmmIFace.ReportStep);
                                                             iCurrentRec += 1;
 		                                                }
@@ -700,7 +700,7 @@ namespace NetStorm.DataAccessLayer
                                                     for (int i = 0; i < swmmIFace.NPeriods; i++)
                                                     {
                                                         double swRet = swmmIFace.GetSwmmResult(2, iGate, 4,i);  // type = 2, variable = 4
-                                                        LoadGateRecord(sGate, dtGateStartDate, swRet, 0, sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                        LoadGateRecord(sGate, dtGateStartDate, swRet, 0, sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
                                                         dtGateStartDate = dtGateStartDate.AddSeconds(swmmIFace.ReportStep);
                                                         iCurrentRec += 1;
                                                     }
@@ -721,7 +721,7 @@ namespace NetStorm.DataAccessLayer
 				                                        for (int j2 = iRecStart; j2 < iRecEnd; j2++)  // loop through number of Hours
 		                                                {
                                                             double swRet = swmmIFace.GetSwmmResult(2,iGate,4,j2);
-                                                            LoadGateRecord(sGate, dtGateStartDate, swRet, 0, sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                            LoadGateRecord(sGate, dtGateStartDate, swRet, 0, sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
 					                                        dtGateStartDate = dtGateStartDate.AddSeconds(swmmIFace.ReportStep);
                                                             iCurrentRec += 1;
                                                         }
@@ -764,7 +764,7 @@ namespace NetStorm.DataAccessLayer
                                                         // unit conversion.
                                                         LoadSubcatchmentRecord(sSubc, dtSubcStartDate, 
                                                             swRet[0], swRet[1], swRet[2], swRet[3], swRet[4], swRet[5], swRet[6], swRet[7],
-                                                            sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                            sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
                                                         dtSubcStartDate = dtSubcStartDate.AddSeconds(swmmIFace.ReportStep);
                                                         iCurrentRec += 1;
                                                     }
@@ -786,7 +786,7 @@ namespace NetStorm.DataAccessLayer
 		                                                {
                                                             float[] swRet = swmmIFace.GetSwmmSubcData(iSubc, j2);
                                                             LoadSubcatchmentRecord(sSubc, dtSubcStartDate, swRet[0], swRet[1], swRet[2], swRet[3], swRet[4], swRet[5], swRet[6], swRet[7], 
-                                                                sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                                sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
 					                                        dtSubcStartDate = dtSubcStartDate.AddSeconds(swmmIFace.ReportStep);
                                                             iCurrentRec += 1;
                                                         }
@@ -820,7 +820,7 @@ namespace NetStorm.DataAccessLayer
                                                 float[] swRet = swmmIFace.GetSwmmSystemData(i);
                                                 LoadSystemRecord(dtSystemStartDate, 
                                                     swRet[0], swRet[1], swRet[2], swRet[3], swRet[4], swRet[5], swRet[6], swRet[7], swRet[8], swRet[9], swRet[10], swRet[11], swRet[12], swRet[13], swRet[14], 
-                                                    sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                    sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
                                                 dtSystemStartDate = dtSystemStartDate.AddSeconds(swmmIFace.ReportStep);
                                                 iCurrentRec += 1;
                                             }
@@ -843,7 +843,7 @@ namespace NetStorm.DataAccessLayer
                                                     float[] swRet = swmmIFace.GetSwmmSystemData(j2);
                                                     LoadSystemRecord(dtSystemStartDate, 
                                                             swRet[0], swRet[1], swRet[2], swRet[3], swRet[4], swRet[5], swRet[6], swRet[7], swRet[8], swRet[9], swRet[10], swRet[11], swRet[12], swRet[13], swRet[14], 
-                                                            sFilename, iRecsPerHr, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
+                                                            sFilename, iTimeStep, sFlow_unit, sModelName, dtFileStartDate, dtFileEndDate);
 			                                        dtSystemStartDate = dtSystemStartDate.AddSeconds(swmmIFace.ReportStep);
                                                     iCurrentRec += 1;
 		                                        }
