@@ -3,7 +3,7 @@
  *
  * A plain stand-in for the native numerical engine NSCore.dll (a Fortran
  * library), which is not in the source. It exports the entries the C# side
- * declares in 001_NetSTORMEngine/src/Win32API.cs (cdecl), computes nothing,
+ * declares in NetSTORMEngine/src/Win32API.cs (cdecl), computes nothing,
  * and only writes a note line into each output file its callers open after
  * the call. Build: gcc -shared -fPIC -o NSCore.dll nscore.c
  *
