@@ -1031,7 +1031,7 @@ namespace NetStorm.DataAccessLayer
                             string sModelName = Path.GetFileNameWithoutExtension(sRPTFilename);
                             if (DataLoader.lstModelNames.Count > iFile)
                                 sModelName = DataLoader.lstModelNames[iFile];
-                            ReadSWWM5RPTFile(sRPTFilename, sModelName);
+                            ReadSWMM5RPTFile(sRPTFilename, sModelName);
                             // Both summary buffers are flushed after each report file, so each
                             // file's rows are sent before the next file starts.
                             FlushBuffer("RPTLFS");
@@ -1955,7 +1955,7 @@ namespace NetStorm.DataAccessLayer
             }
         }
 
-        public bool ReadSWWM5RPTFile(string sRPTFilename, string sModelName)
+        public bool ReadSWMM5RPTFile(string sRPTFilename, string sModelName)
         {
             bool b = false;
 
@@ -2223,7 +2223,7 @@ namespace NetStorm.DataAccessLayer
             }
             catch (Exception Ex)
             {
-                LogError(Ex.Message, "ReadSWWM5RPTFile");
+                LogError(Ex.Message, "ReadSWMM5RPTFile");
             }
             finally
             {

@@ -449,7 +449,7 @@ namespace NetStorm.DataAccessLayer
 	                                // division: 900 gives 15, 3600 gives 60, and any step under 60
 	                                // gives 0. This value is stored with the file name as its time
 	                                // step.
-	                                iTimeStep = (int)(swmmIFace.ReportStep) / 60;
+	                                iTimeStep = swmmIFace.ReportStep / 60;
 	                                DateTime  dtFileStartDate = swmmIFace.StartDateTime;
 	                                DateTime  dtFileEndDate = swmmIFace.EndDateTime;
 	                                int  iNumRecords = swmmIFace.NPeriods;
@@ -894,7 +894,7 @@ namespace NetStorm.DataAccessLayer
                             // ParseElementsDatFile. The file name stem is used only when the model
                             // name list is shorter.
                             if (se.lstModelNames.Count > j) { sModelName = se.lstModelNames[j]; }
-                            ReadSWWM5RPTFile(sFilename, sModelName);
+                            ReadSWMM5RPTFile(sFilename, sModelName);
                             // Both RPT buffers are flushed after each file. FlushBuffer also sets
                             // the RPT batch counters back to zero, so the totals it reports are
                             // counts for this one file.
@@ -939,12 +939,12 @@ namespace NetStorm.DataAccessLayer
             try
             {
                     // Initialize DataTable and Row Variables
-                dtRPTLFS = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Model_RPT_LinkFlowSummary", "(1 = -1)");
+                dtRPTLFS = SQLServerAccess.dtHydrogaph(CONN, "Model_RPT_LinkFlowSummary", "(1 = -1)");
                 if (dtRPTLFS == null)
                 {
                     LogError("Null RPT LinkFlowSummary Table returned from SQLServerAccess.dtHydrogaph", "Start");
                 }
-                dtRPTNDS = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Model_RPT_NodeDepthSummary", "(1 = -1)");
+                dtRPTNDS = SQLServerAccess.dtHydrogaph(CONN, "Model_RPT_NodeDepthSummary", "(1 = -1)");
                 if (dtRPTNDS == null)
                 {
                     LogError("Null RPT NodeDepthSummary Table returned from SQLServerAccess.dtHydrogaph", "Start");
@@ -1003,7 +1003,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
 
@@ -1039,7 +1039,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
         
@@ -1087,19 +1087,19 @@ namespace NetStorm.DataAccessLayer
             try
             {
                 // Initialize DataTable and Row Variables
-                dtJun = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Junction", "(1 = -1)");
+                dtJun = SQLServerAccess.dtHydrogaph(CONN, "Junction", "(1 = -1)");
                 if (dtJun == null)
                 {
                     LogError("Null Junction Table returned from SQLServerAccess.dtHydrogaph", "Start");
                 }
-                dtCon = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Conduit", "(1 = -1)");
+                dtCon = SQLServerAccess.dtHydrogaph(CONN, "Conduit", "(1 = -1)");
                 if (dtCon == null)
                 {
                     LogError("Null Conduit Table returned from SQLServerAccess.dtHydrogaph", "Start");
                 }
-                dtSub = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Subcatchment", "(1 = -1)");
-                dtSys = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "System", "(1 = -1)");
-                dtGat = (DataTable)SQLServerAccess.dtHydrogaph(CONN, "Gates", "(1 = -1)");
+                dtSub = SQLServerAccess.dtHydrogaph(CONN, "Subcatchment", "(1 = -1)");
+                dtSys = SQLServerAccess.dtHydrogaph(CONN, "System", "(1 = -1)");
+                dtGat = SQLServerAccess.dtHydrogaph(CONN, "Gates", "(1 = -1)");
                 dctModFileNames = SQLServerAccess.GetFileNamesAndIDs(CONN, "OUTFile", "FileName");
                 dctJunNames = SQLServerAccess.GetElementNamesAndIDs(CONN, "Junction");
                 dctConNames = SQLServerAccess.GetElementNamesAndIDs(CONN, "Conduit");
@@ -1154,7 +1154,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
 
@@ -1186,7 +1186,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
         /// <summary>
@@ -1218,7 +1218,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
         public bool LoadSubcatchmentRecord(string Name, DateTime DayTime, float Rainfall, float Snowfall, float Evaporation, float Infiltration, float Runoff, float GWOutflow, float GWElevation, float UnsatMoisture, string FileName, int iTimeStep, string sUnits, string sModelName, DateTime start, DateTime end)
@@ -1253,7 +1253,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }  // errors are logged in SQLServerDataAccess
+            catch { }  // errors are logged in SQLServerAccess
             return boReturn;
         }
 
@@ -1298,7 +1298,7 @@ namespace NetStorm.DataAccessLayer
                 }
                 boReturn = true;
             }
-            catch { }   // errors are logged in SQLServerDataAccess
+            catch { }   // errors are logged in SQLServerAccess
             return boReturn;
         }
 
@@ -1565,10 +1565,10 @@ namespace NetStorm.DataAccessLayer
         private int GetExistingRPTFileNumber(string sRPTFilename)
         {
             int iReturn = -1;
-            Dictionary<string, int> ssqlArray = SQLServerAccess.GetElementNamesAndIDs(CONN, "RPTFile");
-            if (ssqlArray.ContainsKey(sRPTFilename))
+            Dictionary<string, int> dctFileNameIDs = SQLServerAccess.GetElementNamesAndIDs(CONN, "RPTFile");
+            if (dctFileNameIDs.ContainsKey(sRPTFilename))
             {
-                iReturn = ssqlArray[sRPTFilename];
+                iReturn = dctFileNameIDs[sRPTFilename];
             }
             return iReturn;
         }
@@ -1580,10 +1580,10 @@ namespace NetStorm.DataAccessLayer
         private int GetExistingOUTFileNumber(string sOUTFilename)
         {
             int iReturn = -1;
-            Dictionary<string, int> ssqlArray = SQLServerAccess.GetElementNamesAndIDs(CONN, "OUTFile");
-            if (ssqlArray.ContainsKey(sOUTFilename))
+            Dictionary<string, int> dctFileNameIDs = SQLServerAccess.GetElementNamesAndIDs(CONN, "OUTFile");
+            if (dctFileNameIDs.ContainsKey(sOUTFilename))
             {
-                iReturn = ssqlArray[sOUTFilename];
+                iReturn = dctFileNameIDs[sOUTFilename];
             }
             return iReturn;
         }
@@ -1595,10 +1595,10 @@ namespace NetStorm.DataAccessLayer
         private int GetRPTFileNumber(string sRPTFilename, string sModelName)
         {
             int iFileNum = -1;
-            Dictionary<string, int> ssqlArray = SQLServerAccess.GetElementNamesAndIDs(CONN, "RPTFile");
-            if (ssqlArray.ContainsKey(sRPTFilename))
+            Dictionary<string, int> dctFileNameIDs = SQLServerAccess.GetElementNamesAndIDs(CONN, "RPTFile");
+            if (dctFileNameIDs.ContainsKey(sRPTFilename))
             {
-                iFileNum = ssqlArray[sRPTFilename];
+                iFileNum = dctFileNameIDs[sRPTFilename];
             }
             else
             {
@@ -1617,7 +1617,7 @@ namespace NetStorm.DataAccessLayer
         /// surcharge and flooding rows are written one statement per line. Returns false if the
         /// file is missing or reading threw.
         /// </summary>
-        public bool ReadSWWM5RPTFile(string sRPTFilename, string sModelName)
+        public bool ReadSWMM5RPTFile(string sRPTFilename, string sModelName)
         {
             bool boRead = false;
             // Lets this method run on its own, without Start having opened a connection.
@@ -1814,7 +1814,7 @@ namespace NetStorm.DataAccessLayer
             }
             catch (Exception ex)
             {
-                LogError(ex.Message, "ReadSWWM5RPTFile");
+                LogError(ex.Message, "ReadSWMM5RPTFile");
             }
             finally { LogString("Closing DB Connection");}
             LogString("Done.");
@@ -1886,7 +1886,7 @@ namespace NetStorm.DataAccessLayer
                     {
                         // Dates are tried first as MMM-dd-yyyy HH:mm:ss, then as MM/dd/yyyy
                         // HH:mm:ss. If both fail, the second exception leaves this method and ends
-                        // reading of the whole RPT file through the catch in ReadSWWM5RPTFile.
+                        // reading of the whole RPT file through the catch in ReadSWMM5RPTFile.
                         try
                         {
                             dt = DateTime.ParseExact(sValue, "MMM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
@@ -1916,18 +1916,15 @@ namespace NetStorm.DataAccessLayer
         }
         private void AddRPTNodeDepthRecord(SqlConnection CONN, int iRPTFileNumber, DateTime StartDate, string s)
         {
-            // Tokens are read by position, and the local names do not match the columns they end
-            // up in. LoadRPTNodeDepthSummaryRecord takes (AvgDepth, MaxDepth, MaxHGL, ...), and it
-            // is called with (MaxDepth, MaxHGL, AvgDepth). So args[2] is stored in the AvgDepth
-            // column, args[3] in MaxDepth, and args[4] in MaxHGL. Keep this order, or change both
-            // places together.
+            // Tokens are read by position: 0 name, 1 type (skipped), 2 average depth, 3 maximum
+            // depth, 4 maximum HGL, 5 day and 6 hh:mm of the maximum.
             List<string> args = Tokenize(s);
             if (args.Count > 0)
             {
                 string JUNCTION = "";
+                float AvgDepth = 0.0f;
                 float MaxDepth = 0.0f;
                 float MaxHGL = 0.0f;
-                float AvgDepth = 0.0f ;
                 int MaxTimeD = 0;
                 string MaxTimeHM = "";
                 int iFilenameID = iRPTFileNumber;
@@ -1935,9 +1932,9 @@ namespace NetStorm.DataAccessLayer
                 // Each field has its own try, so a short or malformed line still produces a row.
                 // Missing values become 0, an empty string or DateTime.MinValue.
                 try { JUNCTION = args[0]; } catch { }
-                try { MaxDepth = Convert.ToSingle(args[2]); } catch { }
-                try { MaxHGL = Convert.ToSingle(args[3]); } catch { }
-                try { AvgDepth = Convert.ToSingle(args[4]); } catch { }
+                try { AvgDepth = Convert.ToSingle(args[2]); } catch { }
+                try { MaxDepth = Convert.ToSingle(args[3]); } catch { }
+                try { MaxHGL = Convert.ToSingle(args[4]); } catch { }
                 try { MaxTimeD = Convert.ToInt32(args[5]); } catch { }
                 try { MaxTimeHM = args[6]; } catch { }
                 // The date of the maximum is the run's starting date plus the day count, with its
@@ -1947,7 +1944,7 @@ namespace NetStorm.DataAccessLayer
                 catch { }
                 try
                 {
-                    LoadRPTNodeDepthSummaryRecord(JUNCTION, MaxDepth, MaxHGL, AvgDepth, MaxTimeD, MaxTimeHM, dt, iFilenameID);
+                    LoadRPTNodeDepthSummaryRecord(JUNCTION, AvgDepth, MaxDepth, MaxHGL, MaxTimeD, MaxTimeHM, dt, iFilenameID);
                 }
                 catch (Exception ex)
                 {
@@ -1966,7 +1963,7 @@ namespace NetStorm.DataAccessLayer
             List<string> args = Tokenize(s);
             if (args.Count > 0)
             {
-                string JUNCTION = "";
+                string CONDUIT = "";
                 float fFlow = 0.0f;
                 int MaxTimeD = 0;
                 string MaxTimeHM = "";
@@ -1978,7 +1975,7 @@ namespace NetStorm.DataAccessLayer
                 float iFlow_Inst_idx = 0.0f;
                 float iCrit = 0.0f;
                 int iFilenameID = iRPTFileNumber;
-                try { JUNCTION = args[0]; } catch { }
+                try { CONDUIT = args[0]; } catch { }
                 try { fFlow = Convert.ToSingle(args[2]); } catch { }
                 try { MaxTimeD = Convert.ToInt32(args[3]); } catch { }
                 try { MaxTimeHM = args[4]; } catch { }
@@ -1989,7 +1986,7 @@ namespace NetStorm.DataAccessLayer
                 catch { }
                 try
                 {
-                    LoadRPTLinkFlowSummaryRecord(JUNCTION, fFlow, MaxTimeD, MaxTimeHM, dt, MaxVel, Max_Des, Max_Des_D, iLngFact, iFlow_Inst_idx, iCrit, iFilenameID);
+                    LoadRPTLinkFlowSummaryRecord(CONDUIT, fFlow, MaxTimeD, MaxTimeHM, dt, MaxVel, Max_Des, Max_Des_D, iLngFact, iFlow_Inst_idx, iCrit, iFilenameID);
                 }
                 catch (Exception ex)
                 {
