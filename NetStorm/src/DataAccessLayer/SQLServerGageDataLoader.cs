@@ -623,7 +623,7 @@ namespace NetStorm.DataAccessLayer
         /// <returns></returns>
         Dictionary<string, List<string>> GetSourceGageAndFileNames()
         {
-            var dctFilenamesAndLookupTables = new Dictionary<string, List<string>>();
+            var dctGageFileNames = new Dictionary<string, List<string>>();
             OleDbConnection Conn = new OleDbConnection(ConnString_MSAccess);
             try
             {
@@ -636,28 +636,28 @@ namespace NetStorm.DataAccessLayer
                     {
                         while (dbReader.Read())
                         {
-                            string sArg0 = "";
-                            string sArg1 = "";
+                            string sGagenum = "";
+                            string sFileName = "";
                             // Rows with a null gage number or null file name are skipped. Each
                             // file name is kept once per gage, in the order the query sorts them.
                             if (dbReader.GetValue(0) != DBNull.Value && dbReader.GetValue(0) != null)
                             {
-                                sArg0 = dbReader.GetString(0);
+                                sGagenum = dbReader.GetString(0);
                                 if (dbReader.GetValue(1) != DBNull.Value && dbReader.GetValue(1) != null)
                                 {
-                                    sArg1 = dbReader.GetString(1);
-                                    if (dctFilenamesAndLookupTables.ContainsKey(sArg0))
+                                    sFileName = dbReader.GetString(1);
+                                    if (dctGageFileNames.ContainsKey(sGagenum))
                                     {
-                                        if (dctFilenamesAndLookupTables[sArg0].Contains(sArg1) == false)
+                                        if (dctGageFileNames[sGagenum].Contains(sFileName) == false)
                                         {
-                                            dctFilenamesAndLookupTables[sArg0].Add(sArg1);
+                                            dctGageFileNames[sGagenum].Add(sFileName);
                                         }
                                     }
                                     else
                                     {
                                         List<string> sVal = new List<string>();
-                                        sVal.Add(sArg1);
-                                        dctFilenamesAndLookupTables.Add(sArg0, sVal);
+                                        sVal.Add(sFileName);
+                                        dctGageFileNames.Add(sGagenum, sVal);
                                     }
                                 }
                             }
@@ -691,7 +691,7 @@ namespace NetStorm.DataAccessLayer
                 Conn = null;
             }
 
-            return dctFilenamesAndLookupTables;
+            return dctGageFileNames;
         }
         public bool LoadGageData()
         {
@@ -1050,11 +1050,7 @@ namespace NetStorm.DataAccessLayer
 						{
 							tmp[j + 1] = fields[j];
 						}
-						fields = new string[tmp.Length];
-						for(int k=0;k<tmp.Length;k++)
-                        {
-							fields[k]=tmp[k];
-                        }
+						fields = tmp;
 					}
 
 					if (fields.Length <= Math.Max(idxGageName, idxFilename))
