@@ -175,7 +175,7 @@ namespace NetStorm
 				// calculate current file position for the desired time period
 				CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
 				// advance file position to start of subcatch simulation results
-				CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) + //subcatch results
+				CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) + //subcatch results
 									nnodes * (nNodeVars + npolluts) + //node results
 									nlinks * (nLinkVars + npolluts));  //link results
 				r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
@@ -241,7 +241,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (iIndex * (nSubcVars + npolluts));
+					CurrentOffset += RECORDSIZE * (iIndex * (nSubcVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
 				}
 				else
@@ -286,7 +286,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 									  nnodes * (nNodeVars + npolluts) +
 									  iIndex * (nLinkVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
@@ -321,7 +321,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 									  nnodes * (nNodeVars + npolluts) +
 									  iIndex * (nLinkVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
@@ -354,7 +354,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 									  nnodes * (nNodeVars + npolluts) +
 									  iIndex * (nLinkVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
@@ -394,7 +394,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 						iIndex * (nNodeVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
 				}
@@ -407,15 +407,13 @@ namespace NetStorm
 				}
 
 				//reading data
-				float dtmp;
 				// Column 4 is Depth, 2 Inflow and 3 Flooding in the junction table from
 				// ExecuteQuery. Head, volume and lateral inflow are read only to move the stream
 				// on.
-				dtmp = r.ReadSingle();					//depth
-				drResult[4] = dtmp;
-				dtmp = r.ReadSingle();					//head
-				dtmp = r.ReadSingle();					//volume
-				dtmp = r.ReadSingle();					//lateral inflow
+				drResult[4] = r.ReadSingle();			//depth
+				r.ReadSingle();							//head
+				r.ReadSingle();							//volume
+				r.ReadSingle();							//lateral inflow
 				drResult[2] = r.ReadSingle();			//total inflow
 				drResult[3] = r.ReadSingle();			//flooding rate
 
@@ -432,7 +430,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 						iIndex * (nNodeVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
 				}
@@ -467,7 +465,7 @@ namespace NetStorm
 				if (CurrentOffset < 1)
 				{
 					CurrentOffset = StartPos + iPeriod * BytesPerPeriod + 2 * RECORDSIZE;
-					CurrentOffset += 4 * (nsubcatch * (nSubcVars + npolluts) +
+					CurrentOffset += RECORDSIZE * (nsubcatch * (nSubcVars + npolluts) +
 						iIndex * (nNodeVars + npolluts));
 					r.BaseStream.Seek(CurrentOffset, SeekOrigin.Begin);
 				}
@@ -806,7 +804,6 @@ namespace NetStorm
 				//create the return type, a datatable
 				if (iJuncLoc > 0)
 				{
-					System.Data.DataColumn dtc = new DataColumn("Junction", System.Type.GetType("System.String"));
 					dt.Columns.Add("Junction", System.Type.GetType("System.String"));
 					dt.Columns.Add("DayTime", System.Type.GetType("System.DateTime"));
 					dt.Columns.Add("Inflow", System.Type.GetType("System.Single"));
@@ -1244,14 +1241,14 @@ namespace NetStorm
 
 			// A file shorter than 56 bytes cannot hold the trailer and the size header, so 2 is
 			// returned.
-			if (fs.Length < 14 * 4)
+			if (fs.Length < 14 * RECORDSIZE)
 			{
 				r.Close();
 				return err;
 			}
 
 			//check if valid file
-			r.BaseStream.Seek((int)fs.Length - 5 * 4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek((int)fs.Length - 5 * RECORDSIZE, System.IO.SeekOrigin.Begin);
 
 			// The file ends with five ints: offset0, StartPos, period count, an error code, and a
 			// number that must equal the first int of the file.
@@ -1297,7 +1294,7 @@ namespace NetStorm
 			this.npolluts = r.ReadInt32();
 
 			//seek through the header
-			int offsetHdr = (this.nsubcatch + 2 + 3 * this.nnodes + 4 + 5 * this.nlinks + 6) * 4;
+			int offsetHdr = (this.nsubcatch + 2 + 3 * this.nnodes + 4 + 5 * this.nlinks + 6) * RECORDSIZE;
 
 			offsetHdr = offsetHdr + this.offset0;
 
@@ -1328,7 +1325,7 @@ namespace NetStorm
 			this.nLinkVars = this.nLinkVars - this.npolluts;            //minus 2 if storage units
 
 			int bytes1;
-			bytes1 = 4 * (this.nsubcatch * (this.nSubcVars + this.npolluts) + this.nnodes * (this.nNodeVars + this.npolluts) +
+			bytes1 = RECORDSIZE * (this.nsubcatch * (this.nSubcVars + this.npolluts) + this.nnodes * (this.nNodeVars + this.npolluts) +
 				this.nlinks * (this.nLinkVars + this.npolluts) + this.nSystVars + 2);
 
 			//get output start date and report step
@@ -1372,7 +1369,7 @@ namespace NetStorm
 
 			r = new System.IO.BinaryReader(fs);
 
-			if (fs.Length < 14 * 4)
+			if (fs.Length < 14 * RECORDSIZE)
 			{
 				r.Close();
 				return err;
@@ -1798,7 +1795,7 @@ namespace NetStorm
 			else
 			{
 				//just move pointer instead of seek
-				CurrentOffset = BytesPerPeriod - 4;
+				CurrentOffset = BytesPerPeriod - RECORDSIZE;
 				r.BaseStream.Seek(CurrentOffset, System.IO.SeekOrigin.Current);
 			}
 
@@ -2023,7 +2020,7 @@ namespace NetStorm
 				//this is just a `shortcut`, CurrentOffset is set and maintained until next read
 				//we just assume read forward 1 float, and then correct it so we don't have to do 
 				//calculations
-				CurrentOffset = BytesPerPeriod - 4;
+				CurrentOffset = BytesPerPeriod - RECORDSIZE;
 				r.BaseStream.Seek(CurrentOffset, System.IO.SeekOrigin.Current);
 
 			}
