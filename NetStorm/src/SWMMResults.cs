@@ -31,7 +31,7 @@ namespace NetStorm
 		public int GetSWMMData(string inFile)
 		{
 			OpenFileDialog objOFD = new OpenFileDialog();
-			bool useFolderBrowserDialog = false;
+			bool boCancelled = false;
 			if (inFile.Trim().Length == 0)
 			{
 				objOFD.Multiselect = true;
@@ -46,7 +46,7 @@ namespace NetStorm
                         break;
 					case "Cancel":
 						objOFD.Dispose();
-						useFolderBrowserDialog = true;
+						boCancelled = true;
 						break;
 					default:
                         break;
@@ -57,7 +57,7 @@ namespace NetStorm
 				MyFiles = new string[] { inFile };
 			}
 
-			if (!useFolderBrowserDialog)
+			if (!boCancelled)
 			{
 				// Read-only checked means keep the existing hydrographs. Otherwise the three
 				// stores are cleared before any file is read.
@@ -94,9 +94,6 @@ namespace NetStorm
 					string fileExt = System.IO.Path.GetExtension(myFile);
 					Application.DoEvents();
 					toolStripLbl.Text = System.IO.Path.GetFileName(myFile);
-					System.IO.Path.GetDirectoryName(myFile);
-
-					System.IO.Path.GetFileName(myFile).ToUpper();
 					// Dispatch goes by file type: an extension whose first two characters after
 					// the dot are "B9", then any name containing ".RPT", and everything else goes
 					// to the Mouse reader. The B9 reader takes no append flag.
@@ -444,7 +441,7 @@ namespace NetStorm
 					{
 						objLoader.LoadJunctionRecord
 						(
-							strTxtName[tmpCount].ToString()
+							strTxtName[tmpCount]
 							, dateTime
 							, 0
 							, 0
@@ -460,7 +457,7 @@ namespace NetStorm
 					{
 						objLoader.LoadConduitRecord
 						(
-							strTxtName[tmpCount].ToString()
+							strTxtName[tmpCount]
 							, dateTime
 							, (Convert.ToSingle(strTemp[tmpCount + 1])) * flowConversionFactor
 							, (Convert.ToSingle(strTemp[tmpCount + 2])) * depthConversionFactor
@@ -656,7 +653,7 @@ namespace NetStorm
 							{
 								objLoader.LoadJunctionRecord
 								(
-									strSectionLevel1.ToString()
+									strSectionLevel1
 									, Convert.ToDateTime(strLine.Substring(0, 22))
 									, Convert.ToSingle(strLine.Substring(22, 11)) * (float)ConversionUnit
 									, Convert.ToSingle(strLine.Substring(33, 10))
@@ -671,7 +668,7 @@ namespace NetStorm
 							{
 								objLoader.LoadConduitRecord
 								(
-									strSectionLevel1.ToString()
+									strSectionLevel1
 									, Convert.ToDateTime(strLine.Substring(0, 22))
 									, Convert.ToSingle(strLine.Substring(22, 11)) * (float)ConversionUnit
 									, Convert.ToSingle(strLine.Substring(33, 10))
@@ -694,14 +691,14 @@ namespace NetStorm
 								}
 								else
 								{
-									DateTime dt = Convert.ToDateTime(strLine.Substring(0, 22).ToString());
+									DateTime dt = Convert.ToDateTime(strLine.Substring(0, 22));
 									TimeSpan ts = dt.Subtract(timeStart);
-									double timeInSeconds = TimeSpan.Parse(ts.ToString()).TotalSeconds;
+									double timeInSeconds = ts.TotalSeconds;
 									// TryParse accepts only whole-number text. A fractional second
 									// count leaves x at 0, so the next row tries again.
-									int x; int.TryParse(timeInSeconds.ToString(), out x);
+									int iSeconds; int.TryParse(timeInSeconds.ToString(), out iSeconds);
 
-									tmpTime = x;
+									tmpTime = iSeconds;
 								}
 							}
 							strLine = sr.ReadLine();
@@ -837,11 +834,11 @@ namespace NetStorm
 					{
 						if (strSection == "Node")
 						{
-							swNodes.WriteLine(strSectionLevel1.ToString() + "\t  " + string.Format("{0:MM/dd/yyyy HH:mm:ss}", Convert.ToDateTime(strLine.Substring(0, 22))) + "\t  " + (Convert.ToSingle(strLine.Substring(22, 11)) * ConversionUnit).ToString() + "\t  " + strLine.Substring(33, 10) + "\t  " + strLine.Substring(45, 10) + "\t  " + Path.GetFileName(file));
+							swNodes.WriteLine(strSectionLevel1 + "\t  " + string.Format("{0:MM/dd/yyyy HH:mm:ss}", Convert.ToDateTime(strLine.Substring(0, 22))) + "\t  " + (Convert.ToSingle(strLine.Substring(22, 11)) * ConversionUnit).ToString() + "\t  " + strLine.Substring(33, 10) + "\t  " + strLine.Substring(45, 10) + "\t  " + Path.GetFileName(file));
 						}
 						else if (strSection == "Link")
 						{
-							swLinks.WriteLine(strSectionLevel1.ToString() + "\t " + string.Format("{0:MM/dd/yyyy HH:mm:ss}", Convert.ToDateTime(strLine.Substring(0, 22))) + "\t " + (Convert.ToSingle(strLine.Substring(22, 11)) * ConversionUnit).ToString() + "\t " + strLine.Substring(33, 10) + "\t " + strLine.Substring(45, 10) + "\t 0\t " + Path.GetFileName(file));
+							swLinks.WriteLine(strSectionLevel1 + "\t " + string.Format("{0:MM/dd/yyyy HH:mm:ss}", Convert.ToDateTime(strLine.Substring(0, 22))) + "\t " + (Convert.ToSingle(strLine.Substring(22, 11)) * ConversionUnit).ToString() + "\t " + strLine.Substring(33, 10) + "\t " + strLine.Substring(45, 10) + "\t 0\t " + Path.GetFileName(file));
 						}
 						if (tmpTime <= 0)
 						{
@@ -852,12 +849,12 @@ namespace NetStorm
 							}
 							else
 							{
-								DateTime dt = Convert.ToDateTime(strLine.Substring(0, 22).ToString());
+								DateTime dt = Convert.ToDateTime(strLine.Substring(0, 22));
 								TimeSpan ts = dt.Subtract(timeStart);
-								double timeInSeconds = TimeSpan.Parse(ts.ToString()).TotalSeconds;
-								int x;
-								int.TryParse(timeInSeconds.ToString(), out x);
-								tmpTime = x;
+								double timeInSeconds = ts.TotalSeconds;
+								int iSeconds;
+								int.TryParse(timeInSeconds.ToString(), out iSeconds);
+								tmpTime = iSeconds;
 							}
 						}
 						strLine = sr.ReadLine();
@@ -929,8 +926,7 @@ namespace NetStorm
 				
 				string[] values;
 				int cntValues;
-				int Xyz;
-				for (Xyz = 1; Xyz <= 2; Xyz++)
+				for (int iLine = 1; iLine <= 2; iLine++)
 				{
 					strLine = sr.ReadLine();
 				}
@@ -991,7 +987,6 @@ namespace NetStorm
 		private DateTime LexDate(string datestring)
 		{
 			float float_min = float.Parse(datestring.Substring(14, 4)) * 60;
-			int number_of_sec = Convert.ToInt32(float_min);
 
 			string mnth = datestring.Substring(0, 3);
 			string date = datestring.Substring(4, 3);
