@@ -344,25 +344,25 @@ namespace NetStorm
         /// </summary>
         public int InsertIntoModGage()
         {
-            int FileExists = -1;
-            int FileExists2 = -1;
+            int iConduitResult = -1;
+            int iJunctionResult = -1;
             if (!Global.UsingSQLServer)
             {
-                FileExists = transferToScatterPlotExcel(Path.GetDirectoryName(Global.DB_SWMMReport), "ModGageConStats", "ModGageConStats");
-                FileExists2 = transferToScatterPlotExcel(Path.GetDirectoryName(Global.DB_SWMMReport), "ModGageJunStats", "ModGageJunStats");
+                iConduitResult = transferToScatterPlotExcel(Path.GetDirectoryName(Global.DB_SWMMReport), "ModGageConStats", "ModGageConStats");
+                iJunctionResult = transferToScatterPlotExcel(Path.GetDirectoryName(Global.DB_SWMMReport), "ModGageJunStats", "ModGageJunStats");
             }
             else
             {
-               FileExists = transferToScatterPlotExcel("C:\\Temp", "Stats_Conduit", "ModGageConStats");
-               FileExists2 = transferToScatterPlotExcel("C:\\Temp", "Stats_Junction", "ModGageJunStats");
+               iConduitResult = transferToScatterPlotExcel("C:\\Temp", "Stats_Conduit", "ModGageConStats");
+               iJunctionResult = transferToScatterPlotExcel("C:\\Temp", "Stats_Junction", "ModGageJunStats");
             }
-            if (FileExists == -1) MessageBox.Show("ModGageConStats or Stats_Conduit(in SQLExpress) table transfer failed. Check the CSReporter accdb" +
+            if (iConduitResult == -1) MessageBox.Show("ModGageConStats or Stats_Conduit(in SQLExpress) table transfer failed. Check the CSReporter accdb" +
                 " and Scatter_plot.xlsm files.");
-            if (FileExists2 == -1) MessageBox.Show("ModGageJunStats or Stats_Junction (in SQLExpress) table transfer failed. Check the CSReporter accdb" +
+            if (iJunctionResult == -1) MessageBox.Show("ModGageJunStats or Stats_Junction (in SQLExpress) table transfer failed. Check the CSReporter accdb" +
                 " and Scatter_plot.xlsm files.");
             // Only the conduit result is returned. A junction failure shows up only as the message
             // above.
-            return FileExists;
+            return iConduitResult;
        }
         /// <summary>
         /// Release a COM object
@@ -601,33 +601,33 @@ namespace NetStorm
                 strSql = "ALTER TABLE [_OutfallHydrographs] ALTER COLUMN Outfall Text(255)";
                 ExecuteNonQuery_ReturningMinusOneOnError();
 
-                string connA = "";
+                string sConduitQuery = "";
                 // A value of 9999 switches a source off: flow 9999 leaves out conduits and depth
                 // 9999 leaves out junctions.
                 if (Minflow != 9999)
                 {
-                    connA = " (SELECT DayTime, Flowrate*IIf(UsePositiveFlow,1,-1) as [Flow], Depth,  NPDES " +
+                    sConduitQuery = " (SELECT DayTime, Flowrate*IIf(UsePositiveFlow,1,-1) as [Flow], Depth,  NPDES " +
                         " FROM [Conduit Hydrographs] INNER JOIN STRUCIDS " +
                         " ON [Conduit Hydrographs].Conduit = STRUCIDS.STRUCNAME) ";
                 }
 
-                string connB = "";
+                string sJunctionQuery = "";
                 if (MinDepth != 9999)
                 {
-                    connB = " (SELECT DayTime, Inflow*IIf(UsePositiveFlow,1,-1) as [Flow], Depth, NPDES " +
+                    sJunctionQuery = " (SELECT DayTime, Inflow*IIf(UsePositiveFlow,1,-1) as [Flow], Depth, NPDES " +
                         " FROM [junction Hydrographs] INNER JOIN STRUCIDS " +
                         " ON [junction Hydrographs].junction = STRUCIDS.STRUCNAME) ";
                 }
-                string connAB = "";
+                string sUnion = "";
                 if ((Minflow != 9999) && (MinDepth != 9999))
                 {
                     // UNION, not UNION ALL, merges identical rows, so two structures with the same
                     // DayTime, flow, depth and NPDES count once.
-                    connAB = " UNION ";
+                    sUnion = " UNION ";
                 }
 
                 strSql = "INSERT INTO _OutfallHydrographs (Outfall, DayTime, FlowRate, Depth) " +
-                         " SELECT NPDES, DayTime, Sum(Flow), max(Depth) FROM " + connA + connAB + connB +
+                         " SELECT NPDES, DayTime, Sum(Flow), max(Depth) FROM " + sConduitQuery + sUnion + sJunctionQuery +
                          " WHERE Flow >= " + Minflow.ToString() + " OR Depth >= " + MinDepth.ToString() +
                       " GROUP BY NPDES, DayTime ORDER BY NPDES, DayTime";
                 return ExecuteNonQuery();
@@ -888,7 +888,7 @@ namespace NetStorm
                 // n is the window length in samples: SmoothMinutes divided by the step in whole
                 // minutes. With SmoothMinutes 10 and Interval_Sec 60, n is 10. Interval_Sec is
                 // truncated to minutes first, so 90 seconds counts as 1 minute.
-                int n = (SmoothMinutes / (Convert.ToInt32(Interval_Sec / 60)));
+                int n = (SmoothMinutes / (Interval_Sec / 60));
 
                 // Half the window, rounded down, is used to centre each average on its time stamp.
                 // n 10 gives 5 and n 9 gives 4.
@@ -1363,20 +1363,20 @@ namespace NetStorm
         /// </summary>
         private bool AddDispUnitsToUnitDefinitionTable()
         {
-            bool recordExists = false;
+            bool boColumnAdded = false;
 
              Database db= DAOdbConnection.OpenDatabase();
                   
                 try
                 {
                     db.Execute("Alter Table UnitDefinition Add DispUnits_Flow text(3)", null);
-                    recordExists = true;
+                    boColumnAdded = true;
                     //(returning true)
                 }
                 catch {
                     //Hide from user. Just legacy support (returning false)
                 }
-            return recordExists;
+            return boColumnAdded;
         }
 
         public bool SetDispUnits_Flow(string sUnits)
