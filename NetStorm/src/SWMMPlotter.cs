@@ -111,8 +111,8 @@ namespace NetStorm
 		public string CreateTSPlot(System.Windows.Forms.DataVisualization.Charting.Chart ac, string sGage, string sPlotType, int iStorm, string sModelID, string sParamUnits, bool boIsRainPlot, bool boShowStats, bool boSmoothGage, bool boSmoothModel, bool boShowCrown, bool boShowSediment, bool boWkndLine, bool boDailyPkHr, string sImageFormat, ToolStripLabel toolStripLbl, string sCatchmentID, string strRainUnit)
 		{
 			IsRainPlot = boIsRainPlot;
-			char MODELED = 'o';
-			char MEASURED = 'm';
+			char MODELED = 'm';
+			char OBSERVED = 'o';
 			// Header slots: 0 gage, 1 storm, 2 stats text, 3 second file name, 4 gage number or
 			// name, 5 model file names, 6 graph header text.
 			string[] SWMMResultHeader = new string[7] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty};
@@ -270,7 +270,7 @@ namespace NetStorm
 					// throughout.
 					objSWMMQuery.RainGagenum = dtGages.Rows[0]["RainGagenum"].ToString();
 					objSWMMQuery.StrSWMMTableName = Global.SWMMTableRainData;
-					double Factor = Convert.ToDouble(1);
+					double Factor = 1;
 					if (boIsInchPerHour)
 					{
 						Factor = 60 / Convert.ToDouble(dtGages.Rows[0]["RainInterval"].ToString());
@@ -568,7 +568,7 @@ namespace NetStorm
 
 			SWMMResultHeader[0] = sGage;
 			SWMMResultHeader[1] = dtStorm.Rows[iStorm]["Storm"].ToString();
-			bool blShowIDs = Convert.ToBoolean(true);
+			bool blShowIDs = true;
 			if (!Global.UsingSQLServer)
 			{
 				SWMMResultHeader[4] = dtGages.Rows[0]["Gagenum"].ToString();
@@ -581,17 +581,17 @@ namespace NetStorm
 
 			SWMMResultHeader[6] = dtGages.Rows[0]["GraphHeader"].ToString();
 
-			double dTemp = 0;
-			double dRainAccumative = 0;
+			double dModeledVolMG = 0;
+			double dObservedVolMG = 0;
 			switch (sPlotType)
 			{
 				case "HGL":
-					SWMMResultHeader[2] = " HGL" + MEASURED.ToString() + "=" + string.Format("{0:##0.0 }", YMax1) + sParamUnits + ", HGL" + MODELED.ToString() + "=" + string.Format("{0:##0.0 }", ObservedMax) + sParamUnits;
-					SWMMResultHeader[2] += "; HGLavg," + MEASURED.ToString() + "=" + string.Format("{0:##0.0 }", dAveModeled) + sParamUnits + ", HGLavg," + MODELED.ToString() + "=" + string.Format("{0:##0.0 }", dAveObserved) + sParamUnits;
+					SWMMResultHeader[2] = " HGL" + MODELED.ToString() + "=" + string.Format("{0:##0.0 }", YMax1) + sParamUnits + ", HGL" + OBSERVED.ToString() + "=" + string.Format("{0:##0.0 }", ObservedMax) + sParamUnits;
+					SWMMResultHeader[2] += "; HGLavg," + MODELED.ToString() + "=" + string.Format("{0:##0.0 }", dAveModeled) + sParamUnits + ", HGLavg," + OBSERVED.ToString() + "=" + string.Format("{0:##0.0 }", dAveObserved) + sParamUnits;
 					break;
 				case " Depth":
-					SWMMResultHeader[2] = " D" + MEASURED.ToString() + "=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", D" + MODELED.ToString() + "=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
-					SWMMResultHeader[2] += "; Davg," + MEASURED.ToString() + "=" + string.Format("{0:##0.00 }", dAveModeled) + sParamUnits + ", Davg," + MODELED.ToString() + "=" + string.Format("{0:##0.00 }", dAveObserved) + sParamUnits;
+					SWMMResultHeader[2] = " D" + MODELED.ToString() + "=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", D" + OBSERVED.ToString() + "=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
+					SWMMResultHeader[2] += "; Davg," + MODELED.ToString() + "=" + string.Format("{0:##0.00 }", dAveModeled) + sParamUnits + ", Davg," + OBSERVED.ToString() + "=" + string.Format("{0:##0.00 }", dAveObserved) + sParamUnits;
 					break;
 				case "Depth":
 					SWMMResultHeader[2] = " Dm=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", Do=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
@@ -602,8 +602,8 @@ namespace NetStorm
 					SWMMResultHeader[2] += "; Vavg,m=" + string.Format("{0:##0.00 }", dAveModeled) + sParamUnits + ", Vavg,o=" + string.Format("{0:##0.00 }", dAveObserved) + sParamUnits;
 					break;
 				case "Flowrate":
-					dTemp = 0;
-					dRainAccumative = 0;
+					dModeledVolMG = 0;
+					dObservedVolMG = 0;
 					DateTime StormStart = Convert.ToDateTime(objSWMMQuery.StormStart);
 					DateTime StormEnd = Convert.ToDateTime(objSWMMQuery.StormEnd);
 					TimeSpan tDuration = StormEnd.Subtract(StormStart);
@@ -613,25 +613,25 @@ namespace NetStorm
 						case "gpm":
 							// Average gpm times minutes gives gallons, / 1e6 gives MG. Example:
 							// 500 gpm for 2 hours is 0.06 MG.
-							dTemp = dAveModeled * tDuration.TotalMinutes / 1000000;
-							dRainAccumative = dAveObserved * tDuration.TotalMinutes / 1000000;
-							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dTemp) + "MG, Vo=" + string.Format("{0:##0.00 }", dRainAccumative) + "MG";
+							dModeledVolMG = dAveModeled * tDuration.TotalMinutes / 1000000;
+							dObservedVolMG = dAveObserved * tDuration.TotalMinutes / 1000000;
+							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dModeledVolMG) + "MG, Vo=" + string.Format("{0:##0.00 }", dObservedVolMG) + "MG";
 							SWMMResultHeader[2] += "; Qm=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", Qo=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
 							break;
 						case "mgd":
 							// mgd times days gives MG directly.
-							dTemp = dAveModeled * tDuration.TotalDays;
-							dRainAccumative = dAveObserved * tDuration.TotalDays;
-							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dTemp) + "MG, Vo=" + string.Format("{0:##0.00 }", dRainAccumative) + "MG";
+							dModeledVolMG = dAveModeled * tDuration.TotalDays;
+							dObservedVolMG = dAveObserved * tDuration.TotalDays;
+							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dModeledVolMG) + "MG, Vo=" + string.Format("{0:##0.00 }", dObservedVolMG) + "MG";
 							SWMMResultHeader[2] += "; Qm=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", Qo=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
 							break;
 						default:
 							// Average cfs times seconds gives cubic feet. Times 1728 gives cubic
 							// inches, / 231 gives gallons, and / 1e6 gives MG. Example: 10 cfs
 							// over one day is 10 * 86400 * 1728 / 231e6 ≈ 6.46 MG.
-							dTemp = dAveModeled * tDuration.TotalSeconds * Math.Pow(12, 3) / 231000000;
-							dRainAccumative = dAveObserved * tDuration.TotalSeconds * Math.Pow(12, 3) / 231000000;
-							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dTemp) + "MG, Vo=" + string.Format("{0:##0.00 }", dRainAccumative) + "MG";
+							dModeledVolMG = dAveModeled * tDuration.TotalSeconds * Math.Pow(12, 3) / 231000000;
+							dObservedVolMG = dAveObserved * tDuration.TotalSeconds * Math.Pow(12, 3) / 231000000;
+							SWMMResultHeader[2] = " Vm=" + string.Format("{0:##0.00 }", dModeledVolMG) + "MG, Vo=" + string.Format("{0:##0.00 }", dObservedVolMG) + "MG";
 							SWMMResultHeader[2] += "; Qm=" + string.Format("{0:##0.00 }", YMax1) + sParamUnits + ", Qo=" + string.Format("{0:##0.00 }", ObservedMax) + sParamUnits;
 							break;
 					}
@@ -687,7 +687,6 @@ namespace NetStorm
                 }
 			}
 
-			string sMeanObserved = GTitle[2];
 			if (ShowStats)
 			{
 				// Observed values go in as ObsVals and modeled values as SimVals.
