@@ -614,8 +614,8 @@ namespace NetStorm
             System.Data.OleDb.OleDbDataReader dr = cmd.ExecuteReader();
             Application.DoEvents();
             Queue<double> queueFlow = new Queue<double>();
-            Queue<double> queueDepth = new Queue<double>();
             Queue<double> queueVelocity = new Queue<double>();
+            Queue<double> queueDepth = new Queue<double>();
             try
             {
                 int lastFileNameID = -1;
@@ -650,8 +650,8 @@ namespace NetStorm
                     if (fileNameID != lastFileNameID)
                     {
                         queueFlow.Clear();
-                        queueDepth.Clear();
                         queueVelocity.Clear();
+                        queueDepth.Clear();
                     }
 
                     // The first rows of each group average fewer samples than numPts. With 4
@@ -660,27 +660,27 @@ namespace NetStorm
                     queueFlow.Enqueue(val1);
                     while (queueFlow.Count > numPts)
                         queueFlow.Dequeue();
-                    queueDepth.Enqueue(val2);
-                    while (queueDepth.Count > numPts)
-                        queueDepth.Dequeue();
-                    queueVelocity.Enqueue(val3);
+                    queueVelocity.Enqueue(val2);
                     while (queueVelocity.Count > numPts)
                         queueVelocity.Dequeue();
+                    queueDepth.Enqueue(val3);
+                    while (queueDepth.Count > numPts)
+                        queueDepth.Dequeue();
                     DataRow row = smoothedTable.NewRow();
                     row.SetField("DayTime", dayTime.Subtract(timeOffset));
                     row.SetField(ElementType + "ID", elementID);
                     if (ElementType == "Conduit")
                     {
                         row.SetField("FlowRate", queueFlow.Average());
-                        row.SetField("Velocity", queueDepth.Average());
-                        row.SetField("Depth", queueVelocity.Average());
+                        row.SetField("Velocity", queueVelocity.Average());
+                        row.SetField("Depth", queueDepth.Average());
                         row.SetField("Event", eventid);
                     }
                     else if (ElementType == "Junction")
                     {
                         row.SetField("Inflow", queueFlow.Average());
-                        row.SetField("Flooding", queueDepth.Average());
-                        row.SetField("Depth", queueVelocity.Average());
+                        row.SetField("Flooding", queueVelocity.Average());
+                        row.SetField("Depth", queueDepth.Average());
                     }
                     row.SetField("FileNameID", fileNameID);
                     smoothedTable.Rows.Add(row);
@@ -792,8 +792,8 @@ namespace NetStorm
             // value fills the one '?' in the WHERE clause.
             acCmd.Parameters.AddWithValue("@ElementName", ElementName ?? "");
             Queue<double> queueFlow = new Queue<double>();
-            Queue<double> queueDepth = new Queue<double>();
-            Queue<double> queueVelocity = new Queue<double>(); // initialize a queue to store last x number of values (where x = numPts)
+            Queue<double> queueVelocity = new Queue<double>();
+            Queue<double> queueDepth = new Queue<double>(); // initialize a queue to store last x number of values (where x = numPts)
             System.Data.OleDb.OleDbDataReader dr;
             if (ElementType == "Conduit")
             {
@@ -807,7 +807,7 @@ namespace NetStorm
                 {
                     acCmd.CommandText = strSQLCon;
                     dr = acCmd.ExecuteReader();
-                    string prevGageNum = "";
+                    string prevGroupKey = "";
                     while (dr.Read())
                     {
                         string elementID = dr.GetString(0);   // conduitid
@@ -818,27 +818,27 @@ namespace NetStorm
                         string fileName = dr.GetString(5);  // fileNameID
                         // The group key is element plus file name, which matches the query's sort
                         // by FileName, element and DayTime.
-                        string GageNum = elementID + fileName;
-                        if (GageNum != prevGageNum)
+                        string groupKey = elementID + fileName;
+                        if (groupKey != prevGroupKey)
                         {
                             queueFlow.Clear();
-                            queueDepth.Clear();
                             queueVelocity.Clear();
+                            queueDepth.Clear();
                         }
 
                         queueFlow.Enqueue(val1);
                         while (queueFlow.Count > numPts)
                             queueFlow.Dequeue();
-                        queueDepth.Enqueue(val2);
-                        while (queueDepth.Count > numPts)
-                            queueDepth.Dequeue();
-                        queueVelocity.Enqueue(val3);
+                        queueVelocity.Enqueue(val2);
                         while (queueVelocity.Count > numPts)
                             queueVelocity.Dequeue();
+                        queueDepth.Enqueue(val3);
+                        while (queueDepth.Count > numPts)
+                            queueDepth.Dequeue();
                         // Fields are separated by a tab followed by a space. In the date format,
                         // '/' is replaced by the current culture's date separator.
-                        objStream.WriteLine(elementID + "\t " + dayTime.Subtract(timeOffset).ToString("MM/dd/yyyy HH:mm") + "\t " + queueFlow.Average().ToString() + "\t " + queueDepth.Average().ToString() + "\t " + queueVelocity.Average().ToString() + "\t " + fileName);
-                        prevGageNum = GageNum;
+                        objStream.WriteLine(elementID + "\t " + dayTime.Subtract(timeOffset).ToString("MM/dd/yyyy HH:mm") + "\t " + queueFlow.Average().ToString() + "\t " + queueVelocity.Average().ToString() + "\t " + queueDepth.Average().ToString() + "\t " + fileName);
+                        prevGroupKey = groupKey;
                     }
                     dr.Close();
                 }
@@ -864,13 +864,13 @@ namespace NetStorm
                 Application.DoEvents();
                 // Fresh queues for the junction pass, so no conduit values are carried into it.
                 queueFlow = new Queue<double>();
-                queueDepth = new Queue<double>();
-                queueVelocity = new Queue<double>(); // initialize a queue to store last x number of values (where x = numPts)
+                queueVelocity = new Queue<double>();
+                queueDepth = new Queue<double>(); // initialize a queue to store last x number of values (where x = numPts)
                 try
                 {
                     acCmd.CommandText = strSQLCon;
                     dr = acCmd.ExecuteReader();
-                    string prevGageNum = "";
+                    string prevGroupKey = "";
                     while (dr.Read())
                     {
                         string elementID = dr.GetString(0);   // elementid
@@ -879,25 +879,25 @@ namespace NetStorm
                         double val2 = dr.GetDouble(3);   // flooding
                         double val3 = dr.GetDouble(4);   // depth
                         string fileName = dr.GetString(5); // fileNameID
-                        string GageNum = elementID + fileName;
-                        if (GageNum != prevGageNum)
+                        string groupKey = elementID + fileName;
+                        if (groupKey != prevGroupKey)
                         {
                             queueFlow.Clear();
-                            queueDepth.Clear();
                             queueVelocity.Clear();
+                            queueDepth.Clear();
                         }
 
                         queueFlow.Enqueue(val1);
                         while (queueFlow.Count > numPts)
                             queueFlow.Dequeue();
-                        queueDepth.Enqueue(val2);
-                        while (queueDepth.Count > numPts)
-                            queueDepth.Dequeue();
-                        queueVelocity.Enqueue(val3);
+                        queueVelocity.Enqueue(val2);
                         while (queueVelocity.Count > numPts)
                             queueVelocity.Dequeue();
-                        objStream.WriteLine(elementID + "\t " + dayTime.Subtract(timeOffset).ToString("MM/dd/yyyy HH:mm") + "\t " + queueFlow.Average().ToString() + "\t " + queueDepth.Average().ToString() + "\t " + queueVelocity.Average().ToString() + "\t " + fileName);
-                        prevGageNum = GageNum;
+                        queueDepth.Enqueue(val3);
+                        while (queueDepth.Count > numPts)
+                            queueDepth.Dequeue();
+                        objStream.WriteLine(elementID + "\t " + dayTime.Subtract(timeOffset).ToString("MM/dd/yyyy HH:mm") + "\t " + queueFlow.Average().ToString() + "\t " + queueVelocity.Average().ToString() + "\t " + queueDepth.Average().ToString() + "\t " + fileName);
+                        prevGroupKey = groupKey;
                     }
                     dr.Close();
                 }
@@ -987,7 +987,7 @@ namespace NetStorm
         /// </summary>
         private void RetrieveSettings()
         {
-            FacadeObjects.HelpSettings.InitParams(this, helpProvider1, "10067");
+            FacadeObjects.HelpSettings.InitParams(this, helpProvider1, Global.HelpIDSWMMReporterSWMMPlotter);
             FacadeObjects.HelpSettings.SetHelpParams();
             chkFlow.Checked = (RegistryHelper.GetSetting("Plotter", "chkFlow", "0") == "1") ? true : false;
             chkDepth.Checked = (RegistryHelper.GetSetting("Plotter", "chkDepth", "0") == "1") ? true : false;
@@ -1157,7 +1157,7 @@ namespace NetStorm
         private void btnPlot_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
             // Read with a default of 0, and it must fit in a 16-bit integer.
-            int GageMods = System.Convert.ToInt16(RegistryHelper.GetSetting("Plotter", "GageSmoothInterval", "0"));
+            int gageSmoothMinutes = System.Convert.ToInt16(RegistryHelper.GetSetting("Plotter", "GageSmoothInterval", "0"));
             SaveSettings();
             ClearCharts();
             if (!Directory.Exists(txtOFolder.Text))
@@ -1183,7 +1183,7 @@ namespace NetStorm
                 if (c < 1)
                 {
                     objEventsSumm.ToolStripLbl = toolStripLbl;
-                    objEventsSumm.GageSmooth(GageMods);
+                    objEventsSumm.GageSmooth(gageSmoothMinutes);
                 }
             }
             PlotCharts();
@@ -1280,7 +1280,7 @@ namespace NetStorm
         /// Shared by the three format buttons, with the same last-call-wins rule as the unit
         /// buttons.
         /// </summary>
-        private void radEMF_CheckedChanged(object sender, EventArgs e)
+        private void radImageFormat_CheckedChanged(object sender, EventArgs e)
         {
             if (radPNG.Checked == true)
             {
@@ -1307,7 +1307,7 @@ namespace NetStorm
             catch { }
             if (FolderBrowser.ShowDialog() == DialogResult.OK)
             {
-                var newSize = TextRenderer.MeasureText(FolderBrowser.SelectedPath, txtOFolder.Font, new Size(txtOFolder.Width, txtOFolder.Height), TextFormatFlags.ModifyString | TextFormatFlags.SingleLine);
+                TextRenderer.MeasureText(FolderBrowser.SelectedPath, txtOFolder.Font, new Size(txtOFolder.Width, txtOFolder.Height), TextFormatFlags.ModifyString | TextFormatFlags.SingleLine);
                 txtOFolder.Text = FolderBrowser.SelectedPath;
             }
 
@@ -2001,7 +2001,7 @@ namespace NetStorm
             this.radJPEG.TabIndex = 2;
             this.radJPEG.Text = "jpeg";
             this.radJPEG.UseVisualStyleBackColor = true;
-            this.radJPEG.CheckedChanged += new EventHandler(this.radEMF_CheckedChanged);
+            this.radJPEG.CheckedChanged += new EventHandler(this.radImageFormat_CheckedChanged);
             // 
             // radTIFF
             // 
@@ -2013,7 +2013,7 @@ namespace NetStorm
             this.radTIFF.TabIndex = 1;
             this.radTIFF.Text = "tiff";
             this.radTIFF.UseVisualStyleBackColor = true;
-            this.radTIFF.CheckedChanged += new EventHandler(this.radEMF_CheckedChanged);
+            this.radTIFF.CheckedChanged += new EventHandler(this.radImageFormat_CheckedChanged);
             // 
             // radPNG
             // 
@@ -2027,7 +2027,7 @@ namespace NetStorm
             this.radPNG.TabStop = true;
             this.radPNG.Text = "png";
             this.radPNG.UseVisualStyleBackColor = true;
-            this.radPNG.CheckedChanged += new EventHandler(this.radEMF_CheckedChanged);
+            this.radPNG.CheckedChanged += new EventHandler(this.radImageFormat_CheckedChanged);
             // 
             // fraUnits
             // 
