@@ -87,20 +87,20 @@ namespace NetStorm
                 + FSuffixArr[6] + ".csv";
 
             // Checking for other file types
-            string[] FSuffixArr2 = { "Link_", "Link_", "Link_" };
-            // Despite the names, FSuffixArr2 holds prefixes and this array suffixes, giving e.g.
-            // Link_Run1_ds_flow.csv beside the depnod file.
-            string[] FTypeArr2 = { "_ds_flow", "_ds_vel", "_ds_depth" };
+            string[] FTypeArr2 = { "Link_", "Link_", "Link_" };
+            // Prefixes above and suffixes here give e.g. Link_Run1_ds_flow.csv beside the depnod
+            // file.
+            string[] FSuffixArr2 = { "_ds_flow", "_ds_vel", "_ds_depth" };
             // Callers read: run name, database folder, depnod path, then downstream flow,
             // velocity, depth paths.
             string[] ReturnArr = new string[]{
-                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FSuffixArr2[0] + sRun + FTypeArr2[0] + ".csv",
-                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FSuffixArr2[1] + sRun + FTypeArr2[1] + ".csv",
-                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FSuffixArr2[2] + sRun + FTypeArr2[2] + ".csv"
+                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FTypeArr2[0] + sRun + FSuffixArr2[0] + ".csv",
+                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FTypeArr2[1] + sRun + FSuffixArr2[1] + ".csv",
+                Path.GetDirectoryName(textBoxCsv.Text) + @"\" + FTypeArr2[2] + sRun + FSuffixArr2[2] + ".csv"
             };
 
             // Create the return string
-            return new string[] { sRun, DB, MyPathJunction, ReturnArr[0].ToString(), ReturnArr[1].ToString(), ReturnArr[2].ToString() };
+            return new string[] { sRun, DB, MyPathJunction, ReturnArr[0], ReturnArr[1], ReturnArr[2] };
         }
 
         private void buttonRun_Click_1(object sender, EventArgs e)
@@ -247,7 +247,7 @@ namespace NetStorm
 
             // writing to report
             SWMMReporterQuery sr = new SWMMReporterQuery();
-            double dbl;
+            double dblInvert;
             DataTable tb = sr.GetModJunInvert();
             while (!myParser.EndOfData)
             {
@@ -260,14 +260,14 @@ namespace NetStorm
                     // First match only; no match uses invert 0, leaving the level unchanged.
                     if (rwInvert.Length != 0)
                     {
-                        dbl = Convert.ToDouble(rwInvert[0][1]);
+                        dblInvert = Convert.ToDouble(rwInvert[0][1]);
                     }
                     else
                     {
-                        dbl = 0;
+                        dblInvert = 0;
                     }
                     // E.g. level 105.2 minus invert 100.0 gives 5.2.
-                    double dblDepth = Convert.ToDouble(value[iCtr]) - dbl;
+                    double dblDepth = Convert.ToDouble(value[iCtr]) - dblInvert;
                     myReport.WriteLine(String.Join("\t", new string[] { header[iCtr], value[0], "0", "0", dblDepth.ToString(), RunID }));
                 }
             }

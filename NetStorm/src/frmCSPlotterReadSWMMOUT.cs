@@ -299,7 +299,7 @@ namespace NetStorm
 
         }
 
-        private void lstInputFiles_MouseMove(object sender, EventArgs e)
+        private void lstInputFiles_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
@@ -331,7 +331,7 @@ namespace NetStorm
 
         private void frmCSPlotterReadSWMMOUT_Load(object sender, EventArgs e)
         {
-            NetStorm.FacadeObjects.HelpSettings.InitParams(this, helpProvider1, "20");
+            NetStorm.FacadeObjects.HelpSettings.InitParams(this, helpProvider1, Global.HelpIDContents);
             NetStorm.FacadeObjects.HelpSettings.SetHelpParams();
             txtElemList.Text = RegistryHelper.GetSetting("ReadSWMMOUTElementList",
                 "ReadSWMMOUTElementListFolder", null);
@@ -382,10 +382,10 @@ namespace NetStorm
             var listElemLink = new List<string>();
             // Names that appear before any section header are treated as nodes.
             bool isNode = true;
-            var a = Path.GetDirectoryName(RegistryHelper.GetSetting("CS Reporter", "SWMMDB", null));
-            var junc = a + @"\" + "Junction.txt";
-            var cond = a + @"\" + "Conduit.txt";
-            var catc = a + @"\" + "Catchment.txt";
+            var sDbDir = Path.GetDirectoryName(RegistryHelper.GetSetting("CS Reporter", "SWMMDB", null));
+            var junc = sDbDir + @"\" + "Junction.txt";
+            var cond = sDbDir + @"\" + "Conduit.txt";
+            var catc = sDbDir + @"\" + "Catchment.txt";
 
             //TxtElemLst.Trim() is the text entered in the Element List box. 
             //This section of code reads the list of elements from TxtElemLst into two groups - nodes and conduits.
@@ -540,13 +540,13 @@ namespace NetStorm
             // starts from a fresh load.
             NativeLibrary.LoadFortranLib();
 
-            var UpdateProgDelegate = new UpdateProgressOnUI(this.toolStripLbl, worker);
+            var progressRelay = new UpdateProgressOnUI(this.toolStripLbl, worker);
             // The trailing three arguments are the lengths of the three strings, in the same
             // order. The lengths must be taken from the exact strings passed. TxtElemLst was
             // already trimmed when the run started, and StrInFiles is trimmed in both places.
             // overWrite goes by reference, so the native side sees the value set when the run
             // started.
-            Win32API.READSWMM5(TxtElemLst, StrInFiles.Trim(), DbFolder, ref overWrite, (Delegate)UpdateProgDelegate.UpdateProgDelegate,
+            Win32API.READSWMM5(TxtElemLst, StrInFiles.Trim(), DbFolder, ref overWrite, progressRelay.UpdateProgDelegate,
             TxtElemLst.Trim().Length, StrInFiles.Trim().Length, DbFolder.Length);
 
             NativeLibrary.FreeFortranLib();
@@ -593,10 +593,10 @@ namespace NetStorm
             else if (!Global.UsingSQLServer)
             {
                 // Create Junction.txt and Conduit.txt if needed
-                var a = Path.GetDirectoryName(RegistryHelper.GetSetting("CS Reporter", "SWMMDB", null));
-                var junc = a + @"\" + "Junction.txt";
-                var cond = a + @"\" + "Conduit.txt";
-                var catc = a + @"\" + "Catchment.txt";
+                var sDbDir = Path.GetDirectoryName(RegistryHelper.GetSetting("CS Reporter", "SWMMDB", null));
+                var junc = sDbDir + @"\" + "Junction.txt";
+                var cond = sDbDir + @"\" + "Conduit.txt";
+                var catc = sDbDir + @"\" + "Catchment.txt";
 
                 // Each missing file gets a single empty line. Existing files are left untouched,
                 // so earlier results are kept.
@@ -797,7 +797,7 @@ namespace NetStorm
             this.lstInputFiles.Name = "lstInputFiles";
             this.lstInputFiles.Size = new System.Drawing.Size(445, 64);
             this.lstInputFiles.TabIndex = 45;
-            this.lstInputFiles.SelectedIndexChanged += new System.EventHandler(this.lstInputFiles_MouseMove);
+            this.lstInputFiles.SelectedIndexChanged += new System.EventHandler(this.lstInputFiles_SelectedIndexChanged);
             // 
             // btnInSWMMOUT
             // 
