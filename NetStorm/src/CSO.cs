@@ -155,11 +155,11 @@ namespace NetStorm
             // Clean up
             dtMinMax.Dispose();
 
-            double numdays = 30.4375;
+            double daysPerMonth = 30.4375;
             // 30.4375 days is an average month (365.25 / 12). The span is rounded to whole months
             // and then turned into years: 3652 days gives 119.98, rounded to 120 months, so 10
             // years. Math.Round sends an exact half to the even month.
-            NumYears = Math.Round((double)dtLast.Subtract(dtFirst).Days / numdays, 0) / 12;
+            NumYears = Math.Round((double)dtLast.Subtract(dtFirst).Days / daysPerMonth, 0) / 12;
             // ---end set number of years----
 
             if (ReferenceLocation != null && ReferenceLocation.Length > 0)
@@ -296,8 +296,8 @@ namespace NetStorm
                 DateTime dtLast = Convert.ToDateTime(rstDates.Fields["LastDay"].Value.ToString());
                 rstDates.Close();
                 rstDates = null;
-                double numdays = 30.4375;
-                NumYears = Math.Round((double)dtLast.Subtract(dtFirst).Days / numdays, 0) / 12;
+                double daysPerMonth = 30.4375;
+                NumYears = Math.Round((double)dtLast.Subtract(dtFirst).Days / daysPerMonth, 0) / 12;
                 // ---end set number of years----
 
                 if (ReferenceLocation != null && ReferenceLocation.Length > 0)
@@ -623,7 +623,6 @@ namespace NetStorm
             // Convert.ToBoolean accepts only true or false text, so any other stored value throws
             // here.
             bool bLocChk = Convert.ToBoolean(RegistryHelper.GetSetting("CS Reporter", "rbLocal", "true"));
-            string sUnits = RegistryHelper.GetSetting("CS Reporter", "FlowUnits", "mgd");
             string qry2 = "SELECT [StormStart] as [Date], QryEventTotals.* FROM QryEventTotals " +
                 "INNER JOIN _ModelOutfallStatsByFlow ON QryEventTotals.Event = [_ModelOutfallStatsByFlow].Event ";
             // add span reference location?
@@ -712,7 +711,6 @@ namespace NetStorm
                 // Show events  
                 string sScenarioRefLoc = RegistryHelper.GetSetting("CS Reporter", "ReferenceLocation", "");
                 bool bLocChk = Convert.ToBoolean(RegistryHelper.GetSetting("CS Reporter", "rbLocal", "true"));
-                string sUnits = RegistryHelper.GetSetting("CS Reporter", "FlowUnits", "mgd");
                 string qry2 = "SELECT Format([StormStart],'mmm d'+', '+'yyyy h AM/PM') as [Date], QryEventTotals.* FROM QryEventTotals " +
                     "INNER JOIN _ModelOutfallStatsByFlow ON QryEventTotals.Event = [_ModelOutfallStatsByFlow].Event ";
                 // add span reference location?
@@ -840,7 +838,6 @@ namespace NetStorm
             //Build event view qry
             string sScenarioRefLoc = RegistryHelper.GetSetting("CS Reporter", "ReferenceLocation", "");
             bool bLocChk = Convert.ToBoolean(RegistryHelper.GetSetting("CS Reporter", "rbLocal", "true"));
-            string sUnits = RegistryHelper.GetSetting("CS Reporter", "FlowUnits", "mgd");
             string qry2 = "SELECT [StormStart] as [Date], QryEventDurations.* FROM QryEventDurations " +
                 "INNER JOIN _ModelOutfallStatsByFlow ON QryEventDurations.Event = [_ModelOutfallStatsByFlow].Event ";
             // add span reference location?
@@ -912,7 +909,6 @@ namespace NetStorm
                 // Show events
                 string sScenarioRefLoc = RegistryHelper.GetSetting("CS Reporter", "ReferenceLocation", "");
                 bool bLocChk = Convert.ToBoolean(RegistryHelper.GetSetting("CS Reporter", "rbLocal", "true"));
-                string sUnits = RegistryHelper.GetSetting("CS Reporter", "FlowUnits", "mgd");
                 string qry2 = "SELECT Format([StormStart],'mmm d'+', '+'yyyy h AM/PM') as [Date], QryEventDurations.* FROM QryEventDurations " +
                     "INNER JOIN _ModelOutfallStatsByFlow ON QryEventDurations.Event = [_ModelOutfallStatsByFlow].Event ";
                 // add span reference location?

@@ -462,12 +462,12 @@ namespace NetStorm
                 }
 
                 // forth, calculate the number of smooth elements 
-                int SmoothInterval = 0;
+                int SmoothSteps = 0;
                 if (GageInterval > 0)
                 {
                     // Integer division: 60 smoothing minutes over a 15-minute interval gives a
                     // 4-point window.
-                    SmoothInterval = Math.Max(1, SmoothMinutes / GageInterval);
+                    SmoothSteps = Math.Max(1, SmoothMinutes / GageInterval);
                 }
                 else
                 {
@@ -556,17 +556,17 @@ namespace NetStorm
                             H.Enqueue(dblH);
                             // Dropping the oldest points keeps a trailing window. Until it fills,
                             // each average uses only the points seen so far.
-                            while (H.Count > SmoothInterval)
+                            while (H.Count > SmoothSteps)
                             {
                                 H.Dequeue();
                             }
                             V.Enqueue(dblV);
-                            while (V.Count > SmoothInterval)
+                            while (V.Count > SmoothSteps)
                             {
                                 V.Dequeue();
                             }
                             Q.Enqueue(dblQ);
-                            while (Q.Count > SmoothInterval)
+                            while (Q.Count > SmoothSteps)
                             {
                                 Q.Dequeue();
                             }

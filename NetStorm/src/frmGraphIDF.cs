@@ -753,18 +753,18 @@ namespace NetStorm
             s = sAnnualized[i].Trim();
             i++;
 
-            int iMonth = 0;
+            int iWeekday = 0;
             while (s != "")
             {
                 sToken = s.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 dataGridViewWeekday.Rows.Add();
                 for (int j = 0; j < 6; j++)
                 {
-                    dataGridViewWeekday.Rows[iMonth].Cells[j].Value = sToken[j];
+                    dataGridViewWeekday.Rows[iWeekday].Cells[j].Value = sToken[j];
                 }
                 s = sAnnualized[i].Trim();
                 i++;
-                iMonth++;
+                iWeekday++;
             }
         }
 
@@ -1102,15 +1102,15 @@ namespace NetStorm
         private void Graph_Largest_Events()
         {
             // The -1 excludes the new-row placeholder.
-            int nYear = dataGridViewLargestEvents.RowCount - 1;
-            double[] dRec = new double[nYear];
+            int nEvents = dataGridViewLargestEvents.RowCount - 1;
+            double[] dRec = new double[nEvents];
             dRec.Initialize();
-            double[] dY = new double[nYear];
+            double[] dY = new double[nEvents];
             dY.Initialize();
 
             string sChartAreaName = "Largest Events";
 
-            for (int y = 0; y < nYear; y++)
+            for (int y = 0; y < nEvents; y++)
             {
                 string sX = dataGridViewLargestEvents.Rows[y].Cells[0].Value.ToString();
                 dRec[y] = Convert.ToDouble(sX);
