@@ -339,7 +339,7 @@ namespace NetStorm
 
 		private void frmAnalyzeGEV_Load(System.Object eventSender, System.EventArgs eventArgs)
 		{
-            HelpSettings.InitParams(this, this.helpProvider1, "300");
+            HelpSettings.InitParams(this, this.helpProvider1, Global.HelpIDAnalyzeGEVAnalysis);
             HelpSettings.SetHelpParams();
 
             string TempDir = RegistryHelper.GetSetting("Options", "ScratchDir", null);

@@ -723,7 +723,7 @@ namespace NetStorm
 
 		private void frmAnalyzeSTORMOptiTreat_Load(System.Object sender, System.EventArgs e)
 		{
-            FacadeObjects.HelpSettings.InitParams(this, helpProvider1, "180");
+            FacadeObjects.HelpSettings.InitParams(this, helpProvider1, Global.HelpIDAnalyzeIDFSTORM);
             FacadeObjects.HelpSettings.SetHelpParams();
 
             SetUpSpreadSheet();
@@ -987,14 +987,14 @@ namespace NetStorm
 				FraOverflowMethod.Enabled = false;
 				dataGridView1[1, 11].Value = RegistryHelper.GetSetting("OptiTreat", "Secondary", "0");
 			} else if (optRCArithSeq.Checked == true) {
-				string strSecondary = SetRC();
+				SetRC();
 				FraRunControl.Tag = "2";
 				SetRCSequences();
 				dataGridView1[0, 13].Value = "Treatment increment";
 				dataGridView1[0, 14].Value = "Storage increment";
 			} else if (optRCGoalSeek.Checked == true) {
 				//goal seek
-				string strSecondary = SetRC();
+				SetRC();
 				FraRunControl.Tag = "1";
 				dataGridView1.RowCount = 12;
 				FraChangeParam.Enabled = true;
@@ -1005,7 +1005,7 @@ namespace NetStorm
 				if (FraOverflowMethod.Tag.ToString() != "3")
 					dataGridView1[1, 11].Value = RegistryHelper.GetSetting("OptiTreat", "TargetValue", "0");
 			} else if (optRCGeoSeq.Checked == true) {
-				string strSecondary = SetRC();
+				SetRC();
 				FraRunControl.Tag = "3";
 				SetRCSequences();
 				dataGridView1[0, 13].Value = "Treatment multiplier";

@@ -34,7 +34,7 @@ public class frmReadFSOD : Form
 
   private void frmReadFSOD_Load(object eventSender, EventArgs eventArgs)
   {
-    HelpSettings.InitParams(this, this.helpProvider1, "280");
+    HelpSettings.InitParams(this, this.helpProvider1, Global.HelpIDReadNCDCDataFlags);
     HelpSettings.SetHelpParams();
     // The default is null, so the boxes start empty when nothing has been saved yet.
     this.txtFile.Text = RegistryHelper.GetSetting("FSOD", "ifile");
@@ -114,13 +114,11 @@ public class frmReadFSOD : Form
         // the matching SODParams entry, and the order of Global.SODParams must follow the list
         // items.
         this.List1.SelectedIndex = 0;
-        this.List1.SelectedItem.ToString();
         this.toolStripLbl.BackColor = Color.Orange;
         // This lets the orange label repaint before the native call blocks the UI thread.
         Application.DoEvents();
         this.toolStripLbl.Text = "processing...";
         this.Cursor = Cursors.WaitCursor;
-        string fortranDllPath = Global.getFortranDllPath();
         NativeLibrary.LoadFortranLib();
         // Each string's length is passed separately after the strings. The lengths are taken from
         // the same untrimmed Text values that are passed, so the two must stay paired.
@@ -389,7 +387,7 @@ public class frmReadFSOD : Form
     this.btnRun.Text = "Run";
     this.btnRun.UseVisualStyleBackColor = false;
     this.btnRun.Click += new EventHandler(this.btnRun_Click);
-    this.AcceptButton = (IButtonControl) this.btnRun;
+    this.AcceptButton = this.btnRun;
     this.AutoScaleDimensions = new SizeF(9f, 18f);
     this.AutoScaleMode = AutoScaleMode.Font;
     this.BackColor = SystemColors.Control;

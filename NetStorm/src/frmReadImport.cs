@@ -129,7 +129,7 @@ public class frmReadImport : System.Windows.Forms.Form
 
     private void frmImport_Load(System.Object eventSender, System.EventArgs eventArgs)
     {
-        InitParams(this, helpProvider1, "10026");
+        InitParams(this, helpProvider1, Global.HelpIDReadImportTimeSeries);
         SetHelpParams();
 
         toolStripLbl.Text = "";
@@ -146,7 +146,7 @@ public class frmReadImport : System.Windows.Forms.Form
 
     public void ImportNCDC()
     {
-        bool FileNotNull;
+        bool bInputExists;
 
         ArrayList TempArr = new ArrayList();
 
@@ -160,13 +160,13 @@ public class frmReadImport : System.Windows.Forms.Form
             myadress = txtDataFile.Text.Trim();
 
             myadress += ".dly";
-            WebClient downloadStream = new WebClient();
+            WebClient webClient = new WebClient();
 
             txtDataFile.Text = txtFileDir.Text + "\\" + myadress;
 
             try
             {
-                downloadStream.DownloadFile("https://www.ncei.noaa.gov/pub/data/ghcn/daily/all/" + myadress, txtDataFile.Text);
+                webClient.DownloadFile("https://www.ncei.noaa.gov/pub/data/ghcn/daily/all/" + myadress, txtDataFile.Text);
             }
             catch
             {
@@ -176,8 +176,8 @@ public class frmReadImport : System.Windows.Forms.Form
 
         try
         {
-            FileNotNull = FileExists(txtDataFile.Text.Trim());
-            if (FileNotNull)
+            bInputExists = FileExists(txtDataFile.Text.Trim());
+            if (bInputExists)
             {
                 TempArr.Clear();
                 _ = TempArr.Add(txtDataFile.Text.Trim());

@@ -53,7 +53,7 @@ namespace NetStorm
         /// </summary>
         private void frmReadNCDCSOD_Load(System.Object eventSender, System.EventArgs eventArgs)
         {
-            NetStorm.FacadeObjects.HelpSettings.InitParams(this, helpProvider1, "10069");
+            NetStorm.FacadeObjects.HelpSettings.InitParams(this, helpProvider1, Global.HelpIDReadSurfaceAirwaysData);
             NetStorm.FacadeObjects.HelpSettings.SetHelpParams();
 
             txtFile.Text = RegistryHelper.GetSetting("NCDCSOD", "ifile", null);

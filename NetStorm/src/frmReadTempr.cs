@@ -37,7 +37,7 @@ namespace NetStorm
 		private HelpProvider helpProvider1;
 		private void frmTempr_Load(Object eventSender, EventArgs eventArgs)
 		{
-			HelpSettings.InitParams(this, helpProvider1, "10032");
+			HelpSettings.InitParams(this, helpProvider1, Global.HelpIDReadNCDCTemperatureData);
             HelpSettings.SetHelpParams();
 
             // A missing setting leaves the box empty on first use.

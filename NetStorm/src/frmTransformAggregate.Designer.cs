@@ -157,9 +157,9 @@ namespace NetStorm
 					}
 					if (!FileNames)
 					{
-                        RegistryHelper.SaveSetting("Aggregate", "ifile", txtFile.Text.Trim().ToString());
-                        RegistryHelper.SaveSetting("Aggregate", "ofile", txtOFile.Text.ToString());
-                        RegistryHelper.SaveSetting("Aggregate", "monthfile", txtMonthFile.Text.Trim().ToString());
+                        RegistryHelper.SaveSetting("Aggregate", "ifile", txtFile.Text.Trim());
+                        RegistryHelper.SaveSetting("Aggregate", "ofile", txtOFile.Text);
+                        RegistryHelper.SaveSetting("Aggregate", "monthfile", txtMonthFile.Text.Trim());
                         System.Windows.Forms.Application.DoEvents();
                         toolStripLbl.BackColor = System.Drawing.Color.Orange;
                         System.Windows.Forms.Application.DoEvents();
@@ -620,7 +620,7 @@ namespace NetStorm
 			this.Controls.Add(this.fraOutputFile);
 			this.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.helpProvider1.SetHelpKeyword(this, "230");
+			this.helpProvider1.SetHelpKeyword(this, Global.HelpIDTransformMenu);
 			this.helpProvider1.SetHelpNavigator(this, System.Windows.Forms.HelpNavigator.TopicId);
 			this.Location = new System.Drawing.Point(184, 250);
 			this.MaximizeBox = false;

@@ -144,12 +144,12 @@ namespace NetStorm
 		{
 			// Settings are written only from this button. These keys must match the ones read in
 			// Load and the two Set methods.
-			RegistryHelper.SaveSetting("DisAgg", "ifile", txtFile.Text.ToString());
+			RegistryHelper.SaveSetting("DisAgg", "ifile", txtFile.Text);
 			RegistryHelper.SaveSetting("DisAgg", "DisaggMethod", fraDisaggMethod.Tag.ToString());
 			RegistryHelper.SaveSetting("DisAgg", "SourceStep", FraSourceStep.Tag.ToString());
 			RegistryHelper.SaveSetting("DisAgg", "TimeStep", fraTimeStep.Tag.ToString());
 			RegistryHelper.SaveSetting("DisAgg", "Pulse", fraPulse.Tag.ToString());
-			RegistryHelper.SaveSetting("DisAgg", "ScaleFactor", TxtSpikingFactor.Text.ToString());
+			RegistryHelper.SaveSetting("DisAgg", "ScaleFactor", TxtSpikingFactor.Text);
 			RegistryHelper.SaveSetting("DisAgg", "fileformat", FraDateFormat.Tag.ToString());
 			Close();
 		}
@@ -158,7 +158,7 @@ namespace NetStorm
 			helpProvider1.SetShowHelp(this, true);
 			helpProvider1.HelpNamespace = "netstorm.chm";
 			helpProvider1.SetHelpNavigator(this, HelpNavigator.TopicId);
-			helpProvider1.SetHelpKeyword(this, "210");
+			helpProvider1.SetHelpKeyword(this, Global.HelpIDTransformPrecipitationDataDisaggregation);
 			txtFile.Text = RegistryHelper.GetSetting("DisAgg", "ifile", null);
 			int method = int.Parse(RegistryHelper.GetSetting("DisAgg", "DisaggMethod", "2"));
 			// The input step tag has to be valid before the output radios are set. Checking an
