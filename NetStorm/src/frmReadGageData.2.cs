@@ -166,7 +166,7 @@ namespace NetStorm
         public static string StripQuotes(string sVal)
         {
             string funcRet = sVal;
-            funcRet = funcRet.Replace(System.Convert.ToString(Convert.ToChar(34)), "");
+            funcRet = funcRet.Replace("\"", "");
             funcRet = funcRet.Replace("[", "");
             funcRet = funcRet.Replace("]", "");
             funcRet = funcRet.Replace("'", "");

@@ -23,11 +23,9 @@ namespace NetStorm
 
         private void txtState_Validating(Object eventSender, CancelEventArgs eventArgs)
         {
-            bool Cancel = eventArgs.Cancel;
                 // The code is upper-cased when focus leaves the box, so it reaches the saved
                 // setting and the output file names in upper case.
                 txtState.Text = txtState.Text.ToUpper();
-            eventArgs.Cancel = Cancel;
         }
 
 
@@ -115,7 +113,7 @@ namespace NetStorm
                     Win32API.HCNMONTHLY(
                         txtDatFile.Text,
                         txtState.Text,
-                        (string)fraDataType.Tag.ToString(),
+                        fraDataType.Tag.ToString(),
                         dir,
                         txtDatFile.Text.Length,
                         txtState.Text.Length,

@@ -159,8 +159,8 @@ namespace NetStorm
         private void ConvertData()
         {
             bool exists = false;
-            bool bCrearted = false;
-            ArrayList ofile = new ArrayList();
+            bool bOutputExists = false;
+            ArrayList FilePaths = new ArrayList();
             System.IO.StreamWriter outputFile = null;
             System.IO.StreamWriter flagFile = null;
 
@@ -170,26 +170,26 @@ namespace NetStorm
                 if (exists)
                 {
                     // The output path is checked only when the input file exists.
-                    bCrearted = DisplayData.FileExist(txtOFile.Text.Trim());
+                    bOutputExists = DisplayData.FileExist(txtOFile.Text.Trim());
                 }
 
                 // If either check fails, nothing further happens in this method.
-                if ((exists) & (bCrearted))
+                if ((exists) & (bOutputExists))
                 {
-                    ofile.Clear();
-                    ofile.Add(txtFile.Text.Trim());
-                    ofile.Add(txtOFile.Text.Trim());
+                    FilePaths.Clear();
+                    FilePaths.Add(txtFile.Text.Trim());
+                    FilePaths.Add(txtOFile.Text.Trim());
 
-                    bool bSame = DisplayData.Compare_OP_IP_FileNames(ofile, 1, 1);
+                    bool bSame = DisplayData.Compare_OP_IP_FileNames(FilePaths, 1, 1);
 
                     if (!bSame)
                     {
                         lblProcessing.Text = "";
-                        int totalyears = 0;
+                        int currentYear = 0;
                         string strSite = string.Empty;
                         string strLine = string.Empty;
                         string strFlagFile = string.Empty;
-                        string strDummy = string.Empty;
+                        string strDateTime = string.Empty;
                         string[] strArray = new string[11];
                         // Year 100 sits below any real record date, so the first record is never
                         // flagged.
@@ -355,7 +355,7 @@ namespace NetStorm
                                             fcomp = fcomp < colcutoff ? 0 : fcomp;
                                             // Built for every record, because the out-of-order
                                             // flag text uses it even when the line is not written.
-                                            strDummy = string.Format("{0:00}", int.Parse((strArray[2]))) + "/" + string.Format("{0:00}", int.Parse((strArray[3]))) + "/" + string.Format("{0:0000}", int.Parse((strArray[1]))) + " " + string.Format("{0:00}", int.Parse((strArray[4]))) + ":" + string.Format("{0:00}", int.Parse((strArray[5])));
+                                            strDateTime = string.Format("{0:00}", int.Parse((strArray[2]))) + "/" + string.Format("{0:00}", int.Parse((strArray[3]))) + "/" + string.Format("{0:0000}", int.Parse((strArray[1]))) + " " + string.Format("{0:00}", int.Parse((strArray[4]))) + ":" + string.Format("{0:00}", int.Parse((strArray[5])));
                                             // Keep mode ("0") writes every record. Remove mode
                                             // writes only results above zero. Pad mode never
                                             // reaches this loop.
@@ -375,7 +375,7 @@ namespace NetStorm
                                                 {
                                                     // The m/d/y line looks like "01/15/1990 13:45
                                                     // 1.300".
-                                                    outputFile.WriteLine(strDummy + "  " + string.Format("{0:0.000}", fcomp));
+                                                    outputFile.WriteLine(strDateTime + "  " + string.Format("{0:0.000}", fcomp));
                                                 }
                                             }
 
@@ -383,7 +383,7 @@ namespace NetStorm
                                             DateTime dt = new DateTime(int.Parse((strArray[1])), int.Parse((strArray[2])), int.Parse((strArray[3])));
                                             // Hour 24 becomes hour 0 of the next day, which is the
                                             // same instant. This runs after the record is written,
-                                            // so the output line and strDummy keep "24".
+                                            // so the output line and strDateTime keep "24".
                                             if (int.Parse(strArray[4]) == 24)
                                             {
                                                 strArray[4] = "0";
@@ -395,17 +395,17 @@ namespace NetStorm
                                             // timestamp equals dtOld and passes.
                                             if (dt < dtOld)
                                             {
-                                                flagFile.WriteLine("Dates out of order at " + strDummy);
+                                                flagFile.WriteLine("Dates out of order at " + strDateTime);
                                                 bErrorFound = true;
                                             }
                                             dtOld = dt;
                                             // The status label is updated only when the year
                                             // changes, not on every record.
-                                            if (!(int.Parse(strArray[1]) == totalyears))
+                                            if (!(int.Parse(strArray[1]) == currentYear))
                                             {
-                                                totalyears = int.Parse(strArray[1]);
+                                                currentYear = int.Parse(strArray[1]);
                                                 Application.DoEvents();
-                                                toolStripLbl.Text = "Processing " + totalyears.ToString();
+                                                toolStripLbl.Text = "Processing " + currentYear.ToString();
                                             }
                                         }
                                     }

@@ -376,8 +376,8 @@ namespace NetStorm
 
                     // Proceeds only when this returns false; a true result means an input name
                     // collides with an output name and the warning below is shown instead.
-                    System.Boolean Unique = DisplayData.Compare_OP_IP_FileNames(alFileNames, 1, 1);
-                    if (!Unique)
+                    System.Boolean bSame = DisplayData.Compare_OP_IP_FileNames(alFileNames, 1, 1);
+                    if (!bSame)
                     {
                         // The scratch folder always ends in a backslash before use, because the
                         // output names below and the folder passed to the native routine are built

@@ -109,23 +109,23 @@ namespace NetStorm
 		
 		private void btnRun_Click(Object eventSender, System.EventArgs eventArgs)
 		{
-            bool b1 = false, b2 = false, boolOFile = false;
+            bool boolTempFile = false, boolPrecipFile = false, boolOFile = false;
             string THRESHOLD_TEMP = string.Empty;
             ArrayList ar_InputFiles = new ArrayList();
 
             try
             {
-                b2 = DisplayData.FileExists(txtPrecipFile.Text.Trim());
-                b1 = DisplayData.FileExists(TempFile.Text.Trim());
+                boolPrecipFile = DisplayData.FileExists(txtPrecipFile.Text.Trim());
+                boolTempFile = DisplayData.FileExists(TempFile.Text.Trim());
                 // The output check runs only when both inputs exist, so boolOFile stays false
                 // otherwise and the run is skipped without a message.
-                if (b2 & b1)
+                if (boolPrecipFile & boolTempFile)
                 {
                     boolOFile = DisplayData.FileExist(txtOFile.Text.Trim());
                 }
 
 
-                if (b1 & b2 & boolOFile)
+                if (boolTempFile & boolPrecipFile & boolOFile)
                 {
                     ar_InputFiles.Clear();
                     ar_InputFiles.Add(txtPrecipFile.Text.Trim());
@@ -145,9 +145,9 @@ namespace NetStorm
 
 
                         //'SAVE SETTINGS FOR NEXT RUN
-                        RegistryHelper.SaveSetting("CensorByTemp", "precipfile", txtPrecipFile.Text.ToString());
+                        RegistryHelper.SaveSetting("CensorByTemp", "precipfile", txtPrecipFile.Text);
                         RegistryHelper.SaveSetting("CensorByTemp", "tempfile", TempFile.Text);
-                        RegistryHelper.SaveSetting("CensorByTemp", "ofile", txtOFile.Text.ToString());
+                        RegistryHelper.SaveSetting("CensorByTemp", "ofile", txtOFile.Text);
                         RegistryHelper.SaveSetting("CensorByTemp", "tempparam", TEMP_STAT.ToString());
 
                         // A picked list item wins over typed text; typed text is used only when
@@ -336,17 +336,17 @@ namespace NetStorm
 		
 		private void txtPrecipFile_MouseHover(System.Object eventSender, System.EventArgs eventArgs)
 		{
-			tt.SetToolTip((Control) txtPrecipFile, txtPrecipFile.Text);
+			tt.SetToolTip(txtPrecipFile, txtPrecipFile.Text);
 			
 		}
 		private void TempFile_MouseHover(System.Object eventSender, System.EventArgs eventArgs)
 		{
-			tt.SetToolTip((Control) TempFile, TempFile.Text);
+			tt.SetToolTip(TempFile, TempFile.Text);
 			
 		}
 		private void txtOFile_MouseHover(System.Object eventSender, System.EventArgs eventArgs)
 		{
-			tt.SetToolTip((Control) txtOFile, txtOFile.Text);
+			tt.SetToolTip(txtOFile, txtOFile.Text);
 			
 		}
 		private void txtPrecipFile_DragEnter(System.Object eventSender, System.Windows.Forms.DragEventArgs eventArgs)
