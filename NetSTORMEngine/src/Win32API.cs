@@ -33,14 +33,14 @@ namespace NetSTORMEngine
         /// it.
         /// </summary>
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void UCARTD14(string strTxtFile, string strTxtOFile, ref int strTxtStationID, int lenTxtFile, int lenTxtOFile);
+        public static extern void UCARTD14(string strTxtFile, string strTxtOFile, ref int stationID, int lenTxtFile, int lenTxtOFile);
 
         /// <summary>
         /// The trailing int is the length of strNCDCSODParam, which takes the third string's place
         /// in the length list.
         /// </summary>
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void UCARTD3280(string strTxtFile, string strTxtOFile, string strNCDCSODParam, ref int strStationID, int lenTxtFile, int lenTxtOFile, int i);
+        public static extern void UCARTD3280(string strTxtFile, string strTxtOFile, string strNCDCSODParam, ref int stationID, int lenTxtFile, int lenTxtOFile, int lenNCDCSODParam);
 
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern void HCNDAILY(string strTxtDatFile, string strOutFolder, int lenTxtDatFile, int lenOFolder);
@@ -84,10 +84,10 @@ namespace NetSTORMEngine
         /// the string order.
         /// </summary>
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void RAINTOSNOW(ref float strMeltCoeff, ref int iBaseTemp, ref int defTemp, string strPrecipFile, string strTempFile, string strOPFolder, int lenPrecipFile, int lenTempFile, int lenOFolder);
+        public static extern void RAINTOSNOW(ref float meltCoeff, ref int iBaseTemp, ref int defTemp, string strPrecipFile, string strTempFile, string strOPFolder, int lenPrecipFile, int lenTempFile, int lenOFolder);
 
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void CENSORBYTEMP(string strTempFile, string strPrecipFile, string strOPFile, ref int fraTempParam, ref int threshTemp, int lenTempFile, int lenPrecipFile, int lenOPFile);
+        public static extern void CENSORBYTEMP(string strTempFile, string strPrecipFile, string strOPFile, ref int tempParam, ref int threshTemp, int lenTempFile, int lenPrecipFile, int lenOPFile);
 
         [DllImport("NSCore.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern void PAIREDDAILYDISAGG(string strtxtHFile, string strtxtFile, string strtxtOFile, string strFactorFile, int lenHFile, int lenFile, int lenOFile, int lenFactorFile);

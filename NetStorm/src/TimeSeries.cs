@@ -88,20 +88,20 @@ namespace NetStorm
         public System.DateTime DayTime {
             get
             {
-                return new DateTime(((long)this.Minutes) * 10000000L * 60L);
+                return new DateTime(((long)this.Minutes) * TimeSpan.TicksPerMinute);
             }
             set
             {
                 // Whole-minute times are stored exactly, and anything else is rounded to the
                 // nearest minute.
-                if (value.Ticks % (10000000L * 60L) == 0L)
+                if (value.Ticks % TimeSpan.TicksPerMinute == 0L)
                 {
-                    this.Minutes = ((int)(value.Ticks / (10000000L * 60L)));
+                    this.Minutes = ((int)(value.Ticks / TimeSpan.TicksPerMinute));
                 }
                 else
                 {
-                    double dDay = value.Ticks / (10000000.0 * 60.0);
-                    this.Minutes = ((int) Math.Round(dDay));
+                    double dMinutes = value.Ticks / (double)TimeSpan.TicksPerMinute;
+                    this.Minutes = ((int) Math.Round(dMinutes));
                 }
             }
         }

@@ -50,7 +50,7 @@ namespace NetStorm
         /// </summary>
         public ToolStripLabel toolStripLabel = null;
         /// <summary>
-        /// Variable of Type Background Worker, which uses the UpdatePropgressOnAUI as Progress Utility
+        /// Variable of Type Background Worker, which uses the UpdateProgressOnUI as Progress Utility
         /// </summary>
         public BackgroundWorker workerProcess = null;
         #endregion
@@ -69,7 +69,7 @@ namespace NetStorm
         } // end of UpdateProgressOnUI constructor
 
         /// <summary>
-        /// Instance of Overload Constructor which allows to pass the Toolbartrip Label and ProgressBar to be updated
+        /// Instance of Overload Constructor which allows to pass the ToolStripLabel and ProgressBar to be updated
         /// </summary>
         /// <param name="toolStripLbl">Object instance of ToolStripLabel on which progress will be visible</param>
         /// <param name="progresssBar">Object instance of ProgressBar which is updated parrallelly</param>
