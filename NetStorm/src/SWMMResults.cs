@@ -770,8 +770,8 @@ namespace NetStorm
 						strLine = strLine.Substring(2, 4);
 					}
 				}
-				// Flows are converted to cfs. 1 MGD is about 1.5472 cfs. Any unit not listed keeps
-				// the factor at 1.0.
+				// Flows are converted to cfs. 1 MGD is about 1.5472 cfs. Metric units go through
+				// CSUnitDefinition, which keeps the factor at 1.0 for a unit it does not list.
 				switch (DisplayData.Right(strLine, 3).ToUpper())
 				{
 					case "MGD":
@@ -780,20 +780,17 @@ namespace NetStorm
 					case "CFS":
 						ConversionUnit = 1;
 						break;
-					case "CMS":
-						ConversionUnit = 35.31467;
-						break;
-					case "LPS":
-						ConversionUnit = 35.31467 / 1000;
-						break;
-					case "MLD":
-						ConversionUnit = 35.31467 * 1000 / 86400;
-						break;
 					case "GPM":
 						// 12^3 / 231 is about 7.4805 gallons per cubic foot, so 1 gpm = (1/60) /
 						// 7.4805, about 0.002228 cfs.
 						double gpmConv = System.Math.Pow(12, 3) / 231;
 						ConversionUnit = .0166666666666667 / (Convert.ToSingle(gpmConv));
+						break;
+					default:
+						CSUnitDefinition.PlotType = "Flowrate";
+						CSUnitDefinition.IpUnit = DisplayData.Right(strLine, 3);
+						CSUnitDefinition.OpUnit = "cfs";
+						ConversionUnit = CSUnitDefinition.ConvertUnit();
 						break;
 				}
 
