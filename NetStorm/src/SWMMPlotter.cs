@@ -1385,13 +1385,13 @@ namespace NetStorm
 				else
 				{
 					// The day just ended runs from StartIndex to i - 1. The window is trimmed from
-					// the front once it holds more than OneHourNoOfObservation values, and MaxSum
+					// the front to at most OneHourNoOfObservation values, and MaxSum
 					// keeps its largest sum.
 					double MaxSum = 0;
 					Queue<double> RainSum = new Queue<double>();
 					for (int j = StartIndex; j < i; j++)
 					{
-						if (RainSum.Count > OneHourNoOfObservation)
+						if (RainSum.Count >= OneHourNoOfObservation)
 							RainSum.Dequeue();
 						RainSum.Enqueue(RainValues[j]);
 						if (RainSum.Sum() > MaxSum)
@@ -1415,7 +1415,7 @@ namespace NetStorm
 				Queue<double> RainSum = new Queue<double>();
 				for (int j = StartIndex; j < RainValues.Length; j++)
 				{
-					if (RainSum.Count > OneHourNoOfObservation)
+					if (RainSum.Count >= OneHourNoOfObservation)
 						RainSum.Dequeue();
 					RainSum.Enqueue(RainValues[j]);
 					if (RainSum.Sum() > MaxSum)
@@ -1466,7 +1466,7 @@ namespace NetStorm
 					Queue<double> RainSum = new Queue<double>();
 					for (int j = StartIndex; j < i; j++)
 					{
-						if (RainSum.Count > OneHourNoOfObservation)
+						if (RainSum.Count >= OneHourNoOfObservation)
 							RainSum.Dequeue();
 						RainSum.Enqueue(RainValues[j]);
 						if (RainSum.Sum() > MaxSum)
@@ -1489,7 +1489,7 @@ namespace NetStorm
 				Queue<double> RainSum = new Queue<double>();
 				for (int j = StartIndex; j < RainValues.Length; j++)
 				{
-					if (RainSum.Count > OneHourNoOfObservation)
+					if (RainSum.Count >= OneHourNoOfObservation)
 						RainSum.Dequeue();
 					RainSum.Enqueue(RainValues[j]);
 					if (RainSum.Sum() > MaxSum)

@@ -351,6 +351,22 @@ namespace NetStorm.Tests
             }
         }
 
+        // ---------------------------------------------------------------- plotter rules
+
+        [Fact]
+        public void DailyPeakHourRainOfFiveMinuteRainSumsTwelveReadings()
+        {
+            DateTime start = new DateTime(2020, 1, 2, 10, 0, 0);
+            double[] dates = Enumerable.Range(0, 13).Select(i => start.AddMinutes(5 * i).ToOADate()).ToArray();
+            double[] rain = Enumerable.Repeat(0.25, 13).ToArray();
+
+            double[] peak = (double[])typeof(SWMMPlotter).GetMethod("GetDailyPkHrRainData", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(double[]), typeof(double[]) }, null)
+                .Invoke(new SWMMPlotter(), new object[] { dates, rain });
+
+            Assert.All(peak, p => Assert.Equal(3, p));
+            Assert.All(rain, r => Assert.Equal(3.25, r));
+        }
+
         // ---------------------------------------------------------------- helpers
 
         /// <summary>
