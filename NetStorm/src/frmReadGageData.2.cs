@@ -217,7 +217,8 @@ namespace NetStorm
             }
             catch
             {
-                recsAffected = -1;
+                // A failed insert is not dropped: it goes on to the import's catch, which shows it.
+                throw;
             }
             return recsAffected;
         }
@@ -566,7 +567,7 @@ namespace NetStorm
         {
             string fileExt = Path.GetExtension(sFileName).ToUpper();
             StreamReader sr = new StreamReader(sFileName);
-            string tblName = "[GageData]";
+            string tblName = "[Gages]";
             string sSQL = "Select * from " + tblName + " Where (1 = -1)";
             DataTable dt = GetDataTable_MSAccess(sSQL);
             string prfSQL = "Insert into " + tblName;
@@ -650,8 +651,8 @@ namespace NetStorm
                         arHeaders = sFirstLine.Split(new char[] { ',' });
                         List<object> vals = new List<object>();
                         // A line with one field or none adds only 11 values for 13 placeholders,
-                        // so its insert fails and returns -1. A blank line splits into one empty
-                        // field and falls into this case.
+                        // so its insert fails and the import stops there. A blank line splits into
+                        // one empty field and falls into this case.
                         if (arHeaders.Length > 1)
                         {
                             vals.Add(StripQuotes(arHeaders[HdrIdx[0]]));
@@ -668,8 +669,8 @@ namespace NetStorm
                                 vals.Add(null);
                         }
                         ExecuteNonQuery(prfSQL, connection, vals);
-                        // i counts every data line read, including ones whose insert failed. The
-                        // status text is set only when the file ends without an exception.
+                        // i counts every data line read. A failed insert throws, so the status text
+                        // is set only when every line is in.
                         if (sr.EndOfStream)
                         {
                             boDone = true;
@@ -799,8 +800,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
