@@ -202,7 +202,8 @@ namespace NetStorm
             }
             catch
             {
-                num = -1;
+                // A failed insert is not dropped: it goes on to the import's catch, which shows it.
+                throw;
             }
             return num;
         }
@@ -495,7 +496,7 @@ namespace NetStorm
         }
 
         /// <summary>
-        /// Imports gage definitions from a CSV file into [GageData], matching columns by header
+        /// Imports gage definitions from a CSV file into [Gages], matching columns by header
         /// name. Non-CSV files are opened and closed without importing.
         /// </summary>
         private void LoadTextIntoFlowGages_MSAccess(
@@ -507,7 +508,7 @@ namespace NetStorm
         {
             string upper = Path.GetExtension(sFileName).ToUpper();
             StreamReader sr = new StreamReader(sFileName);
-            string str1 = "[GageData]";
+            string str1 = "[Gages]";
             GetDataTable_MSAccess("Select * from " + str1 + " Where (1 = -1)");
             string str2 = "Insert into " + str1;
             string str3 = str2 + " ([Gagenum],[Conduit],[Junction],[Station],[Offset],[Comment],[Interval],";
@@ -683,9 +684,9 @@ namespace NetStorm
                         if (sr.EndOfStream)
                         {
                             flag = true;
-                            // The count includes every line reached, even rows whose insert
-                            // returned -1. It is shown only when the end of the file is reached
-                            // without an exception.
+                            // The count includes every line reached. A failed insert throws, so
+                            // it is shown only when the end of the file is reached without an
+                            // exception.
                             this.labelStatus.Text = "Imported " + num3.ToString() + " rows.";
                         }
                         else
@@ -844,8 +845,9 @@ namespace NetStorm
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
