@@ -1560,9 +1560,9 @@ namespace NetStorm
 
                     for (int iIdx = sIdx; iIdx < dataIdx; iIdx++)
                     {
-                        // The count check runs before Enqueue, so the queue grows to dataIntervals
-                        // + 1 values before the oldest is dropped.
-                        if (queue.Count > dataIntervals) queue.Dequeue();
+                        // The count check runs before Enqueue, so the queue never holds more than
+                        // dataIntervals values, one hour of readings.
+                        if (queue.Count >= dataIntervals) queue.Dequeue();
                         queue.Enqueue(RainValues[iIdx]);
                         if (queue.Sum() > max_value) max_value = queue.Sum();
 
@@ -1594,7 +1594,7 @@ namespace NetStorm
 
                 for (int iIdx = sIdx; iIdx < RainValues.Length; iIdx++)
                 {
-                    if (queue.Count > dataIntervals) queue.Dequeue();
+                    if (queue.Count >= dataIntervals) queue.Dequeue();
                     queue.Enqueue(RainValues[iIdx]);
                     if (queue.Sum() > max_value) max_value = queue.Sum();
 
@@ -1645,7 +1645,7 @@ namespace NetStorm
 
                     for (int iIdx = sIdx; iIdx < dataIdx; iIdx++)
                     {
-                        if (queue.Count > dataIntervals) queue.Dequeue();
+                        if (queue.Count >= dataIntervals) queue.Dequeue();
                         queue.Enqueue(RainValues[iIdx]);
                         if (queue.Sum() > max_value) max_value = queue.Sum();
 
@@ -1670,7 +1670,7 @@ namespace NetStorm
 
                 for (int iIdx = sIdx; iIdx < RainValues.Length; iIdx++)
                 {
-                    if (queue.Count > dataIntervals) queue.Dequeue();
+                    if (queue.Count >= dataIntervals) queue.Dequeue();
                     queue.Enqueue(RainValues[iIdx]);
                     if (queue.Sum() > max_value) max_value = queue.Sum();
 
