@@ -650,9 +650,7 @@ namespace NetStorm
                     {
                         arHeaders = sFirstLine.Split(new char[] { ',' });
                         List<object> vals = new List<object>();
-                        // A line with one field or none adds only 11 values for 13 placeholders,
-                        // so its insert fails and the import stops there. A blank line splits into
-                        // one empty field and falls into this case.
+                        // A line with one field or none, such as a blank line, is not inserted.
                         if (arHeaders.Length > 1)
                         {
                             vals.Add(StripQuotes(arHeaders[HdrIdx[0]]));
@@ -668,7 +666,8 @@ namespace NetStorm
                             else
                                 vals.Add(null);
                         }
-                        ExecuteNonQuery(prfSQL, connection, vals);
+                        if (arHeaders.Length > 1)
+                            ExecuteNonQuery(prfSQL, connection, vals);
                         // i counts every data line read. A failed insert throws, so the status text
                         // is set only when every line is in.
                         if (sr.EndOfStream)
@@ -787,7 +786,8 @@ namespace NetStorm
                             else
                                 vals.Add(null);
                         }
-                        ExecuteNonQuery(prfSQL, connection, vals);
+                        if (arHeaders.Length > 1)
+                            ExecuteNonQuery(prfSQL, connection, vals);
                         if (sr.EndOfStream)
                         {
                             boDone = true;

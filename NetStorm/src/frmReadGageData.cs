@@ -679,8 +679,10 @@ namespace NetStorm
                             str8 += "null)";
                         // The SQL text and the value list grow together: each "?" adds exactly one
                         // value and each "null" adds none. This keeps the positional parameters
-                        // aligned with the 13 columns.
-                        ExecuteNonQuery(str8, oCon, objectList.ToArray());
+                        // aligned with the 13 columns. A line with one field or none, such as a blank
+                        // line, is not inserted.
+                        if (strArray.Length > 1)
+                            ExecuteNonQuery(str8, oCon, objectList.ToArray());
                         if (sr.EndOfStream)
                         {
                             flag = true;
@@ -832,7 +834,8 @@ namespace NetStorm
                         }
                         else
                             str5 += "null)";
-                        ExecuteNonQuery(str5, oCon, objectList.ToArray());
+                        if (strArray.Length > 1)
+                            ExecuteNonQuery(str5, oCon, objectList.ToArray());
                         if (sr.EndOfStream)
                         {
                             flag = true;
