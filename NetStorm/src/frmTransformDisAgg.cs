@@ -99,7 +99,7 @@ namespace NetStorm
 						int pulse = System.Convert.ToInt32(fraPulse.Tag.ToString());
 						int input_time_step = System.Convert.ToInt32(FraSourceStep.Tag.ToString());
 						// The spiking factor is parsed and passed even when the deterministic
-						// method has disabled the box, so it must always hold a number.
+						// method has disabled the box; text that is not a number is caught below.
 						float scaling_factor = System.Convert.ToSingle(TxtSpikingFactor.Text.Trim());
 						// The output file goes in the input's folder and uses the input's base
 						// name plus "disagg.dat". For example, rain.dat gives raindisagg.dat.
@@ -137,6 +137,12 @@ namespace NetStorm
 			}
 			catch (System.EntryPointNotFoundException exception)
 			{
+				MessageBox.Show(exception.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+			catch (System.FormatException exception)
+			{
+				this.Cursor = Cursors.Default;
+				toolStripLbl.Text = "Status";
 				MessageBox.Show(exception.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
@@ -243,7 +249,7 @@ namespace NetStorm
 					optOP15.Checked = true;
 					break;
 			}
-			fraTimeStep.Tag = timeStepStr;
+			CalcPulseDepth01xOP(timeStepStr);
 		}
 		private void SetInputSourceStepRadioBtns()// setting input source time step radiobutton
 		{

@@ -150,6 +150,7 @@ namespace NetStorm.Tests
             using (Screens.Setting("DisAgg", "TimeStep", "5"))
             using (Screens.Setting("DisAgg", "ScaleFactor", ""))
             using (Screens.Setting("DisAgg", "SourceStep", "60"))
+            using (Screens.Setting("DisAgg", "Pulse", "0"))
             using (Screens screens = new Screens())
             {
                 Form frm = screens.Open<Form>("Transform", "2-60 minute precipitation disaggregation");
@@ -157,6 +158,7 @@ namespace NetStorm.Tests
                 Screens.Press(frm, "btnRun");
 
                 Assert.True(Screens.Find<RadioButton>(frm, "optOP5").Checked);
+                Assert.Equal("0.0008", Screens.Find<RadioButton>(frm, "optPulseDepth2").Text);
                 Assert.Equal("0.3", Screens.Find<TextBox>(frm, "TxtSpikingFactor").Text);
                 string note = screens.Viewer("Output");
                 Assert.Contains("TimeRes=5,", note);
