@@ -878,8 +878,8 @@ namespace NetStorm
 			}
 		}
 		/// <summary>
-		/// This resets the row count to 15 and the US labels. The callers then re-apply
-		/// mode-specific rows and labels.
+		/// This resets the row count to 15 and the US labels. The callers then re-apply the
+		/// chosen units and the mode-specific rows and labels.
 		/// </summary>
 		protected void SetUpSpreadSheet()
 		{
@@ -975,6 +975,7 @@ namespace NetStorm
 			//run control
 			SaveSpreadSheetValues();
 			SetUpSpreadSheet();
+			SetUpUnits(fraUnits.Tag.ToString());
 			if (optRCSingleSimulation.Checked == true) {
 				//single
 				string strSecondary = SetRC();
@@ -1090,6 +1091,7 @@ namespace NetStorm
 		private void SetTC(string FraOverflowMethodTag)
 		{
 			SetUpSpreadSheet();
+			SetUpUnits(fraUnits.Tag.ToString());
 			switch (FraOverflowMethodTag) {
 				case "0":
 					//overflows
@@ -1141,7 +1143,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "0";
 				dataGridView1[0, 0].Value = "Area (ha)";
-				dataGridView1[0, 1].Value = "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
 				dataGridView1[0, 2].Value = "Infiltration rate (mm/hour)";
 				dataGridView1[0, 3].Value = "DWF (MLD)";
 				dataGridView1[0, 4].Value = "Treatment (MLD)";
@@ -1166,7 +1168,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "1";
 				dataGridView1[0, 0].Value = "Area (acres)";
-				dataGridView1[0, 1].Value = "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
 				dataGridView1[0, 2].Value = "Infiltration rate (inches/hour)";
 				dataGridView1[0, 3].Value = "DWF (mgd)";
 				dataGridView1[0, 4].Value = "Treatment (mgd)";
@@ -1189,7 +1191,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "2";
 				dataGridView1[0, 0].Value = "Area (acres)";
-				dataGridView1[0, 1].Value = "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
 				dataGridView1[0, 2].Value = "Infiltration rate (inches/hour)";
 				dataGridView1[0, 3].Value = "DWF (acre-ft/d)";
 				dataGridView1[0, 4].Value = "Treatment (acre-ft/d)";
@@ -1210,8 +1212,8 @@ namespace NetStorm
 			//output
 			ArrayList ifileData = new ArrayList();
 
-			// Only native-call, missing-library and NetSTORMIOException failures are caught here
-			// and shown in a message box. Any other exception leaves this handler.
+			// Native-call, missing-library, NetSTORMIOException and number-format failures are
+			// caught here and shown in a message box. Any other exception leaves this handler.
 			try {
 				ipFileExists = FacadeObjects.DisplayData.FileExists(txtFile.Text.Trim());
 				if (ipFileExists) {
@@ -1417,6 +1419,10 @@ namespace NetStorm
 				MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			} catch (NetSTORMIOException ex) {
 				MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			} catch (FormatException ex) {
+				this.Cursor = Cursors.Default;
+				toolStripLbl.Text = "Status";
+				MessageBox.Show(ex.Message, "NetSTORM", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 
@@ -1486,10 +1492,14 @@ namespace NetStorm
 					if (dataGridView1[1, 4].Value.ToString() != "") {
 						// Drawdown days = storage / (treatment - DWF). For example, 10 / (5 - 1) =
 						// 2.50. The label is left unchanged when the difference is zero or
-						// negative, so there is no division by zero.
-						float DDTime = System.Convert.ToSingle(dataGridView1[1, 4].Value) - System.Convert.ToSingle(dataGridView1[1, 3].Value);
-						if (DDTime > 0) {
-							lblDD1.Text = string.Format("{0:0.00}", System.Convert.ToSingle(dataGridView1[1, 5].Value) / DDTime);
+						// negative, so there is no division by zero, and while an entry is not a
+						// number.
+						try {
+							float DDTime = System.Convert.ToSingle(dataGridView1[1, 4].Value) - System.Convert.ToSingle(dataGridView1[1, 3].Value);
+							if (DDTime > 0) {
+								lblDD1.Text = string.Format("{0:0.00}", System.Convert.ToSingle(dataGridView1[1, 5].Value) / DDTime);
+							}
+						} catch (FormatException) {
 						}
 					}
 			}

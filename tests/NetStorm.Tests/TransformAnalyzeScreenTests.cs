@@ -277,6 +277,39 @@ namespace NetStorm.Tests
             }
         }
 
+        [Fact]
+        public void StormKeepsTheChosenUnitsAndCoefficientFormatInItsLabels()
+        {
+            using (Screens.Setting("Options", "DCIAformat", "0.01"))
+            using (Screens.Setting("OptiTreat", "Units", "0"))
+            using (Screens.Setting("OptiTreat", "SimType", "1"))
+            using (Screens screens = new Screens())
+            {
+                Form frm = screens.Open<Form>("Analyze", "STORM");
+                DataGridView grid = Screens.Find<DataGridView>(frm, "dataGridView1");
+                Assert.Equal("Area (ha)", grid[0, 0].Value);
+                Check(frm, "optRCSingleSimulation");
+                Assert.Equal("DWF (MLD)", grid[0, 3].Value);
+                Check(frm, "optUnitsAcreFt");
+                Assert.Equal("Runoff Coefficient (%)", grid[0, 1].Value);
+            }
+        }
+
+        [Fact]
+        public void StormKeepsItsDrawdownTimeWhileTheTreatmentIsNotANumber()
+        {
+            using (Screens.Setting("OptiTreat", "Treatment", "5"))
+            using (Screens screens = new Screens())
+            {
+                Form frm = screens.Open<Form>("Analyze", "STORM");
+                DataGridView grid = Screens.Find<DataGridView>(frm, "dataGridView1");
+                string drawdown = Screens.Find<Label>(frm, "lblDD1").Text;
+                grid[1, 4].Value = "5x";
+                grid.CurrentCell = grid[1, 5];
+                Assert.Equal(drawdown, Screens.Find<Label>(frm, "lblDD1").Text);
+            }
+        }
+
         /// <summary>
         /// Runs Data Conversion in Keep or Remove mode with y m d output and returns the output
         /// lines the form wrote.
