@@ -65,16 +65,17 @@ namespace NetStorm
             // depnod and downstream names are built.
             string[] FSuffixArr = { "_ds_flow", "_ds_vel", "_ds_depth", "_us_flow", "_us_vel", "_us_depth", "_depnod" };
             string[] PTypeArr = { "Flowrate", "Velocity", "Depth", "Flowrate", "Velocity", "Depth", "JDepth" };
-            // Drops the five-character Node_ or Link_ prefix; shorter names throw.
-            string sTemp = Path.GetFileName(textBoxCsv.Text).Substring(5);
+            // Drops the five-character Node_ or Link_ prefix; shorter names leave nothing.
+            string sTemp = Path.GetFileName(textBoxCsv.Text).PadRight(5).Substring(5);
             // A missing suffix adds IndexOf's -1 + 1 = 0, so iPos ends at the found suffix's
             // index. Example: Node_Run1_depnod.csv gives Run1_depnod.csv, index 4, run name Run1.
-            // No match leaves -1 and Substring throws.
+            // No match leaves -1: the name is no ICM export and gives no file set.
             int iPos = -1;
             foreach (string sVal in FSuffixArr)
             {
                 iPos = iPos + sTemp.IndexOf(sVal) + 1;
             }
+            if (iPos < 0) return null;
             string sRun = sTemp.Substring(0, iPos); // Get the file name part that's shared across files
 
             string DB = Path.GetDirectoryName(textBoxDatabase.Text);
@@ -294,7 +295,7 @@ namespace NetStorm
                     // showing the last file.
                     textBoxCsv.Text = xCsv;
                     string[] sArr = FilePathsParse();
-                    FilePathsList.Add(sArr);
+                    if (sArr != null) FilePathsList.Add(sArr);
                 }
                 // For display purposes
                 if (FilePathsList.Count > 0)

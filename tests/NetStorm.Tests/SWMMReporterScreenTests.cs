@@ -330,6 +330,29 @@ namespace NetStorm.Tests
             }
         }
 
+        [Fact]
+        public void PickingAFileWithoutAnIcmSuffixGivesNoFileSet()
+        {
+            using (Screens screens = new Screens())
+            using (Screens.Setting("CS Reporter", "SWMMDB", Path.Combine(screens.Dir, "db", "CSReporter.accdb")))
+            {
+                string notes = screens.File("notes.csv", "Run1");
+                frmCSPlotterReadICM2 frm = screens.Open<frmCSPlotterReadICM2>("SWMM Reporter", "Read ICM .CSV output");
+
+                Screens.Modal(() => Screens.Press(frm, "button3"), f => f.Text == "Select ICM export files", f =>
+                {
+                    f.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = notes;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+
+                Assert.Equal(notes, Screens.Find<TextBox>(frm, "textBoxCsv").Text);
+                Assert.Empty((List<string[]>)typeof(frmCSPlotterReadICM2).GetField("FilePathsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm));
+                // A name shorter than the five-character prefix gives none either.
+                Screens.Set(frm, "textBoxCsv", Path.Combine(screens.Dir, "run"));
+                Assert.Null(frm.FilePathsParse());
+            }
+        }
+
         [Theory]
         [InlineData("radmgd", 1.5472286522633745)]
         [InlineData("radgpm", 231 / (1728 * 60.0))]
@@ -434,7 +457,8 @@ namespace NetStorm.Tests
             foreach (string file in files)
             {
                 Screens.Set(frm, "textBoxCsv", file);
-                sets.Add(frm.FilePathsParse());
+                string[] set = frm.FilePathsParse();
+                if (set != null) sets.Add(set);
             }
         }
 
