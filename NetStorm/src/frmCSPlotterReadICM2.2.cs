@@ -72,19 +72,20 @@ namespace NetStorm
             string[] groupByTextFile = new string[7] { "Link_", "Link_", "Link_", "Link_", "Link_", "Link_", "Node_" };
             string[] splitsT = new string[7] { "_ds_flow", "_ds_vel", "_ds_depth", "_us_flow", "_us_vel", "_us_depth", "_depnod" };
             string[] parameterT = new string[7] { "Flowrate", "Velocity", "Depth", "Flowrate", "Velocity", "Depth", "JDepth" };
-            // Drops the five-character "Link_" or "Node_" prefix, so the file name must be longer
-            // than five characters or Substring throws.
-            string csvFilename = Path.GetFileName(textBoxCsv.Text).Substring(5);
+            // Drops the five-character "Link_" or "Node_" prefix; a shorter name leaves nothing.
+            string csvFilename = Path.GetFileName(textBoxCsv.Text).PadRight(5).Substring(5);
             Int32 numberofChar = -1;
 
             // A suffix that is not found adds IndexOf -1 + 1 = 0, so when exactly one suffix is
             // present the total ends at its position. Example: "Link_R1_ds_vel.csv" becomes
             // "R1_ds_vel.csv", "_ds_vel" is at 2, the total is -1 + 3 = 2, and the id is "R1".
-            // With no suffix the total stays -1 and Substring throws.
+            // With no suffix the total stays -1: the file is no ICM export and gives no paths.
             foreach (string item in splitsT)
             {
                 numberofChar = numberofChar + csvFilename.IndexOf(item) + 1;
             }
+            if (numberofChar < 0)
+                return null;
             string id = csvFilename.Substring(0, numberofChar);
 
             string db_SWMMReport = Path.GetDirectoryName(textBoxDatabase.Text);
@@ -291,6 +292,8 @@ namespace NetStorm
                 return;
             textBoxCsv.Text = openFileDialog.FileName;
             FilePaths = FilePathsParse();
+            if (FilePaths == null)
+                return;
             txtCsvFile2.Text = FilePaths[3];
             txtCsvFile3.Text = FilePaths[4];
             txtCsvFile4.Text = FilePaths[5];
