@@ -46,6 +46,31 @@ namespace NetStorm.Tests
             }
         }
 
+        [Fact]
+        public void ScriptModeImportsIntoTheServerAndDatabaseThatTheElementsFileNames()
+        {
+            using (Screens.Setting("SQLServer", "SQLServerFlag", "0"))
+            using (Screens.Setting("SQLServer", "SQLServerDataSource", ""))
+            using (Screens.Setting("SQLServer", "SQLServerDataBase", ""))
+            {
+                string elements = Path.GetTempFileName();
+                File.WriteAllLines(elements, new[] { "[CONNECTION]", "Data Source=np:ElementsServer;Initial Catalog=ElementsDb", "[OUT files]", "run1.out" });
+                string script = Path.GetTempFileName();
+                File.WriteAllLines(script, new[] { "SERVER np:ScriptServer", "DATABASE ScriptDb", "IMPORTSWMM5OUT " + elements });
+
+                // The import stops at the connection, in the loader's own error handling. A
+                // named-pipe server fails at once here, where a TCP one waits out the timeout.
+                using (MDINetSTORM mdi = new MDINetSTORM(script))
+                {
+                }
+
+                File.Delete(script);
+                File.Delete(elements);
+                Assert.Equal("np:ElementsServer", Global.SQLServerDataSource);
+                Assert.Equal("ElementsDb", Global.SQLServerDataBase);
+            }
+        }
+
         [Theory]
         [InlineData("Flowrate", "MGD ", "cfs", 1.5472286522633745)]
         [InlineData(" Depth", "meter", "feet", 3.2808398950131235)]

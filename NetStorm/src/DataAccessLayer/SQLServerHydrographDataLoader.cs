@@ -314,6 +314,13 @@ namespace NetStorm.DataAccessLayer
                                 sDatabase = s.Split('=')[1];
                             }
                         }
+                        // Every connection of the import is built from Global's SQL Server
+                        // settings, so a server named here becomes that setting, with its database.
+                        if (sServer.Length > 0)
+                        {
+                            Global.SQLServerDataSource = sServer;
+                            Global.SQLServerDataBase = sDatabase;
+                        }
 
                         // A separate loader runs the import. Its log, errors and connection belong
                         // to that instance, and its log goes to the Elements file path with a .LOG
