@@ -388,6 +388,13 @@ namespace NetStorm.DataAccessLayer
                                 sDatabase = sPart[1];
                             }
                         }
+                        // Every connection of the import is built from Global's SQL Server
+                        // settings, so a server named here becomes that setting, with its database.
+                        if (sServer.Length > 0)
+                        {
+                            Global.SQLServerDataSource = sServer;
+                            Global.SQLServerDataBase = sDatabase;
+                        }
 
 
 
