@@ -783,8 +783,9 @@ namespace NetStorm
                                                       0,
                                                       LockTypeEnum.dbOptimistic);
                     // For gages the step comes from the Gages table in minutes. With a 15-minute
-                    // step and a 60-minute window, SmoothSteps is 4.
-                    TimeStep = Convert.ToInt32(rstGageInterval.Fields["GageInterval"].Value != null ? rstGageInterval.Fields["GageInterval"].Value : TimeStep);
+                    // step and a 60-minute window, SmoothSteps is 4. A gage with no row or a null
+                    // interval keeps the previous step, 0 before the first gage that has one.
+                    TimeStep = Convert.ToInt32(!rstGageInterval.EOF && rstGageInterval.Fields["GageInterval"].Value != null && !(rstGageInterval.Fields["GageInterval"].Value is DBNull) ? rstGageInterval.Fields["GageInterval"].Value : TimeStep);
                     rstGageInterval.Close();
                 }
 
