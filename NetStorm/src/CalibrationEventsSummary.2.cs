@@ -689,9 +689,9 @@ namespace NetStorm
                 {
                     txtRecordset = "SELECT Interval as GageInterval FROM gages WHERE Gagenum='" + sLocation.Replace("'", "''") + "'";
                     Recordset rstGage = dao.OpenRecordset(txtRecordset, RecordsetTypeEnum.dbOpenDynaset, 0, LockTypeEnum.dbOptimistic);
-                    // A null gage interval keeps the previous value, which is 0 before the first
-                    // gage that has one.
-                    Interval = Convert.ToInt32(rstGage.Fields["GageInterval"].Value == null || rstGage.Fields["GageInterval"].Value is DBNull ? Interval : rstGage.Fields["GageInterval"].Value);
+                    // A gage with no row or a null interval keeps the previous value, which is 0
+                    // before the first gage that has one.
+                    Interval = Convert.ToInt32(rstGage.EOF || rstGage.Fields["GageInterval"].Value == null || rstGage.Fields["GageInterval"].Value is DBNull ? Interval : rstGage.Fields["GageInterval"].Value);
                     rstGage.Close();
                 }
                 if (Interval > 0)
