@@ -1249,7 +1249,7 @@ namespace NetStorm
 		/// <summary>
 		/// This is the full open. It also loads element names and input properties, which the name
 		/// lookups and crown/invert helpers need. The result code is computed before the header is
-		/// read; it is returned at once on a magic number mismatch, and otherwise only at the end.
+		/// read; any failed check returns it at once with the file closed.
 		/// </summary>
 		public int OpenSwmmOutFile(string outFile)
 		{
@@ -1301,7 +1301,7 @@ namespace NetStorm
 				result = 1;
 			else
 				result = 0;
-			if(MagicNumber1 != MagicNumber2)
+			if(result > 0)
 			{
 				r.Close();
 				return result;
