@@ -554,12 +554,16 @@ namespace NetStorm.DataAccessLayer
             Dictionary<string, int> dctDestGageNameIDs = new Dictionary<string, int>();
            
             // Starts from SrcFields as last set. For rain, both lists are replaced by a distinct
-            // select of gage numbers into the RainGage column.
+            // select of gage numbers into the RainGage column; for flow, by the Gagenum column.
             string sDstFields = SrcFields;
             if (_Mode_Type == MODE_TYPE_RAIN)
             {
                 sDstFields = "[RainGage]";
                 SrcFields = " DISTINCT [RainGagenum] ";
+            }
+            else if (_Mode_Type == MODE_TYPE_FLOW)
+            {
+                sDstFields = SrcFields = "[Gagenum]";
             }
 
             if (Mode_Type == MODE_TYPE_FLOW)
