@@ -471,7 +471,7 @@ namespace NetStorm.DataAccessLayer
         /// <summary>
         /// Copies the distinct gauge names into the destination gauge table, then reads back each
         /// name with its ID. For rain, the SrcFields field is overwritten here with the DISTINCT
-        /// select.
+        /// select, and for flow with the Gagenum column.
         /// </summary>
         private Dictionary<string, int> loadGagesTable()
         {
@@ -483,6 +483,10 @@ namespace NetStorm.DataAccessLayer
             {
                 sSrcFields = "[RainGage]";
                 SrcFields = " DISTINCT [RainGagenum] ";
+            }
+            else if (_Mode_Type == MODE_TYPE_FLOW)
+            {
+                sSrcFields = SrcFields = "[Gagenum]";
             }
 
             // The destination name column differs from the source one: GageName for flow and
