@@ -27,7 +27,8 @@ namespace NetStorm
 
         /// <summary>
         /// Script mode: reads SERVER, DATABASE and IMPORTSWMM5OUT lines, then imports the SWMM5 OUT
-        /// files that the named elements file lists into that SQL Server database.
+        /// files that the named elements file lists into that SQL Server database, or into the one
+        /// that the elements file's connection names.
         /// </summary>
         public MDINetSTORM(string scriptFile) : this()
         {
