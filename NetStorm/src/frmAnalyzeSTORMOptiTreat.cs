@@ -1133,6 +1133,14 @@ namespace NetStorm
 			}
 		}
 
+		/// <summary>
+		/// The coefficient row's label: "(%)" when the options take the coefficient as a percent.
+		/// </summary>
+		private static string RunoffCoefficientLabel()
+		{
+			return RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
+		}
+
 		private void optUnitsMetric_CheckedChanged(System.Object sender, System.EventArgs e)
 		{
 			CheckedUnitsMetric();
@@ -1143,7 +1151,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "0";
 				dataGridView1[0, 0].Value = "Area (ha)";
-				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RunoffCoefficientLabel();
 				dataGridView1[0, 2].Value = "Infiltration rate (mm/hour)";
 				dataGridView1[0, 3].Value = "DWF (MLD)";
 				dataGridView1[0, 4].Value = "Treatment (MLD)";
@@ -1168,7 +1176,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "1";
 				dataGridView1[0, 0].Value = "Area (acres)";
-				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RunoffCoefficientLabel();
 				dataGridView1[0, 2].Value = "Infiltration rate (inches/hour)";
 				dataGridView1[0, 3].Value = "DWF (mgd)";
 				dataGridView1[0, 4].Value = "Treatment (mgd)";
@@ -1191,7 +1199,7 @@ namespace NetStorm
 				//units
 				fraUnits.Tag = "2";
 				dataGridView1[0, 0].Value = "Area (acres)";
-				dataGridView1[0, 1].Value = RegistryHelper.GetSetting("Options", "DCIAformat", "1") == "0.01" ? "Runoff Coefficient (%)" : "Runoff Coefficient";
+				dataGridView1[0, 1].Value = RunoffCoefficientLabel();
 				dataGridView1[0, 2].Value = "Infiltration rate (inches/hour)";
 				dataGridView1[0, 3].Value = "DWF (acre-ft/d)";
 				dataGridView1[0, 4].Value = "Treatment (acre-ft/d)";
